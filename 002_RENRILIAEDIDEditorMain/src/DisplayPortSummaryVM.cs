@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using RENRILIA.EDIDEditor.Main.ViewModels;
+using RENRILIA.EDIDEditor.Main.ViewModels.Helpers;
+using RENRILIA.EDIDEditor.Model;
+
+namespace RENRILIA.EDIDEditor.Main
+{
+    public class DisplayPortSummaryVM: SummaryVM, IDisplayPortSummaryVM
+    {
+        #region Local Variables
+        
+        private readonly IEDIDContentDTO _edidContentDTO;
+
+        #endregion
+
+        #region Label properties
+        public string ColorspaceAndSamplingLabel
+        {
+            get { return ResourceLocator.GetResourceString("Fixed_SummaryColorspaceAndSamplingLabel"); }
+        }
+        public string AudioTypeLabel
+        {
+            get { return ResourceLocator.GetResourceString("Fixed_SummaryAudioTypeLabel"); }
+        }
+        public string HDRLabel
+        {
+            get { return ResourceLocator.GetResourceString("Fixed_SummaryHDRLabel"); }
+        }
+        #endregion Label properties
+
+        public DisplayPortSummaryVM(IEDIDContentDTO edidContentDTO) : base(edidContentDTO)
+        {
+            _edidContentDTO = edidContentDTO;
+        }
+
+        public string AudioType
+        {
+            get { return GetAudioTypeDisplayText(_edidContentDTO.SummaryInformation.AudioType).GetDisplayString(); }
+        }
+
+        public string HDR
+        {
+            get { return _edidContentDTO.SummaryInformation.HDRSupport; }
+        }
+
+        public override IList<IReportRowVM> GenerateReportRowContent()
+        {
+            var reportRowList = new List<IReportRowVM>();
+
+            reportRowList.Add(new RowWith2ColumnsVM(VideoFormatLabel, VideoFormatString));
+
+            reportRowList.Add(new RowWith2ColumnsVM(ManufacturerAndProductIDLabel, ManufacturerAndProductID));
+
+            reportRowList.Add(new RowWith2ColumnsVM(ProductNameLabel, ProductName));
+
+            reportRowList.Add(new RowWith2ColumnsVM(NativeResolutionLabel, NativeResolution));
+
+            reportRowList.Add(new RowWith2ColumnsVM(MaxResolutionLabel, MaximumResolution));
+
+            reportRowList.Add(new RowWith2ColumnsVM(MaxPixelClockLabel, MaxPixelClock));
+
+            reportRowList.Add(new RowWith2ColumnsVM(ColorspaceAndSamplingLabel, Colorspace));
+
+            reportRowList.Add(new RowWith2ColumnsVM(ColorBitDepthLabel, ColorBitDepth));
+
+            reportRowList.Add(new RowWith2ColumnsVM(AudioTypeLabel, AudioType));
+
+            reportRowList.Add(new RowWith2ColumnsVM(HDRLabel, HDR));
+
+            return reportRowList;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace RENRILIA.EDIDEditor.Main.Interfaces
+{
+    #region IEDIDFile
+    interface IEDIDFile
+    {
+        string FileName { get; set; }
+    }
+
+    #endregion
+}

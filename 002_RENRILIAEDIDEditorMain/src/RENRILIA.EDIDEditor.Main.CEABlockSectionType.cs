@@ -1,0 +1,12 @@
+namespace RENRILIA.EDIDEditor.Main
+{
+    public enum CEABlockSectionType
+    {
+        BlockTitle,
+        Header,
+        HexData,
+        DataBlock,
+        DTDs,
+        Unsupported
+    }
+}

@@ -1,0 +1,9 @@
+using RENRILIA.Infrastructure.Interfaces;
+
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface ICEAShortAudioDescriptor9To13VM : ICEAShortAudioDescriptorVM
+    {
+        string AudioFormatCodeDependentValue { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface IMainHeaderRowVM : IReportRowVM
+    {
+        string HeaderText { get; }
+    }
+}

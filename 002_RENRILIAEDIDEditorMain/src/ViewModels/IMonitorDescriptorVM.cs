@@ -1,0 +1,7 @@
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface IMonitorDescriptorVM : IDescriptorVM
+    {
+        string MonitorName { get; }
+    }
+}

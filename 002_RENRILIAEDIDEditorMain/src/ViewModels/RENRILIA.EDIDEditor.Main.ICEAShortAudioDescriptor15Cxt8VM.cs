@@ -1,0 +1,9 @@
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface ICEAShortAudioDescriptor15Cxt8VM : ICEAShortAudioDescriptor15VM
+    {
+        string IsSupportedDisplay1024Samples { get; }
+        string IsSupportedDisplay960Samples { get; }
+        string IsSupportedMPS { get; }
+    }
+}

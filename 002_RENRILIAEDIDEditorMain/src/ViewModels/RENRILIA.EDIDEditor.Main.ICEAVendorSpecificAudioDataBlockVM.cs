@@ -1,0 +1,7 @@
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface ICEAVendorSpecificAudioDataBlockVM : ICEAVendorSpecificDataBlockVM
+    {
+        string Payload { get; }
+    }
+}

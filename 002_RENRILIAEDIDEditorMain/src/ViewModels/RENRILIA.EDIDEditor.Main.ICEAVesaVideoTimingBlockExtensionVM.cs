@@ -1,0 +1,9 @@
+using RENRILIA.Infrastructure.Interfaces;
+
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface ICEAVesaVideoTimingBlockExtensionVM : IViewModel, IReportRowContent
+    {
+        string Payload { get; }
+    }
+}

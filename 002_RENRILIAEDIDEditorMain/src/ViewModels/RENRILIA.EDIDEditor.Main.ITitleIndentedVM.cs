@@ -1,0 +1,7 @@
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface ITitleIndentedVM : IReportRowVM
+    {
+        string Title { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface ITitleRowVM : IReportRowVM
+    {
+        string Title { get; }
+    }
+}

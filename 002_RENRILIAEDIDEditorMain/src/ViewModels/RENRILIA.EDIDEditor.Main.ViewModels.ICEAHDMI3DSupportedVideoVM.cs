@@ -1,0 +1,11 @@
+using RENRILIA.Infrastructure.Interfaces;
+
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface ICEAHDMI3DSupportedVideoVM : IViewModel
+    {
+        ICEAShortVideoDescriptorVM ShortVideoDescriptorVM{ get; }
+        string Supported3DStructure { get;  }
+
+    }
+}

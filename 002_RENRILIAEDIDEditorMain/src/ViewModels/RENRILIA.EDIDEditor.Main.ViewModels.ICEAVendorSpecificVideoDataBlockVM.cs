@@ -1,0 +1,7 @@
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface ICEAVendorSpecificVideoDataBlockVM : ICEAVendorSpecificDataBlockVM
+    {
+        string Payload { get; }
+    }
+}

@@ -1,0 +1,30 @@
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+  class TitleRowVM : ITitleRowVM
+  {
+    #region Constructors
+
+    public TitleRowVM(string title)
+    {
+      _title = title;
+    }
+
+    #endregion
+
+    #region Properties
+
+    public string Title
+    {
+      get { return _title; }
+    }
+
+    #endregion
+
+    #region Fields
+
+    private readonly string _title;
+
+    #endregion
+
+  }
+}

@@ -1,0 +1,11 @@
+namespace RENRILIA.EDIDEditor.Model
+{
+    using System.Collections.Generic;
+
+    public class CEAHDMIVideoDataBlock : CEADataBlock, ICEAHDMIVideoDataBlock
+    {
+        private IList<int> _payload;
+
+        public IList<int> Payload => _payload ?? (_payload = new List<int>());
+    }
+}

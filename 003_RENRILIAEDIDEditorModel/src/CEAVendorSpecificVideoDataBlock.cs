@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace RENRILIA.EDIDEditor.Model
+{
+    public class CEAVendorSpecificVideoDataBlock : CEAVendorSpecificDataBlock, ICEAVendorSpecificVideoDataBlock
+    {
+        private IList<int> _payload;
+        public IList<int> Payload
+        {
+            get
+            {
+                return _payload ?? (_payload = new List<int>());
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace RENRILIA.EDIDEditor.Model
+{
+    public interface ICEAColorimetryDataBlock : ICEADataBlock
+    {
+        bool IsColorimetrySupported(Colorimetry colorimetry);
+    }
+}

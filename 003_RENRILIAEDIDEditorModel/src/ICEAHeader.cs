@@ -1,0 +1,8 @@
+namespace RENRILIA.EDIDEditor.Model
+{
+    public interface ICEAHeader
+    {
+        int RevisionNumber { get; set; }
+        int DTDBeginOffset { get; set; }
+    }
+}

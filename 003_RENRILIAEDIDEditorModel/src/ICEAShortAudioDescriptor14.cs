@@ -1,0 +1,12 @@
+namespace RENRILIA.EDIDEditor.Model
+{
+    public interface ICEAShortAudioDescriptor14 : ICEAShortAudioDescriptor
+    {
+        #region Properties
+
+        int Reserved { get; set; }
+        int Profile { get; set; }
+
+        #endregion
+    }
+}

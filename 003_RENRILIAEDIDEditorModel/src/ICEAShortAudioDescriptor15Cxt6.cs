@@ -1,0 +1,8 @@
+namespace RENRILIA.EDIDEditor.Model
+{
+    public interface ICEAShortAudioDescriptor15Cxt6 : ICEAShortAudioDescriptor15
+    {
+        Supported Is1024SamplesSupported { get; set; }
+        Supported Is960SamplesSupported { get; set; }
+    }
+}

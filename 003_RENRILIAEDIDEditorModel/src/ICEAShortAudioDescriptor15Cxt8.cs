@@ -1,0 +1,9 @@
+namespace RENRILIA.EDIDEditor.Model
+{
+    public interface ICEAShortAudioDescriptor15Cxt8 : ICEAShortAudioDescriptor15
+    {
+        Supported Is1024SamplesSupported { get; set; }
+        Supported Is960SamplesSupported { get; set; }
+        Supported IsMPSSupported { get; set; }
+    }
+}

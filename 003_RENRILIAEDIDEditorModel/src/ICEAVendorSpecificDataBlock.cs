@@ -1,0 +1,7 @@
+namespace RENRILIA.EDIDEditor.Model
+{
+    public interface ICEAVendorSpecificDataBlock : ICEADataBlock
+    {
+        string IEEERegID { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace RENRILIA.EDIDEditor.Model
+{
+    public interface ICEAVendorSpecificVideoDataBlock : ICEAVendorSpecificDataBlock, ICEADataBlock
+    {
+        IList<int> Payload { get; }
+    }
+}

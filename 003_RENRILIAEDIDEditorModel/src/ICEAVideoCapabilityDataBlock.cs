@@ -1,0 +1,7 @@
+namespace RENRILIA.EDIDEditor.Model
+{
+    public interface ICEAVideoCapabilityDataBlock : ICEADataBlock
+    {
+        bool IsVideoCapabilitySupported(VideoCapability videoCapability);
+    }
+}

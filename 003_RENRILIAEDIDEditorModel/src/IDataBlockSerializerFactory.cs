@@ -1,0 +1,7 @@
+namespace RENRILIA.EDIDEditor.Model
+{
+    public interface IDataBlockSerializerFactory
+    {
+        IEDIDContentDTOSerializer CreateDataBlockSerializer(ICEADataBlock dataBlock);
+    }
+}

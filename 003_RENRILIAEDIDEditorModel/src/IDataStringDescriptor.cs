@@ -1,0 +1,11 @@
+namespace RENRILIA.EDIDEditor.Model
+{
+    public interface IDataStringDescriptor : IDescriptor
+    {
+        #region Properties
+
+        string DataString { get; set; }
+
+        #endregion
+    }
+}

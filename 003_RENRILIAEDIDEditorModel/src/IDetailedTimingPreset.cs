@@ -1,0 +1,8 @@
+namespace RENRILIA.EDIDEditor.Model
+{
+    public interface IDetailedTimingPreset
+    {
+        string DisplayText { get; }
+        IDetailedTimingDescriptor DetailedTimingDescriptor { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace RENRILIA.EDIDEditor.Model
+{
+    public interface IEDIDContentInterpreter
+    {
+        string Interpret();
+    }
+}

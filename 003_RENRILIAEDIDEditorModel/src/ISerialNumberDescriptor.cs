@@ -1,0 +1,7 @@
+namespace RENRILIA.EDIDEditor.Model
+{
+    public interface ISerialNumberDescriptor : IDescriptor
+    {
+        string SerialNumber { get; set; }
+    }
+}

@@ -1,0 +1,32 @@
+namespace RENRILIA.EDIDManager.II.Classes
+{
+    public enum EDIDMgrResolution
+    {
+        Res8K_UHD_YUV420,
+        Res8K_UHD,
+        Res5120x2160,
+        Res4K_UHD_YUV420,
+        Res4K_YUV420,
+        Res4K_UHD,
+        Res4K_Only3840x2160,
+        Res3840x2160,
+        Res3840x1080,
+        Res2560x1600,
+        Res2560x1440,
+        Res2560x1080,
+        Res2048x2160,
+        Res1920x2160,
+        Res2K,
+        Res1080p,
+        Res1080i,
+        Res720p,
+        Res720i,
+        Res576p,
+        Res576i,
+        Res480p,
+        Res480i,
+        Res288p,
+        Res240p,
+        NA,
+    }
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace RENRILIA.EDIDManager.II.Contracts
+{
+    public interface IEDIDRefreshRates
+    {
+        #region Properties
+        IList<double> RefreshRates { get; }
+
+        string RefreshRateToString { get; }
+        #endregion
+    }
+}

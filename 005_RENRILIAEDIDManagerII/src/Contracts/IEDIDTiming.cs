@@ -1,0 +1,9 @@
+namespace RENRILIA.EDIDManager.II.Contracts
+{
+    public interface IEDIDTiming
+    {
+        #region Properties
+        string TimingsToString { get; }
+        #endregion
+    }
+}

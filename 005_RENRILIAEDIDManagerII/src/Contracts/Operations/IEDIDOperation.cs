@@ -1,0 +1,11 @@
+using System;
+
+namespace RENRILIA.EDIDManager.II.Contracts.Operations
+{
+    public interface IEDIDOperation : IDisposable
+    {
+        #region Methods
+        void Execute(); 
+        #endregion
+    }
+}

@@ -1,0 +1,10 @@
+namespace RENRILIA.EDIDManager.II.Helpers
+{
+    public enum CopyType
+    {
+        Input,
+        Output,
+        Local,
+        None
+    }
+}

@@ -1,0 +1,85 @@
+using RENRILIA.EDIDManager.II.Contracts;
+using RENRILIA.EDIDManager.II.Contracts.IO;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace RENRILIA.EDIDManager.II.Optional_Features.VMs.Assignments.Inputs_Selector
+{
+    public class EDIDAssignmentInputs : IEDIDAssignmentInputs
+    {
+        private IEDIDDataRepositoryVM EDIDData;
+
+        #region "Constructor"
+
+        public EDIDAssignmentInputs(IEDIDDataRepositoryVM edidData)
+        {
+            EDIDData = edidData;
+        }
+
+        #endregion
+
+        #region "Public Methods"
+        public IEnumerable<IEDIDInputVM> GetToAssignInputs()
+        {
+            IList<IEDIDInputVM> toAssignInputsList = new List<IEDIDInputVM>();
+
+            foreach (var input in EDIDData.InputCollection)
+            {
+                if (input != null && input.EDIDContent.Flags.IsEDIDSupported && input.EDIDContent.Flags.IsSelected)
+                {
+                    toAssignInputsList.Add(input);
+                }
+                ObservableCollection<IEDIDInputVM> subInputs = input != null ? input.EDIDContent?.SubInputs : null;
+                if (subInputs != null)
+                {
+                    foreach (var subInput in subInputs)
+                    {
+                        if (subInput != null && subInput.EDIDContent.Flags.IsEDIDSupported && subInput.EDIDContent.Flags.IsSelected)
+                        {
+                            toAssignInputsList.Add(subInput);
+                        }
+                    }
+                }
+            }
+            return toAssignInputsList.AsEnumerable();
+        }
+
+        public IEnumerable<IEDIDInputVM> GetToAssignAllInputs()
+        {
+            IList<IEDIDInputVM> toAssignInputsList = new List<IEDIDInputVM>();
+
+            foreach (var input in EDIDData.InputCollection)
+            {
+                if (input != null && input.EDIDContent.Flags.IsEDIDSupported)
+                {
+                    toAssignInputsList.Add(input);
+                }
+                ObservableCollection<IEDIDInputVM> subInputs = input != null ? input.EDIDContent?.SubInputs : null;
+                if (subInputs != null)
+                {
+                    foreach (var subInput in subInputs)
+                    {
+                        if (subInput != null && subInput.EDIDContent.Flags.IsEDIDSupported)
+                        {
+                            toAssignInputsList.Add(subInput);
+                        }
+                    }
+                }
+            }
+            return toAssignInputsList.AsEnumerable();
+        }
+
+        public IEDIDVM GetSelectedEDID()
+        {
+            return EDIDData.SelectedEDIDFile;
+        }
+        #endregion
+
+        public void Dispose()
+        {
+            EDIDData = null;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Windows;
+using RENRILIA.Infrastructure.BaseClasses;
+using RENRILIA.Infrastructure.Interfaces;
+using m = RENRILIA.EDIDEditor.Main;
+
+
+namespace RENRILIA.EDIDManager.II.VMs.Data_Repository
+{
+    public enum ChangeType { Add, Remove }
+}

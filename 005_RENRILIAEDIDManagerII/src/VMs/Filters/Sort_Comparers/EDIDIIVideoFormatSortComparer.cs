@@ -1,0 +1,43 @@
+using RENRILIA.EDIDManager.II.Contracts;
+using RENRILIA.EDIDManager.II.Contracts.Filters;
+using System;
+using System.Collections.Generic;
+
+namespace RENRILIA.EDIDManager.II.VMs.Filters.Sort_Comparers
+{
+    public class EDIDIIVideoFormatSortComparer : IComparer<IColumnItem>
+    {
+        public int Compare(IColumnItem x, IColumnItem y)
+        {
+            if (x?.Key == null && y?.Key == null)
+            {
+                return 0;
+            }
+            if (string.IsNullOrEmpty(x?.Value) && string.IsNullOrEmpty(y?.Value))
+            {
+                return 0;
+            }
+            if (x?.Key == null && y?.Key != null)
+            {
+                return -1;
+            }
+            if (x?.Key != null && y?.Key == null)
+            {
+                return 1;
+            }
+            if (string.IsNullOrEmpty(x?.Value) && !string.IsNullOrEmpty(y?.Value))
+            {
+                return -1;
+            }
+            if (!string.IsNullOrEmpty(x?.Value) && string.IsNullOrEmpty(y?.Value))
+            {
+                return 1;
+            }
+            if (y.Value.Equals(x.Value))
+            {
+                return 0;
+            }
+            return y.Key.VideoFormatRank.CompareTo(x.Key.VideoFormatRank);
+        }
+    }
+}

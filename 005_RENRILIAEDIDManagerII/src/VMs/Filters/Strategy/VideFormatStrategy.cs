@@ -1,0 +1,35 @@
+using RENRILIA.EDIDManager.II.Contracts;
+using RENRILIA.EDIDManager.II.Contracts.Filters;
+using Lanterex.Windows.Resources.Properties;
+
+namespace RENRILIA.EDIDManager.II.VMs.Filters.Strategy
+{
+    public class VideFormatStrategy : FilterStrategy
+    {
+        public override string GetDisplayName(IEDIDVM edid)
+        {
+            if (edid != null)
+            {
+                return ((IEDIDVideoFormat)edid).VideoFormatToString;
+            }
+            return ResourceManagerService.Instance.GetResourceString("Fixed_NotApplicable");
+        }
+
+        public override bool CompareColumnItemToEdid(IColumnItem selectedColumnItem, IEDIDVM edid, IColumnItem defaultItem)
+        {
+            if (edid == null)
+            {
+                return false;
+            }
+            if (selectedColumnItem.Equals(defaultItem))
+            {
+                return true;
+            }
+            if (((IEDIDVideoFormat)edid).VideoFormatToString.Equals(selectedColumnItem.Value))
+            {
+                return true;
+            }
+            return false;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+namespace Lanterex.ExtensibleFeatureFlags.Interfaces.Helper
+{
+    public interface IFeatureFlagUsageAttribute
+    {
+        Enum Feature { get; }
+        string Comments { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Lanterex.ExtensibleFeatureFlags.Interfaces
+{
+    public interface IFeatureProcessor
+    {
+        bool IsEnabled(Enum featureId);
+    }
+}

@@ -1,0 +1,82 @@
+/*
+ * Adds two operands for MathConverter, either of which may be a Thickness. Two thicknesses add
+ * side by side, and a thickness with a number adds the number to every side in either order.
+ * Anything else is converted to double and summed. The '+' operator shares precedence 1 with
+ * subtraction, which is below multiplication and division.
+ */
+namespace Lanterex.Windows.Controls.Sync.Converters
+{
+    using System;
+    using System.Windows;
+
+    /// <summary>
+    /// Math operation to evaluate two values added
+    /// </summary>
+    public class AddOperation : IMathOperation
+    {
+        #region Methods
+
+        #region Implementation of IMathOperation
+
+        /// <summary>
+        /// Evaluate the math expression between the two (or more) values
+        /// </summary>
+        /// <param name="first">First value</param>
+        /// <param name="second">Second value</param>
+        /// <returns>
+        /// The result of evaluating the math operation
+        /// </returns>
+        public object Evaluate(object first, object second)
+        {
+            // GetType throws NullReferenceException on a null operand before any conversion runs.
+            var firstType = first.GetType();
+            var secondType = second.GetType();
+            if (firstType == typeof(Thickness) && secondType == typeof(Thickness))
+            {
+                return AddThicknessToThickness((Thickness) first, (Thickness) second);
+            }
+
+            if (firstType == typeof(Thickness))
+            {
+                return AddThicknessToNumber((Thickness) first, Convert.ToDouble(second));
+            }
+
+            if (secondType == typeof(Thickness))
+            {
+                // Addition commutes, so a number on the left reuses the thickness-first helper.
+                // Example: 2 + Thickness(1,2,3,4) gives Thickness(3,4,5,6).
+                return AddThicknessToNumber((Thickness) second, Convert.ToDouble(first));
+            }
+
+            return Convert.ToDouble(first) + Convert.ToDouble(second);
+        }
+
+        private static Thickness AddThicknessToNumber(Thickness first, double second) =>
+            new Thickness(first.Left + second, first.Top + second, first.Right + second, first.Bottom + second);
+
+        private static Thickness AddThicknessToThickness(Thickness first, Thickness second) =>
+            new Thickness(first.Left + second.Left, first.Top + second.Top, first.Right + second.Right, first.Bottom + second.Bottom);
+
+        #endregion
+
+        #endregion
+
+        #region Properties
+
+        #region Implementation of IMathOperation
+
+        /// <summary>
+        /// The operator (e.g. *, /, +, -)
+        /// </summary>
+        public char Operator { get; } = '+';
+
+        /// <summary>
+        /// The precedence of the operator (lower value means higher precedence)
+        /// </summary>
+        public int Precedence { get; } = 1;
+
+        #endregion
+
+        #endregion
+    }
+}
