@@ -5,10 +5,10 @@ namespace RENRILIA.EDIDEditor.Model
     public class CEAAudioDataBlockBuilder : IEDIDContentDTOBuilder
     {
         private readonly IEDIDContentDTO _edidContentDTO;
-        private readonly ICEAAudioDataBlock[] _audioDataBlock;
+        private readonly Lanterex.EDIDLib.ICEAAudioDataBlock[] _audioDataBlock;
         private const int BLOCK_SIZE_3_BYTES = 3;
 
-        public CEAAudioDataBlockBuilder(IEDIDContentDTO edidContentDTO, ICEAAudioDataBlock[] audioDataBlock)
+        public CEAAudioDataBlockBuilder(IEDIDContentDTO edidContentDTO, Lanterex.EDIDLib.ICEAAudioDataBlock[] audioDataBlock)
         {
             _edidContentDTO = edidContentDTO;
             _audioDataBlock = audioDataBlock;
@@ -20,7 +20,7 @@ namespace RENRILIA.EDIDEditor.Model
             {
                 return _edidContentDTO;
             }
-            foreach (ICEAAudioDataBlock audioDataBlock2 in _audioDataBlock)
+            foreach (Lanterex.EDIDLib.ICEAAudioDataBlock audioDataBlock2 in _audioDataBlock)
             {
                 CEAAudioDataBlock item = new CEAAudioDataBlock
                 {
@@ -29,7 +29,7 @@ namespace RENRILIA.EDIDEditor.Model
                     PayloadLength = ((((((((((((((((audioDataBlock2.ShortAudioDescriptorsCode14.Length + audioDataBlock2.ShortAudioDescriptorsCode15.Length) + audioDataBlock2.ShortAudioDescriptorsCode15Ext4.Length) + audioDataBlock2.ShortAudioDescriptorsCode15Ext5.Length) + audioDataBlock2.ShortAudioDescriptorsCode15Ext6.Length) + audioDataBlock2.ShortAudioDescriptorsCode15Ext7.Length) + audioDataBlock2.ShortAudioDescriptorsCode15Ext8.Length) + audioDataBlock2.ShortAudioDescriptorsCode15Ext10.Length) + audioDataBlock2.ShortAudioDescriptorsCode15Ext11.Length) + audioDataBlock2.ShortAudioDescriptorsCode15Ext12.Length) + audioDataBlock2.ShortAudioDescriptorsCode15Ext13.Length) + audioDataBlock2.ShortAudioDescriptorsCode2To8.Length) + audioDataBlock2.ShortAudioDescriptorsCode10.Length) + audioDataBlock2.ShortAudioDescriptorsCode11.Length) + audioDataBlock2.ShortAudioDescriptorsCode12.Length) + audioDataBlock2.ShortAudioDescriptorsCode9And13.Length) + audioDataBlock2.ShortAudioDescriptorsLPCM.Length) * 3
                 };
                 item.ShortAudioDescriptors.Clear();
-                foreach (ICEAShortAudioDescriptorLPCM audioDescriptorLPCM in audioDataBlock2.ShortAudioDescriptorsLPCM)
+                foreach (Lanterex.EDIDLib.ICEAShortAudioDescriptorLPCM audioDescriptorLPCM in audioDataBlock2.ShortAudioDescriptorsLPCM)
                 {
                     CEAShortAudioDescriptorLPCM value = new CEAShortAudioDescriptorLPCM(audioDescriptorLPCM)
                     {
@@ -51,7 +51,7 @@ namespace RENRILIA.EDIDEditor.Model
                     };
                     item.ShortAudioDescriptors.Add(audioDescriptor.BeginAddress, value2);
                 }
-                foreach (ICEAShortAudioDescriptor10 audioDescriptor2 in audioDataBlock2.ShortAudioDescriptorsCode10)
+                foreach (Lanterex.EDIDLib.ICEAShortAudioDescriptor10 audioDescriptor2 in audioDataBlock2.ShortAudioDescriptorsCode10)
                 {
                     CEAShortAudioDescriptor10 value3 = new CEAShortAudioDescriptor10(audioDescriptor2)
                     {
@@ -62,7 +62,7 @@ namespace RENRILIA.EDIDEditor.Model
                     };
                     item.ShortAudioDescriptors.Add(audioDescriptor2.BeginAddress, value3);
                 }
-                foreach (ICEAShortAudioDescriptor11 audioDescriptor3 in audioDataBlock2.ShortAudioDescriptorsCode11)
+                foreach (Lanterex.EDIDLib.ICEAShortAudioDescriptor11 audioDescriptor3 in audioDataBlock2.ShortAudioDescriptorsCode11)
                 {
                     CEAShortAudioDescriptor11 value4 = new CEAShortAudioDescriptor11(audioDescriptor3)
                     {
@@ -73,7 +73,7 @@ namespace RENRILIA.EDIDEditor.Model
                     };
                     item.ShortAudioDescriptors.Add(audioDescriptor3.BeginAddress, value4);
                 }
-                foreach (ICEAShortAudioDescriptor12 audioDescriptor4 in audioDataBlock2.ShortAudioDescriptorsCode12)
+                foreach (Lanterex.EDIDLib.ICEAShortAudioDescriptor12 audioDescriptor4 in audioDataBlock2.ShortAudioDescriptorsCode12)
                 {
                     CEAShortAudioDescriptor12 value5 = new CEAShortAudioDescriptor12(audioDescriptor4)
                     {
@@ -94,7 +94,7 @@ namespace RENRILIA.EDIDEditor.Model
                     };
                     item.ShortAudioDescriptors.Add(audioDescriptor5.BeginAddress, value6);
                 }
-                foreach (ICEAShortAudioDescriptor14 audioDescriptor6 in audioDataBlock2.ShortAudioDescriptorsCode14)
+                foreach (Lanterex.EDIDLib.ICEAShortAudioDescriptor14 audioDescriptor6 in audioDataBlock2.ShortAudioDescriptorsCode14)
                 {
                     CEAShortAudioDescriptor14 value7 = new CEAShortAudioDescriptor14(audioDescriptor6)
                     {
@@ -105,7 +105,7 @@ namespace RENRILIA.EDIDEditor.Model
                     };
                     item.ShortAudioDescriptors.Add(audioDescriptor6.BeginAddress, value7);
                 }
-                foreach (ICEAShortAudioDescriptor15 audioDescriptor7 in audioDataBlock2.ShortAudioDescriptorsCode15)
+                foreach (Lanterex.EDIDLib.ICEAShortAudioDescriptor15 audioDescriptor7 in audioDataBlock2.ShortAudioDescriptorsCode15)
                 {
                     CEAShortAudioDescriptor15 value8 = new CEAShortAudioDescriptor15(audioDescriptor7)
                     {
@@ -115,7 +115,7 @@ namespace RENRILIA.EDIDEditor.Model
                     };
                     item.ShortAudioDescriptors.Add(audioDescriptor7.BeginAddress, value8);
                 }
-                foreach (ICEAShortAudioDescriptor15Cxt4 audioDescriptor8 in audioDataBlock2.ShortAudioDescriptorsCode15Ext4)
+                foreach (Lanterex.EDIDLib.ICEAShortAudioDescriptor15Cxt4 audioDescriptor8 in audioDataBlock2.ShortAudioDescriptorsCode15Ext4)
                 {
                     CEAShortAudioDescriptor15Cxt4 value9 = new CEAShortAudioDescriptor15Cxt4(audioDescriptor8)
                     {
@@ -127,7 +127,7 @@ namespace RENRILIA.EDIDEditor.Model
                     };
                     item.ShortAudioDescriptors.Add(audioDescriptor8.BeginAddress, value9);
                 }
-                foreach (ICEAShortAudioDescriptor15Cxt5 audioDescriptor9 in audioDataBlock2.ShortAudioDescriptorsCode15Ext5)
+                foreach (Lanterex.EDIDLib.ICEAShortAudioDescriptor15Cxt5 audioDescriptor9 in audioDataBlock2.ShortAudioDescriptorsCode15Ext5)
                 {
                     CEAShortAudioDescriptor15Cxt5 value10 = new CEAShortAudioDescriptor15Cxt5(audioDescriptor9)
                     {
@@ -139,7 +139,7 @@ namespace RENRILIA.EDIDEditor.Model
                     };
                     item.ShortAudioDescriptors.Add(audioDescriptor9.BeginAddress, value10);
                 }
-                foreach (ICEAShortAudioDescriptor15Cxt6 audioDescriptor10 in audioDataBlock2.ShortAudioDescriptorsCode15Ext6)
+                foreach (Lanterex.EDIDLib.ICEAShortAudioDescriptor15Cxt6 audioDescriptor10 in audioDataBlock2.ShortAudioDescriptorsCode15Ext6)
                 {
                     CEAShortAudioDescriptor15Cxt6 value11 = new CEAShortAudioDescriptor15Cxt6(audioDescriptor10)
                     {
@@ -151,7 +151,7 @@ namespace RENRILIA.EDIDEditor.Model
                     };
                     item.ShortAudioDescriptors.Add(audioDescriptor10.BeginAddress, value11);
                 }
-                foreach (ICEAShortAudioDescriptor15Cxt7 audioDescriptor11 in audioDataBlock2.ShortAudioDescriptorsCode15Ext7)
+                foreach (Lanterex.EDIDLib.ICEAShortAudioDescriptor15Cxt7 audioDescriptor11 in audioDataBlock2.ShortAudioDescriptorsCode15Ext7)
                 {
                     CEAShortAudioDescriptor15Cxt7 value12 = new CEAShortAudioDescriptor15Cxt7(audioDescriptor11)
                     {
@@ -161,7 +161,7 @@ namespace RENRILIA.EDIDEditor.Model
                     };
                     item.ShortAudioDescriptors.Add(audioDescriptor11.BeginAddress, value12);
                 }
-                foreach (ICEAShortAudioDescriptor15Cxt8 audioDescriptor12 in audioDataBlock2.ShortAudioDescriptorsCode15Ext8)
+                foreach (Lanterex.EDIDLib.ICEAShortAudioDescriptor15Cxt8 audioDescriptor12 in audioDataBlock2.ShortAudioDescriptorsCode15Ext8)
                 {
                     CEAShortAudioDescriptor15Cxt8 value13 = new CEAShortAudioDescriptor15Cxt8(audioDescriptor12)
                     {
@@ -174,7 +174,7 @@ namespace RENRILIA.EDIDEditor.Model
                     };
                     item.ShortAudioDescriptors.Add(audioDescriptor12.BeginAddress, value13);
                 }
-                foreach (ICEAShortAudioDescriptor15Cxt10 audioDescriptor13 in audioDataBlock2.ShortAudioDescriptorsCode15Ext10)
+                foreach (Lanterex.EDIDLib.ICEAShortAudioDescriptor15Cxt10 audioDescriptor13 in audioDataBlock2.ShortAudioDescriptorsCode15Ext10)
                 {
                     CEAShortAudioDescriptor15Cxt10 value14 = new CEAShortAudioDescriptor15Cxt10(audioDescriptor13)
                     {
@@ -187,7 +187,7 @@ namespace RENRILIA.EDIDEditor.Model
                     };
                     item.ShortAudioDescriptors.Add(audioDescriptor13.BeginAddress, value14);
                 }
-                foreach (ICEAShortAudioDescriptor15Cxt11 audioDescriptor14 in audioDataBlock2.ShortAudioDescriptorsCode15Ext11)
+                foreach (Lanterex.EDIDLib.ICEAShortAudioDescriptor15Cxt11 audioDescriptor14 in audioDataBlock2.ShortAudioDescriptorsCode15Ext11)
                 {
                     CEAShortAudioDescriptor15Cxt11 value15 = new CEAShortAudioDescriptor15Cxt11(audioDescriptor14)
                     {
@@ -197,7 +197,7 @@ namespace RENRILIA.EDIDEditor.Model
                     };
                     item.ShortAudioDescriptors.Add(audioDescriptor14.BeginAddress, value15);
                 }
-                foreach (ICEAShortAudioDescriptor15Cxt12 audioDescriptor15 in audioDataBlock2.ShortAudioDescriptorsCode15Ext12)
+                foreach (Lanterex.EDIDLib.ICEAShortAudioDescriptor15Cxt12 audioDescriptor15 in audioDataBlock2.ShortAudioDescriptorsCode15Ext12)
                 {
                     CEAShortAudioDescriptor15Cxt12 value16 = new CEAShortAudioDescriptor15Cxt12(audioDescriptor15)
                     {
@@ -207,7 +207,7 @@ namespace RENRILIA.EDIDEditor.Model
                     };
                     item.ShortAudioDescriptors.Add(audioDescriptor15.BeginAddress, value16);
                 }
-                foreach (ICEAShortAudioDescriptor15Cxt13 audioDescriptor16 in audioDataBlock2.ShortAudioDescriptorsCode15Ext13)
+                foreach (Lanterex.EDIDLib.ICEAShortAudioDescriptor15Cxt13 audioDescriptor16 in audioDataBlock2.ShortAudioDescriptorsCode15Ext13)
                 {
                     CEAShortAudioDescriptor15Cxt13 value17 = new CEAShortAudioDescriptor15Cxt13(audioDescriptor16)
                     {

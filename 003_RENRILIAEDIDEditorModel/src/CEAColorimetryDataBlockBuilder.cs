@@ -5,9 +5,9 @@ namespace RENRILIA.EDIDEditor.Model
     public class CEAColorimetryDataBlockBuilder : IEDIDContentDTOBuilder
     {
         private readonly IEDIDContentDTO _edidContentDTO;
-        private readonly ICEAColorimetryDataBlock[] _colorimetryDataBlock;
+        private readonly Lanterex.EDIDLib.ICEAColorimetryDataBlock[] _colorimetryDataBlock;
 
-        public CEAColorimetryDataBlockBuilder(IEDIDContentDTO edidContentDTO, ICEAColorimetryDataBlock[] colorimetryDataBlock)
+        public CEAColorimetryDataBlockBuilder(IEDIDContentDTO edidContentDTO, Lanterex.EDIDLib.ICEAColorimetryDataBlock[] colorimetryDataBlock)
         {
             _edidContentDTO = edidContentDTO;
             _colorimetryDataBlock = colorimetryDataBlock;
@@ -19,7 +19,7 @@ namespace RENRILIA.EDIDEditor.Model
             {
                 return _edidContentDTO;
             }
-            foreach (ICEAColorimetryDataBlock colorimetryDataBlock in _colorimetryDataBlock)
+            foreach (Lanterex.EDIDLib.ICEAColorimetryDataBlock colorimetryDataBlock in _colorimetryDataBlock)
             {
                 CEAColorimetryDataBlock item = new CEAColorimetryDataBlock(colorimetryDataBlock)
                 {

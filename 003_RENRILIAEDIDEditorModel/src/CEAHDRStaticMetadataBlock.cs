@@ -37,7 +37,7 @@ namespace RENRILIA.EDIDEditor.Model
         {
             switch (metadataDescriptor)
             {
-                case MetadataDescriptor.Static_Type1:
+                case MetadataDescriptor.Type1:
                     return _hdrMetadataBlock.SM0.Equals(IsSupported.eIsSupported) ? Supported.Yes : Supported.No;
                 default:
                     return Supported.No;

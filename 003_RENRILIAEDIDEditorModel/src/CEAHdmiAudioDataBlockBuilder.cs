@@ -51,7 +51,7 @@ namespace RENRILIA.EDIDEditor.Model
         //ShortAudioDescriptors
         foreach (var shortAudioDescriptor in hdmiAudioDataBlock.ShortAudioDescriptors)
         {
-          var descriptorLPCM = shortAudioDescriptor as ICEAShortAudioDescriptorLPCM;
+          var descriptorLPCM = shortAudioDescriptor as Lanterex.EDIDLib.ICEAShortAudioDescriptorLPCM;
           if (descriptorLPCM != null && descriptorLPCM.AudioFormat == Lanterex.EDIDLib.DescriptorAudioFormatCode.LPCM)
           {
             var lpcm = new CEAShortAudioDescriptorLPCM(descriptorLPCM);

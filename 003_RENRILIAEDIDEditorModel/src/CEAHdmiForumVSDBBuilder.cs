@@ -58,7 +58,7 @@ namespace RENRILIA.EDIDEditor.Model
         block.DC30Bit420 = hdmiForumVSDB.DC30Bit420 == Lanterex.EDIDLib.DC30Bit420.Unsupported ? Supported.No : Supported.Yes;
         block.DC36Bit420 = hdmiForumVSDB.DC36Bit420 == Lanterex.EDIDLib.DC36Bit420.Unsupported ? Supported.No : Supported.Yes;
         block.DC48Bit420 = hdmiForumVSDB.DC48Bit420 == Lanterex.EDIDLib.DC48Bit420.Unsupported ? Supported.No : Supported.Yes;
-        block.FixedLinkRate = hdmiForumVSDB.Max_FRL_Rate;
+        block.FixedLinkRate = (Max_FRL_Rate)hdmiForumVSDB.Max_FRL_Rate;
         block.MDelta = hdmiForumVSDB.MDelta == Lanterex.EDIDLib.MDelta.Unsupported ? Supported.No : Supported.Yes;
         block.CinemaVRR = hdmiForumVSDB.CinemaVRR == Lanterex.EDIDLib.CinemaVRR.Unsupported ? Supported.No : Supported.Yes;
         block.CNMVRR = hdmiForumVSDB.CNMVRR == Lanterex.EDIDLib.CNMVRR.Unsupported ? Supported.No : Supported.Yes;
@@ -72,8 +72,8 @@ namespace RENRILIA.EDIDEditor.Model
         block.DSC16Bpc = hdmiForumVSDB.DSC16Bpc == Lanterex.EDIDLib.DSC16Bpc.Unsupported ? Supported.No : Supported.Yes;
         block.DSC12Bpc = hdmiForumVSDB.DSC12Bpc == Lanterex.EDIDLib.DSC12Bpc.Unsupported ? Supported.No : Supported.Yes;
         block.DSC10Bpc = hdmiForumVSDB.DSCAllBpp == Lanterex.EDIDLib.DSCAllBpp.Unsupported ? Supported.No : Supported.Yes;
-        block.DSC_Max_FRL_Rate = hdmiForumVSDB.DSC_Max_FRL_Rate;
-        block.DSCMaxSlices = hdmiForumVSDB.DSCMaxSlices;
+        block.DSC_Max_FRL_Rate = (DSC_Max_FRL_Rate)hdmiForumVSDB.DSC_Max_FRL_Rate;
+        block.DSCMaxSlices = (DSC_Max_Slices)hdmiForumVSDB.DSCMaxSlices;
         block.DSCTotalChunkBytes = hdmiForumVSDB.DSCTotalChunkBytes;
 
         _edidContentDTO.CEABlock.DataBlocks.Add(block);

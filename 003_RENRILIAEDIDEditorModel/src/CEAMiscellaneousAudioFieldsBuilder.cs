@@ -4,11 +4,11 @@ namespace RENRILIA.EDIDEditor.Model
 
     public class CEAMiscellaneousAudioFieldsBuilder : IEDIDContentDTOBuilder
     {
-        private readonly ICEAMiscellaneousAudioFields[] _miscellaneousAudioFields;
+        private readonly Lanterex.EDIDLib.ICEAMiscellaneousAudioFields[] _miscellaneousAudioFields;
 
         private readonly IEDIDContentDTO _edidContentDTO;
 
-        public CEAMiscellaneousAudioFieldsBuilder(IEDIDContentDTO edidContentDTO, ICEAMiscellaneousAudioFields[] miscellaneousAudioFields)
+        public CEAMiscellaneousAudioFieldsBuilder(IEDIDContentDTO edidContentDTO, Lanterex.EDIDLib.ICEAMiscellaneousAudioFields[] miscellaneousAudioFields)
         {
             _edidContentDTO = edidContentDTO;
             _miscellaneousAudioFields = miscellaneousAudioFields;

@@ -4,9 +4,9 @@ namespace RENRILIA.EDIDEditor.Model
 {
     public class CEASpeakerAllocationDataBlockBuilder : IEDIDContentDTOBuilder
     {
-        private readonly ICEASpeakerAllocationDataBlock[] _speakerAllocationDataBlock;
+        private readonly Lanterex.EDIDLib.ICEASpeakerAllocationDataBlock[] _speakerAllocationDataBlock;
         private readonly IEDIDContentDTO _edidContentDTO;
-        public CEASpeakerAllocationDataBlockBuilder(IEDIDContentDTO edidContentDTO, ICEASpeakerAllocationDataBlock[] speakerAllocationDataBlock)
+        public CEASpeakerAllocationDataBlockBuilder(IEDIDContentDTO edidContentDTO, Lanterex.EDIDLib.ICEASpeakerAllocationDataBlock[] speakerAllocationDataBlock)
         {
             _edidContentDTO = edidContentDTO;
             _speakerAllocationDataBlock = speakerAllocationDataBlock;

@@ -28,7 +28,7 @@ namespace RENRILIA.EDIDEditor.Model
                 cea.ExtendedTag = (int)vendor.ExtendedTagCode;
                 cea.IEEERegID = vendor.EEERegID24Bit;
                 cea.PayloadLength = vendor.PayloadLength;
-                cea.Payload.AddRange(vendor.VendorSpecificPayload);
+                foreach (var value in vendor.VendorSpecificPayload) cea.Payload.Add(value);
                 _edidContentDTO.CEABlock.DataBlocks.Add(cea);
             }
 

@@ -4,9 +4,9 @@ namespace RENRILIA.EDIDEditor.Model
 {
     public class CEAVesaDeviceDisplayDataBlockBuilder : IEDIDContentDTOBuilder
     {
-        private readonly ICEAVesaDeviceDisplayDataBlock[] _vesaDeviceDisplayDataBlock;
+        private readonly Lanterex.EDIDLib.ICEAVesaDeviceDisplayDataBlock[] _vesaDeviceDisplayDataBlock;
         private readonly IEDIDContentDTO _edidContentDTO;
-        public CEAVesaDeviceDisplayDataBlockBuilder(IEDIDContentDTO edidContentDTO, ICEAVesaDeviceDisplayDataBlock[] vesaDeviceDisplayDataBlock)
+        public CEAVesaDeviceDisplayDataBlockBuilder(IEDIDContentDTO edidContentDTO, Lanterex.EDIDLib.ICEAVesaDeviceDisplayDataBlock[] vesaDeviceDisplayDataBlock)
         {
             _edidContentDTO = edidContentDTO;
             _vesaDeviceDisplayDataBlock = vesaDeviceDisplayDataBlock;

@@ -4,9 +4,9 @@ namespace RENRILIA.EDIDEditor.Model
 
     public class CEAVesaVideoTimingBlockExtensionBuilder : IEDIDContentDTOBuilder
     {
-        private readonly ICEAVesaVideoTimingBlockExtension[] _vesaVideoTimingBlockExtension;
+        private readonly Lanterex.EDIDLib.ICEAVesaVideoTimingBlockExtension[] _vesaVideoTimingBlockExtension;
         private readonly IEDIDContentDTO _edidContentDTO;
-        public CEAVesaVideoTimingBlockExtensionBuilder(IEDIDContentDTO edidContentDTO, ICEAVesaVideoTimingBlockExtension[] vesaVideoTimingBlockExtension)
+        public CEAVesaVideoTimingBlockExtensionBuilder(IEDIDContentDTO edidContentDTO, Lanterex.EDIDLib.ICEAVesaVideoTimingBlockExtension[] vesaVideoTimingBlockExtension)
         {
             _edidContentDTO = edidContentDTO;
             _vesaVideoTimingBlockExtension = vesaVideoTimingBlockExtension;

@@ -4,10 +4,10 @@ namespace RENRILIA.EDIDEditor.Model
 
     public class CEAVideoCapabilityDataBlockBuilder : IEDIDContentDTOBuilder
     {
-        private readonly ICEAVideoCapabilityDataBlock[] _videoCapabilityDataBlock;
+        private readonly Lanterex.EDIDLib.ICEAVideoCapabilityDataBlock[] _videoCapabilityDataBlock;
         private readonly IEDIDContentDTO _edidContentDTO;
 
-        public CEAVideoCapabilityDataBlockBuilder(IEDIDContentDTO edidContentDTO, ICEAVideoCapabilityDataBlock[] videoCapabilityDataBlock)
+        public CEAVideoCapabilityDataBlockBuilder(IEDIDContentDTO edidContentDTO, Lanterex.EDIDLib.ICEAVideoCapabilityDataBlock[] videoCapabilityDataBlock)
         {
             _edidContentDTO = edidContentDTO;
             _videoCapabilityDataBlock = videoCapabilityDataBlock;

@@ -4,10 +4,10 @@ namespace RENRILIA.EDIDEditor.Model
 {
     public class CEAVsdbBuilder : IEDIDContentDTOBuilder
     {
-        private readonly ICEAVendorSpecificDataBlock[] _vsdb;
+        private readonly Lanterex.EDIDLib.ICEAVendorSpecificDataBlock[] _vsdb;
         private readonly IEDIDContentDTO _edidContentDTO;
 
-        public CEAVsdbBuilder(IEDIDContentDTO edidContentDTO, ICEAVendorSpecificDataBlock[] vsdb)
+        public CEAVsdbBuilder(IEDIDContentDTO edidContentDTO, Lanterex.EDIDLib.ICEAVendorSpecificDataBlock[] vsdb)
         {
             _edidContentDTO = edidContentDTO;
             _vsdb = vsdb;

@@ -6,10 +6,10 @@ namespace RENRILIA.EDIDEditor.Model
 {
     public class CEAYCbCr420CapabilityMapBuilder : IEDIDContentDTOBuilder
     {
-        private readonly ICEAYCbCr420CapabilityMapDataBlock[] _yCbCr420CapabilityMapDataBlock;
+        private readonly Lanterex.EDIDLib.ICEAYCbCr420CapabilityMapDataBlock[] _yCbCr420CapabilityMapDataBlock;
         private readonly IEDIDContentDTO _edidContentDTO;
 
-        public CEAYCbCr420CapabilityMapBuilder(IEDIDContentDTO edidContentDTO, ICEAYCbCr420CapabilityMapDataBlock[] yCbCr420CapabilityMapDataBlock)
+        public CEAYCbCr420CapabilityMapBuilder(IEDIDContentDTO edidContentDTO, Lanterex.EDIDLib.ICEAYCbCr420CapabilityMapDataBlock[] yCbCr420CapabilityMapDataBlock)
         {
             _edidContentDTO = edidContentDTO;
             _yCbCr420CapabilityMapDataBlock = yCbCr420CapabilityMapDataBlock;

@@ -98,8 +98,8 @@ namespace RENRILIA.EDIDEditor.Model
 
     private static void AddDictionaryValues(IDictionary<Orientation, Polarity> dictionary, HorizontalPolarity horizontalPolarity, VerticalPolarity verticalPolarity)
     {
-      dictionary.Add(Orientation.Horizontal, horizontalPolarity.Equals(HorizontalPolarity.PositiveHigh)? Polarity.PositiveHigh : Polarity.PositiveLow);
-      dictionary.Add(Orientation.Vertical, verticalPolarity.Equals(VerticalPolarity.PositiveHigh) ? Polarity.PositiveHigh : Polarity.PositiveLow);
+      dictionary.Add(Orientation.Horizontal, horizontalPolarity.Equals(HorizontalPolarity.PositiveHigh)? Polarity.Positive : Polarity.Negative);
+      dictionary.Add(Orientation.Vertical, verticalPolarity.Equals(VerticalPolarity.PositiveHigh) ? Polarity.Positive : Polarity.Negative);
     }
 
     private static StereoMode GetMappedStereoMode(Lanterex.EDIDLib.StereoMode stereoMode)

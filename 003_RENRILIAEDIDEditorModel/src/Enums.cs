@@ -163,13 +163,6 @@ namespace RENRILIA.EDIDEditor.Model
         YCbCr420
     }
 
-    public enum Speaker
-    {
-        [Description("Yes")]
-        Yes = 0b10000000,
-        [Description("No")]
-        No = 0b00000000
-    }
 
     public enum Display
     {
@@ -179,13 +172,6 @@ namespace RENRILIA.EDIDEditor.Model
         No = 0b00000000
     }
 
-    public enum SLD
-    {
-        [Description("Yes")]
-        Yes = 0b00100000,
-        [Description("No")]
-        No = 0b00000000
-    }
 
     public enum FL_FR
     {
@@ -195,13 +181,6 @@ namespace RENRILIA.EDIDEditor.Model
         No = 0b00000000
     }
 
-    public enum LFE1
-    {
-        [Description("Yes")]
-        Yes = 0b00000010,
-        [Description("No")]
-        No = 0b00000000
-    }
 
     public enum FC
     {
@@ -236,13 +215,6 @@ namespace RENRILIA.EDIDEditor.Model
         No = 0b00000000
     }
 
-    public enum RLC_RRC
-    {
-        [Description("Yes")]
-        Yes = 0b01000000,
-        [Description("No")]
-        No = 0b00000000
-    }
 
     public enum FLW_FRW
     {
@@ -252,77 +224,14 @@ namespace RENRILIA.EDIDEditor.Model
         No = 0b00000000
     }
 
-    public enum TpFL_TpFR
-    {
-        [Description("Yes")]
-        Yes = 0b00000001,
-        [Description("No")]
-        No = 0b00000000
-    }
 
-    public enum TpC
-    {
-        [Description("Yes")]
-        Yes = 0b00000010,
-        [Description("No")]
-        No = 0b00000000
-    }
 
-    public enum TpFC
-    {
-        [Description("Yes")]
-        Yes = 0b00000100,
-        [Description("No")]
-        No = 0b00000000
-    }
 
-    public enum LS_RS
-    {
-        [Description("Yes")]
-        Yes = 0b00100000,
-        [Description("No")]
-        No = 0b00000000
-    }
 
-    public enum LFE2
-    {
-        [Description("Yes")]
-        Yes = 0b01000000,
-        [Description("No")]
-        No = 0b00000000
-    }
 
-    public enum TpBC
-    {
-        [Description("Yes")]
-        Yes = 0b10000000,
-        [Description("No")]
-        No = 0b00000000
-    }
 
-    public enum SiL_SiR
-    {
-        [Description("Yes")]
-        Yes = 0b00000001,
-        [Description("No")]
-        No = 0b00000000
-    }
 
-    public enum TpSiL_TpSiR
-    {
-        [Description("Yes")]
-        Yes = 0b00000010,
-        [Description("No")]
-        No = 0b00000000
-    }
 
-    public enum TpBL_TpBR
-    {
-        [Description("Yes")]
-        Yes = 0b00000100,
-        [Description("No")]
-        No = 0b00000000
-    }
 
     public enum BtFC
     {
@@ -340,11 +249,4 @@ namespace RENRILIA.EDIDEditor.Model
         No = 0b00000000
     }
 
-    public enum TpLS_TpRS
-    {
-        [Description("Yes")]
-        Yes = 0b00001000,
-        [Description("No")]
-        No = 0b00000000
-    }
 }

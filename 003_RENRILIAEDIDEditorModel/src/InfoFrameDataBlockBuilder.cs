@@ -32,7 +32,7 @@ namespace RENRILIA.EDIDEditor.Model
                 foreach (var shortInfoFrame in dataBlock.ShortInfoFrameDescriptors)
                 {
                     var sIF = new ShortInfoFrameDescriptor();
-                    sIF.FrameType = shortInfoFrame.FrameType;
+                    sIF.FrameType = (InfoFrameType)shortInfoFrame.FrameType;
                     sIF.PayloadLength = shortInfoFrame.PayloadLength;
                     if (sIF.FrameType == InfoFrameType.VendorSpecific)
                     {

@@ -10,7 +10,7 @@ namespace RENRILIA.EDIDEditor.Model {
         }
 
         public string Interpret() {
-            IEDIDDisplayFeatures edidDisplayFeature = _edidVesaSegments.EDIDDisplayAnalogFeatures ?? _edidVesaSegments.EDIDDisplayDigitalFeatures;
+            IEDIDDisplayFeatures edidDisplayFeature = (IEDIDDisplayFeatures)_edidVesaSegments.EDIDDisplayAnalogFeatures ?? _edidVesaSegments.EDIDDisplayDigitalFeatures;
 
             var result = new StringBuilder();
 

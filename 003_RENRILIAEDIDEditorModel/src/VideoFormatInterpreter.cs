@@ -99,7 +99,7 @@ namespace RENRILIA.EDIDEditor.Model
                 var hdmiforumVsdb = dataBlock as ICEAHDMIForumVendorSpecificDataBlock;
                 if (hdmiforumVsdb != null)
                 {
-                    if (hdmiforumVsdb.FixedLinkRate != FixedLinkRate.NoFixedRateLinkSupport)
+                    if (hdmiforumVsdb.FixedLinkRate != Max_FRL_Rate.No_Fixed_Rate_Link)
                     {
                         isSupported = true;
                     }

@@ -165,8 +165,8 @@ namespace Lanterex.EDIDLib
         IndependentView IndependentView => (IndependentView)(this.B(6) >> 2 & 1);
         DualView DualView => (DualView)(this.B(6) >> 1 & 1);
         OSDDisparity3D OSDDisparity3D => (OSDDisparity3D)(this.B(6) & 1);
-        /// <summary>Max_FRL_Rate code (byte 7 bits 7-4).</summary>
-        int Max_FRL_Rate => this.B(7) >> 4;
+        /// <summary>Max_FRL_Rate in place (byte 7 bits 7-4, the low bits cleared).</summary>
+        int Max_FRL_Rate => this.B(7) & 0xF0;
         DC48Bit420 DC48Bit420 => (DC48Bit420)(this.B(7) >> 2 & 1);
         DC36Bit420 DC36Bit420 => (DC36Bit420)(this.B(7) >> 1 & 1);
         DC30Bit420 DC30Bit420 => (DC30Bit420)(this.B(7) & 1);
@@ -182,8 +182,8 @@ namespace Lanterex.EDIDLib
         DSCAllBpp DSCAllBpp => (DSCAllBpp)(this.B(11) >> 3 & 1);
         DSC16Bpc DSC16Bpc => (DSC16Bpc)(this.B(11) >> 2 & 1);
         DSC12Bpc DSC12Bpc => (DSC12Bpc)(this.B(11) >> 1 & 1);
-        /// <summary>DSC_Max_FRL_Rate code (byte 12 bits 7-4).</summary>
-        int DSC_Max_FRL_Rate => this.B(12) >> 4;
+        /// <summary>DSC_Max_FRL_Rate in place (byte 12 bits 7-4, the low bits cleared).</summary>
+        int DSC_Max_FRL_Rate => this.B(12) & 0xF0;
         /// <summary>DSC_MaxSlices code (byte 12 bits 3-0).</summary>
         int DSCMaxSlices => this.B(12) & 0xF;
         /// <summary>DSC_TotalChunkKBytes (byte 13 bits 5-0).</summary>
