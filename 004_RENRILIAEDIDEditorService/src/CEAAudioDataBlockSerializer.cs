@@ -236,11 +236,11 @@ namespace RENRILIA.EDIDEditor.Service
 
 		private void SerializeAudioDescriptor10(ICEAShortAudioDescriptor10 sad10)
 		{
-			if (sad10.DolbyAtmos_Supported == Supported.Supported)
+			if (sad10.DolbyAtmos_Supported == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
 			}
-			if (sad10.ACMOD28_Supported == Supported.Supported)
+			if (sad10.ACMOD28_Supported == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
 			}
@@ -248,11 +248,11 @@ namespace RENRILIA.EDIDEditor.Service
 
 		private void SerializeAudioDescriptor11(ICEAShortAudioDescriptor11 sad11)
 		{
-			if (sad11.DTS_HD_Master_Audio == Supported.Supported)
+			if (sad11.DTS_HD_Master_Audio == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
 			}
-			if (sad11.DTS_X == Supported.Supported)
+			if (sad11.DTS_X == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
 			}
@@ -260,11 +260,11 @@ namespace RENRILIA.EDIDEditor.Service
 
 		private void SerializeAudioDescriptor12(ICEAShortAudioDescriptor12 sad12)
 		{
-			if (sad12.DolbyAtmos_Supported == Supported.Supported)
+			if (sad12.DolbyAtmos_Supported == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
 			}
-			if (sad12.EMDFHashCalculation_Optional == Optional.Optional)
+			if (sad12.EMDFHashCalculation_Optional == Optional.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
 			}
@@ -298,11 +298,11 @@ namespace RENRILIA.EDIDEditor.Service
 
 		private void SerializeAudioDescriptor15Cxt4(ICEAShortAudioDescriptor15Cxt4 sad15cxt4)
 		{
-			if (sad15cxt4.Is1024SamplesSupported == Supported.Supported)
+			if (sad15cxt4.Is1024SamplesSupported == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
 			}
-			if (sad15cxt4.Is960SamplesSupported == Supported.Supported)
+			if (sad15cxt4.Is960SamplesSupported == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
 			}
@@ -310,11 +310,11 @@ namespace RENRILIA.EDIDEditor.Service
 
 		private void SerializeAudioDescriptor15Cxt5(ICEAShortAudioDescriptor15Cxt5 sad15cxt5)
 		{
-			if (sad15cxt5.Is1024SamplesSupported == Supported.Supported)
+			if (sad15cxt5.Is1024SamplesSupported == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
 			}
-			if (sad15cxt5.Is960SamplesSupported == Supported.Supported)
+			if (sad15cxt5.Is960SamplesSupported == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
 			}
@@ -322,11 +322,11 @@ namespace RENRILIA.EDIDEditor.Service
 
 		private void SerializeAudioDescriptor15Cxt6(ICEAShortAudioDescriptor15Cxt6 sad15cxt6)
 		{
-			if (sad15cxt6.Is1024SamplesSupported == Supported.Supported)
+			if (sad15cxt6.Is1024SamplesSupported == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
 			}
-			if (sad15cxt6.Is960SamplesSupported == Supported.Supported)
+			if (sad15cxt6.Is960SamplesSupported == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
 			}
@@ -334,15 +334,15 @@ namespace RENRILIA.EDIDEditor.Service
 
 		private void SerializeAudioDescriptor15Cxt8(ICEAShortAudioDescriptor15Cxt8 sad15cxt8)
 		{
-			if (sad15cxt8.IsMPSSupported == Supported.Supported)
+			if (sad15cxt8.IsMPSSupported == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
 			}
-			if (sad15cxt8.Is1024SamplesSupported == Supported.Supported)
+			if (sad15cxt8.Is1024SamplesSupported == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
 			}
-			if (sad15cxt8.Is960SamplesSupported == Supported.Supported)
+			if (sad15cxt8.Is960SamplesSupported == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
 			}
@@ -350,15 +350,15 @@ namespace RENRILIA.EDIDEditor.Service
 
 		private void SerializeAudioDescriptor15Cxt10(ICEAShortAudioDescriptor15Cxt10 sad15cxt10)
 		{
-			if (sad15cxt10.IsMPSSupported == Supported.Supported)
+			if (sad15cxt10.IsMPSSupported == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
 			}
-			if (sad15cxt10.Is1024SamplesSupported == Supported.Supported)
+			if (sad15cxt10.Is1024SamplesSupported == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
 			}
-			if (sad15cxt10.Is960SamplesSupported == Supported.Supported)
+			if (sad15cxt10.Is960SamplesSupported == Supported.Yes)
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
 			}

@@ -43,17 +43,17 @@ namespace RENRILIA.EDIDEditor.Service
 
 		private void SerializeColorimetryData()
 		{
-			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.XvYCC601))
+			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.xvYCC601))
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
 			}
 
-			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.XvYCC709))
+			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.xvYCC709))
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
 			}
 
-			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.SYCC601))
+			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.sYCC601))
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
 			}
@@ -73,12 +73,12 @@ namespace RENRILIA.EDIDEditor.Service
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 5);
 			}
 
-			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.BT2020YcCbCr))
+			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.BT2020YCC))
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 6);
 			}
 
-			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.BT2020cYcCbCr))
+			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.BT2020cYCC))
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 7);
 			}
@@ -88,22 +88,22 @@ namespace RENRILIA.EDIDEditor.Service
 
 		private void SerializeMetadataProfile()
 		{
-			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.DCI_P3))
+			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.MD0))
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
 			}
 
-			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.Profile0))
+			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.MD1))
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
 			}
 
-			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.Profile1))
+			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.MD2))
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
 			}
 
-			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.Profile2))
+			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.MD3))
 			{
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 3);
 			}

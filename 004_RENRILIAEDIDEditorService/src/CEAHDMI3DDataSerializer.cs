@@ -4,6 +4,7 @@ using System.Linq;
 using Structure3D = RENRILIA.EDIDEditor.Model.Structure3D;
 using Lanterex.EDIDLib;
 using Structure3DLib = Lanterex.EDIDLib.Structure3D;
+using ICEAVideoDataBlock = RENRILIA.EDIDEditor.Model.ICEAVideoDataBlock;
 
 namespace RENRILIA.EDIDEditor.Service
 {
@@ -72,7 +73,7 @@ namespace RENRILIA.EDIDEditor.Service
 
 		private void SerializeImageSize()
 		{
-			if (_hdmiVSDB.ImageSize > (VideoDHBImageSize) MaxImageSizeValue)
+			if (_hdmiVSDB.ImageSize > (ImageSize) MaxImageSizeValue)
 			{
 				throw new EDIDReadWriteException("Invalid Image size value.");
 			}
@@ -159,7 +160,7 @@ namespace RENRILIA.EDIDEditor.Service
 
 			foreach (ICEAHDMI3DSupportedVideo data in _hdmiVSDB.HDMI2DVICOrderData)
 			{
-				if (data.Supported3DStructure.Contains(Structure3D.SideBySide))
+				if (data.Supported3DStructure.Contains(Structure3D.SideBySideHalf))
 				{
 					count++;
 				}
@@ -217,17 +218,17 @@ namespace RENRILIA.EDIDEditor.Service
 			{
 				foreach (Structure3D structure in video.Supported3DStructure)
 				{
-					if (structure == Structure3D.SideBySide &&
+					if (structure == Structure3D.SideBySideHalf &&
 					    !EDIDCalculator.IsBitSet(_serializedData[_offsetHelper.CurrentOffset], 0))
 					{
 						_serializedData[_offsetHelper.CurrentOffset] = 1;
 					}
-					else if (structure == Structure3D.TopBottom &&
+					else if (structure == Structure3D.TopAndBottom &&
 					         !EDIDCalculator.IsBitSet(_serializedData[_offsetHelper.CurrentOffset + 1], 6))
 					{
 						SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset + 1, 6);
 					}
-					else if (structure == Structure3D.Frame &&
+					else if (structure == Structure3D.FramePacking &&
 					         !EDIDCalculator.IsBitSet(_serializedData[_offsetHelper.CurrentOffset + 1], 0))
 					{
 						SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset + 1, 0);
@@ -313,7 +314,7 @@ namespace RENRILIA.EDIDEditor.Service
 						_serializedData[_offsetHelper.CurrentOffset] = (byte)((_serializedData[_offsetHelper.CurrentOffset] & Hdmi2DVICOrderMask) | (vdIndex << Hdmi2DVICOrderTrailingBits));
 						_serializedData[_offsetHelper.CurrentOffset] = (byte)((_serializedData[_offsetHelper.CurrentOffset] & Hdmi3DDetailMask) | (int)GetMapped3DStructure(supported3DStructure));
 
-						if (supported3DStructure.Equals(Structure3D.SideBySide))
+						if (supported3DStructure.Equals(Structure3D.SideBySideHalf))
 						{
 							_offsetHelper.MoveNext();
 							_serializedData[_offsetHelper.CurrentOffset] = 0x10;
@@ -336,7 +337,7 @@ namespace RENRILIA.EDIDEditor.Service
 					_hdmiVSDB.PayloadLength -= 1;
 					DecreaseHdmi3DLength();
 
-					if (svd.Supported3DStructure.Contains(Structure3D.SideBySide))
+					if (svd.Supported3DStructure.Contains(Structure3D.SideBySideHalf))
 					{
 						_hdmiVSDB.PayloadLength -= 1;
 						DecreaseHdmi3DLength();
@@ -358,24 +359,24 @@ namespace RENRILIA.EDIDEditor.Service
 			{
 				case Structure3D.FieldAlternative:
 					return Structure3DLib.FieldAlternative;
-				case Structure3D.Frame:
-					return Structure3DLib.Frame;
+				case Structure3D.SideBySideFull:
+					return Structure3DLib.SideBySideFull;
 				case Structure3D.FramePacking:
 					return Structure3DLib.FramePacking;
-				case Structure3D.Interlaced:
-					return Structure3DLib.Interlaced;
+				case Structure3D.FutureUse:
+					return Structure3DLib.Reserved;
 				case Structure3D.LineAlternative:
 					return Structure3DLib.LineAlternative;
-				case Structure3D.L_Depth:
-					return Structure3DLib.L_Depth;
-				case Structure3D.L_DepthPlusThree:
-					return Structure3DLib.L_DepthGfxGfxDepth;
-				case Structure3D.SideBySide:
-					return Structure3DLib.SideBySide;
-				case Structure3D.TopBottom:
+				case Structure3D.LDepth:
+					return Structure3DLib.LDepth;
+				case Structure3D.LDepthGraphics:
+					return Structure3DLib.LDepthGraphics;
+				case Structure3D.SideBySideHalf:
+					return Structure3DLib.SideBySideHalf;
+				case Structure3D.TopAndBottom:
 					return Structure3DLib.TopAndBottom;
 				default:
-					return Structure3DLib.L_Depth;
+					return Structure3DLib.LDepth;
 			}
 		}
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using RENRILIA.EDIDEditor.Model;
 
 namespace RENRILIA.EDIDEditor.Service
@@ -23,299 +24,40 @@ namespace RENRILIA.EDIDEditor.Service
       switch (_hdmi3DSpeakerAllocationDescriptor.AllocationType)
       {
         case HDMI3DSpeakerAllocationDescriptorType.SpeakerAllocation10Channel:
-          Serialize10ChannelAllocationDescriptor();
-          break;
         case HDMI3DSpeakerAllocationDescriptorType.SpeakerAllocation22Channel:
-          Serialize22ChannelAllocationDescriptor();
-          break;
         case HDMI3DSpeakerAllocationDescriptorType.SpeakerAllocation30Channel:
-          Serialize30ChannelAllocationDescriptor();
+          SerializeSpeakerAllocations();
           break;
         default:
           throw new EDIDReadWriteException("Invalid Allocation Type.");
       }
     }
 
-    private void Serialize10ChannelAllocationDescriptor()
+    // Bytes 0-2 of the descriptor: one bit a speaker pair (HDMI 2.0 3D speaker allocation layout).
+    private static readonly Dictionary<SpeakerAllocationChannel3D, int> SpeakerBits = new Dictionary<SpeakerAllocationChannel3D, int>
     {
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FL].
-          Equals(Supported.Yes))
+      { SpeakerAllocationChannel3D.FLFR, 0 }, { SpeakerAllocationChannel3D.LFE1, 1 }, { SpeakerAllocationChannel3D.FC, 2 },
+      { SpeakerAllocationChannel3D.BLBR, 3 }, { SpeakerAllocationChannel3D.BC, 4 }, { SpeakerAllocationChannel3D.FLCFRC, 5 },
+      { SpeakerAllocationChannel3D.FLWFRW, 7 }, { SpeakerAllocationChannel3D.TpFLTpFR, 8 }, { SpeakerAllocationChannel3D.TpC, 9 },
+      { SpeakerAllocationChannel3D.TpFC, 10 }, { SpeakerAllocationChannel3D.LSRS, 11 }, { SpeakerAllocationChannel3D.LFE2, 12 },
+      { SpeakerAllocationChannel3D.TpBC, 13 }, { SpeakerAllocationChannel3D.SiLSiR, 14 }, { SpeakerAllocationChannel3D.TpSiLTpSiR, 15 },
+      { SpeakerAllocationChannel3D.TpBLTpBR, 16 }, { SpeakerAllocationChannel3D.BtFC, 17 }, { SpeakerAllocationChannel3D.BtFLBtFR, 18 },
+      { SpeakerAllocationChannel3D.TpLSTpRS, 19 }, { SpeakerAllocationChannel3D.LSdLRd, 20 }
+    };
+
+    private void SerializeSpeakerAllocations()
+    {
+      foreach (var allocation in _hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations)
       {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
-      }         
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FR].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
-      }
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.LFE1].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
-      }        
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 3);
+        if (allocation.Value.Equals(Supported.Yes) && SpeakerBits.TryGetValue(allocation.Key, out int bit))
+        {
+          SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset + bit / 8, (byte)(bit % 8));
+        }
       }
       _offsetHelper.MoveNext();
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FLC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
-      }       
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.RRC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 3);
-      }
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FLW].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 4);
-      }
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FRW].
-         Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 5);
-      }
       _offsetHelper.MoveNext();
       _offsetHelper.MoveNext();
       SerializeACAT();
-    }
-
-    private void Serialize22ChannelAllocationDescriptor()
-    {
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FL].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FR].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.LFE1].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 3);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.RL].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 4);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.RR].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 5);
-      }
-      _offsetHelper.MoveNext();
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FLC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FRC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.RLC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FLW].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 4);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FRW].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 5);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.LFE2].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 6);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.BFC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 7);
-      }
-      _offsetHelper.MoveNext();
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FLH].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FRH].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FCH].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
-      }
-      _offsetHelper.MoveNext();
-
-      SerializeACAT();
-    }
-
-    private void Serialize30ChannelAllocationDescriptor()
-    {
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FL].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FR].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.LFE1].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 3);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.RL].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 4);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.RR].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 5);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.RC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 7);
-      }
-      _offsetHelper.MoveNext();
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FLC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FRC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.RLC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.RRC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 3);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FLW].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 4);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FRW].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 5);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.LFE2].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 6);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.BFC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 7);
-      }
-      _offsetHelper.MoveNext();
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FLH].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FRH].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.FCH].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.TC].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 3);
-      }
-
-      if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[SpeakerAllocationChannel3D.RCH].
-          Equals(Supported.Yes))
-      {
-        SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 4);
-      }
-      _offsetHelper.MoveNext();
-
-      SerializeACAT();
-
     }
 
     private void SerializeACAT()

@@ -28,22 +28,22 @@ namespace RENRILIA.EDIDEditor.Service
 
         private void SerializeEOTF()
         {
-            if (_hdrStaticMetadataBlock.IsEOTFSupported(EOTF.SDREOTF).Equals(Supported.Yes))
+            if (_hdrStaticMetadataBlock.IsEOTFSupported(EOTF.SDR).Equals(Supported.Yes))
             {
                 SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
             }
 
-            if (_hdrStaticMetadataBlock.IsEOTFSupported(EOTF.HDREOTF).Equals(Supported.Yes))
+            if (_hdrStaticMetadataBlock.IsEOTFSupported(EOTF.HDR).Equals(Supported.Yes))
             {
                 SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
             }
 
-            if (_hdrStaticMetadataBlock.IsEOTFSupported(EOTF.SMPTE_ST_2084).Equals(Supported.Yes))
+            if (_hdrStaticMetadataBlock.IsEOTFSupported(EOTF.SMPTE).Equals(Supported.Yes))
             {
                 SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
             }
             
-            if (_hdrStaticMetadataBlock.IsEOTFSupported(EOTF.Reserved).Equals(Supported.Yes))
+            if (_hdrStaticMetadataBlock.IsEOTFSupported(EOTF.HLG).Equals(Supported.Yes))
             {
                 SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 3);
             }
@@ -76,9 +76,9 @@ namespace RENRILIA.EDIDEditor.Service
         private void SerializeMaxLuminance()
         {
             if (_hdrStaticMetadataBlock.PayloadLength > 3
-                && _hdrStaticMetadataBlock.LuminanceValues.ContainsKey(Luminance.DesiredContentMaxLuminance))
+                && _hdrStaticMetadataBlock.LuminanceValues.ContainsKey(Luminance.Max))
             {
-                var maxLuminance = _hdrStaticMetadataBlock.LuminanceValues[Luminance.DesiredContentMaxLuminance];
+                var maxLuminance = _hdrStaticMetadataBlock.LuminanceValues[Luminance.Max];
                 _serializedData[_offsetHelper.CurrentOffset] = GetMaxCodedValue(maxLuminance);
                 _offsetHelper.MoveNext();
             }
@@ -87,9 +87,9 @@ namespace RENRILIA.EDIDEditor.Service
         private void SerializeAverageLuminance()
         {
             if (_hdrStaticMetadataBlock.PayloadLength > 4
-                && _hdrStaticMetadataBlock.LuminanceValues.ContainsKey(Luminance.DesiredContentMaxFrameAverageLuminance))
+                && _hdrStaticMetadataBlock.LuminanceValues.ContainsKey(Luminance.MaxFrameAverage))
             {
-                var avgLuminance = _hdrStaticMetadataBlock.LuminanceValues[Luminance.DesiredContentMaxFrameAverageLuminance];
+                var avgLuminance = _hdrStaticMetadataBlock.LuminanceValues[Luminance.MaxFrameAverage];
                 _serializedData[_offsetHelper.CurrentOffset] = GetMaxCodedValue(avgLuminance);
                 _offsetHelper.MoveNext();
             }
@@ -98,9 +98,9 @@ namespace RENRILIA.EDIDEditor.Service
         private void SerializeMinLuminance()
         {
             if (_hdrStaticMetadataBlock.PayloadLength > 5
-                && _hdrStaticMetadataBlock.LuminanceValues.ContainsKey(Luminance.DesiredContentMinLuminance))
+                && _hdrStaticMetadataBlock.LuminanceValues.ContainsKey(Luminance.Min))
             {
-                var minLuminance = _hdrStaticMetadataBlock.LuminanceValues[Luminance.DesiredContentMinLuminance];
+                var minLuminance = _hdrStaticMetadataBlock.LuminanceValues[Luminance.Min];
                 _serializedData[_offsetHelper.CurrentOffset] = GetMinCodedValue(minLuminance);
                 _offsetHelper.MoveNext();
             }
@@ -113,7 +113,7 @@ namespace RENRILIA.EDIDEditor.Service
 
         private byte GetMinCodedValue(double minLuminanceValue)
         {
-            double maxLuminanceValue = _hdrStaticMetadataBlock.LuminanceValues[Luminance.DesiredContentMaxLuminance];
+            double maxLuminanceValue = _hdrStaticMetadataBlock.LuminanceValues[Luminance.Max];
             return (byte)(Math.Sqrt(100.0d * minLuminanceValue / maxLuminanceValue) * 255.0d);
         }
     }

@@ -36,34 +36,34 @@ namespace RENRILIA.EDIDEditor.Service
 
 		private void SerializeByte1()
 		{
-			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.FLFR_2Ch))
+			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.FLFR))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
 
-			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.LFE1))
+			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.LFE))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
 
 			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.FC))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
 
-			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.RLRR_2Ch))
+			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.RLRR))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 3);
 
 			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.RC))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 4);
 
-			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.FLC_FRC))
+			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.FLCFRC))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 5);
 
-			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.RLC_RRC))
+			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.RLCRRC))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 6);
 
-			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.FLW_FRW))
+			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.FLWFRW))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 7);
 		}
 
 		private void SerializeByte2()
 		{
-			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.FLH_FRH))
+			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.FLHFRH))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
 
 			if (_speakerAllocationDataBlock.IsChannelSupported(SpeakerAllocationChannel.TC))

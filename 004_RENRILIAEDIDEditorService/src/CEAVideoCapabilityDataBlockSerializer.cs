@@ -35,25 +35,25 @@ namespace RENRILIA.EDIDEditor.Service
 			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.QS))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
 
-			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.S_CE1))
+			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.SCE1))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
 
-			if(_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.S_CE0))
+			if(_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.SCE0))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
 
-			if(_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.S_PT1))
+			if(_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.SPT1))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 3);
 
-			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.S_PT0))
+			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.SPT0))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 4);
 
-			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.S_IT1))
+			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.SIT1))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 5);
 
-			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.S_IT0))
+			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.SIT0))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 6);
 
-			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.CE_OverScan))
+			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.QY))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 7);
 
 			_offsetHelper.MoveNext();

@@ -109,13 +109,13 @@ namespace RENRILIA.EDIDEditor.Service
                         if (videoFormat == DetailedVideoFormat.HDMIv21 && !presetItem.HDMI21)
                             continue;
 
-                        if (videoFormat == DetailedVideoFormat.DisplayPort11 && !presetItem.DP11)
+                        if (videoFormat == DetailedVideoFormat.DisplayPortVersion11 && !presetItem.DP11)
                             continue;
 
-                        if (videoFormat == DetailedVideoFormat.DisplayPort12 && !presetItem.DP12)
+                        if (videoFormat == DetailedVideoFormat.DisplayPortVersion12 && !presetItem.DP12)
                             continue;
 
-                        if (videoFormat == DetailedVideoFormat.DisplayPort14 && !presetItem.DP14)
+                        if (videoFormat == DetailedVideoFormat.DisplayPortVersion14 && !presetItem.DP14)
                             continue;
 
                         _supportedPresets.Add(presetItem);

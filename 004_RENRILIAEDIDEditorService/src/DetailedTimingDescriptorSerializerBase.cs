@@ -1,6 +1,7 @@
 using System;
 using RENRILIA.EDIDEditor.Model;
 using Lanterex.EDIDLib;
+using StereoMode = RENRILIA.EDIDEditor.Model.StereoMode;
 
 namespace RENRILIA.EDIDEditor.Service
 {
@@ -292,19 +293,19 @@ namespace RENRILIA.EDIDEditor.Service
                     leftRightBytes = 0;
                     isBit0Set = false;
                     break;
-                case StereoMode.FieldRightTrueInterleaved:
+                case StereoMode.FieldSequentialRightImage:
                     leftRightBytes = 1;
                     isBit0Set = false;
                     break;
-                case StereoMode.FieldLeftTrueInterleaved:
+                case StereoMode.FieldSequentialLeftImage:
                     leftRightBytes = 2;
                     isBit0Set = false;
                     break;
-                case StereoMode.FieldRightFalseInterleaved:
+                case StereoMode.TwoWayInterleavedRightImage:
                     leftRightBytes = 1;
                     isBit0Set = true;
                     break;
-                case StereoMode.FieldLeftFalseInterleaved:
+                case StereoMode.TwoWayInterleavedLeftImage:
                     leftRightBytes = 2;
                     isBit0Set = true;
                     break;

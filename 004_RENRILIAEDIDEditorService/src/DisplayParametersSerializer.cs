@@ -87,7 +87,7 @@ namespace RENRILIA.EDIDEditor.Service
 
             switch (digitalVideoInterfaceStandard)
             {
-                case DigitalVideoInterfaceStandard.TMDSeSCDVICompatible:
+                case DigitalVideoInterfaceStandard.DVI:
                     digitalVideoInterfaceStandardByte = 1;
                     break;
                 case DigitalVideoInterfaceStandard.HDMIa:
@@ -137,22 +137,22 @@ namespace RENRILIA.EDIDEditor.Service
         {
             return colorspace.ColorSpaces.Count == 3 &&
                    colorspace.ColorSpaces.Contains(ColorSpaceValue.RGB444) &&
-                   colorspace.ColorSpaces.Contains(ColorSpaceValue.YUV444) &&
-                   colorspace.ColorSpaces.Contains(ColorSpaceValue.YUV422);
+                   colorspace.ColorSpaces.Contains(ColorSpaceValue.YCbCr444) &&
+                   colorspace.ColorSpaces.Contains(ColorSpaceValue.YCbCr422);
         }
 
         static Boolean IsYUV422Only(IColorSpace colorspace)
         {
             return colorspace.ColorSpaces.Count == 2 &&
                    colorspace.ColorSpaces.Contains(ColorSpaceValue.RGB444) &&
-                   colorspace.ColorSpaces.Contains(ColorSpaceValue.YUV422);
+                   colorspace.ColorSpaces.Contains(ColorSpaceValue.YCbCr422);
         }
 
         static Boolean IsYUV444Only(IColorSpace colorspace)
         {
             return colorspace.ColorSpaces.Count == 2 &&
                    colorspace.ColorSpaces.Contains(ColorSpaceValue.RGB444) &&
-                   colorspace.ColorSpaces.Contains(ColorSpaceValue.YUV444);
+                   colorspace.ColorSpaces.Contains(ColorSpaceValue.YCbCr444);
         }
 
         void SerializeDigitalDisplayParameters()

@@ -4,6 +4,9 @@ using System.Linq;
 using System.Text;
 using Lanterex.EDIDLib;
 using RENRILIA.EDIDEditor.Model;
+using ICEAVideoDataBlock = RENRILIA.EDIDEditor.Model.ICEAVideoDataBlock;
+using ICEAYCbCr420VideoDataBlock = RENRILIA.EDIDEditor.Model.ICEAYCbCr420VideoDataBlock;
+using IVideoFormatPreferenceDataBlock = RENRILIA.EDIDEditor.Model.IVideoFormatPreferenceDataBlock;
 
 namespace RENRILIA.EDIDEditor.Service
 {
@@ -84,11 +87,11 @@ namespace RENRILIA.EDIDEditor.Service
                     return new SingleLinkDVIConverterStrategy(_edid);
                 case DetailedVideoFormat.DualLinkDVI:
                     return new DualLinkDVIConverterStrategy(_edid);
-                case DetailedVideoFormat.DisplayPort11:
+                case DetailedVideoFormat.DisplayPortVersion11:
                     return new DisplayPort11ConverterStrategy(_edid);
-                case DetailedVideoFormat.DisplayPort12:
+                case DetailedVideoFormat.DisplayPortVersion12:
                     return new DisplayPort12ConverterStrategy(_edid);
-                case DetailedVideoFormat.DisplayPort14:
+                case DetailedVideoFormat.DisplayPortVersion14:
                     return new DisplayPort14ConverterStrategy(_edid);
                 case DetailedVideoFormat.HDMIv13:
                     return new HDMIv13ConverterStrategy(_edid);
@@ -114,8 +117,8 @@ namespace RENRILIA.EDIDEditor.Service
             if (monitorRangeLimits != null &&
                     (editedEDID.SummaryInformation.DetailedVideoFormat == DetailedVideoFormat.HDMIv21 ||
                     editedEDID.SummaryInformation.DetailedVideoFormat == DetailedVideoFormat.HDMIv20 ||
-                    editedEDID.SummaryInformation.DetailedVideoFormat == DetailedVideoFormat.DisplayPort14 ||
-                    editedEDID.SummaryInformation.DetailedVideoFormat == DetailedVideoFormat.DisplayPort12))
+                    editedEDID.SummaryInformation.DetailedVideoFormat == DetailedVideoFormat.DisplayPortVersion14 ||
+                    editedEDID.SummaryInformation.DetailedVideoFormat == DetailedVideoFormat.DisplayPortVersion12))
             {
                 ModifyHorizontallRange(monitorRangeLimits, editedEDID);
             }

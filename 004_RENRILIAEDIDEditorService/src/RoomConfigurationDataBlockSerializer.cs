@@ -57,7 +57,7 @@ namespace RENRILIA.EDIDEditor.Service
 			_serializedData[_offsetHelper.CurrentOffset] = (byte)value4;
 			_offsetHelper.MoveNext();
 
-			if (_rcdb.SLD == SLD.Present)
+			if (_rcdb.SLD == SLD.Yes)
 			{
 				_serializedData[_offsetHelper.CurrentOffset] = (byte)_rcdb.Xmax;
 				_offsetHelper.MoveNext();
@@ -66,7 +66,7 @@ namespace RENRILIA.EDIDEditor.Service
 				_serializedData[_offsetHelper.CurrentOffset] = (byte)_rcdb.Zmax;
 				_offsetHelper.MoveNext();
 
-                if(_rcdb.Display == Display.Present)
+                if(_rcdb.Display == Display.Yes)
                 {
                 _serializedData[_offsetHelper.CurrentOffset] = (byte)_rcdb.DisplayX;
                 _offsetHelper.MoveNext();
