@@ -30,6 +30,10 @@ namespace RENRILIA.EDIDEditor.Facade
             {
                 throw new EDIDReadWriteException(ioException.Message);
             }
+            catch (EDIDReadWriteException)
+            {
+                throw;
+            }
             catch (Exception exception)
             {
                 throw new EDIDReadWriteException(

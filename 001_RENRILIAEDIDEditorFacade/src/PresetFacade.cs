@@ -49,38 +49,38 @@ namespace RENRILIA.EDIDEditor.Facade
             }
 
             detailedTimingDescriptor.PixelClock = selectedDetailedTimingPreset.DetailedTimingDescriptor.PixelClock;
-            detailedTimingDescriptor.ActiveTime[Orientation.HOR] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.ActiveTime[Orientation.HOR];
-            detailedTimingDescriptor.ActiveTime[Orientation.VER] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.ActiveTime[Orientation.VER];
-            detailedTimingDescriptor.BlankingTime[Orientation.HOR] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.BlankingTime[Orientation.HOR];
-            detailedTimingDescriptor.BlankingTime[Orientation.VER] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.BlankingTime[Orientation.VER];
-            detailedTimingDescriptor.Border[Orientation.HOR] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.Border[Orientation.HOR];
-            detailedTimingDescriptor.Border[Orientation.VER] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.Border[Orientation.VER];
-            detailedTimingDescriptor.SyncOffset[Orientation.HOR] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.SyncOffset[Orientation.HOR];
-            detailedTimingDescriptor.SyncOffset[Orientation.VER] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.SyncOffset[Orientation.VER];
-            detailedTimingDescriptor.SyncPulseWidth[Orientation.HOR] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.SyncPulseWidth[Orientation.HOR];
-            detailedTimingDescriptor.SyncPulseWidth[Orientation.VER] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.SyncPulseWidth[Orientation.VER];
-            detailedTimingDescriptor.ImageSize[Orientation.HOR] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.ImageSize[Orientation.HOR];
-            detailedTimingDescriptor.ImageSize[Orientation.VER] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.ImageSize[Orientation.VER];
-            detailedTimingDescriptor.Polarity[Orientation.HOR] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.Polarity[Orientation.HOR];
-            detailedTimingDescriptor.Polarity[Orientation.VER] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.Polarity[Orientation.VER];
-            detailedTimingDescriptor.Frequency[Orientation.HOR] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.Frequency[Orientation.HOR];
-            detailedTimingDescriptor.Frequency[Orientation.VER] =
-                selectedDetailedTimingPreset.DetailedTimingDescriptor.Frequency[Orientation.VER];
+            detailedTimingDescriptor.ActiveTime[Orientation.Horizontal] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.ActiveTime[Orientation.Horizontal];
+            detailedTimingDescriptor.ActiveTime[Orientation.Vertical] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.ActiveTime[Orientation.Vertical];
+            detailedTimingDescriptor.BlankingTime[Orientation.Horizontal] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.BlankingTime[Orientation.Horizontal];
+            detailedTimingDescriptor.BlankingTime[Orientation.Vertical] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.BlankingTime[Orientation.Vertical];
+            detailedTimingDescriptor.Border[Orientation.Horizontal] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.Border[Orientation.Horizontal];
+            detailedTimingDescriptor.Border[Orientation.Vertical] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.Border[Orientation.Vertical];
+            detailedTimingDescriptor.SyncOffset[Orientation.Horizontal] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.SyncOffset[Orientation.Horizontal];
+            detailedTimingDescriptor.SyncOffset[Orientation.Vertical] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.SyncOffset[Orientation.Vertical];
+            detailedTimingDescriptor.SyncPulseWidth[Orientation.Horizontal] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.SyncPulseWidth[Orientation.Horizontal];
+            detailedTimingDescriptor.SyncPulseWidth[Orientation.Vertical] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.SyncPulseWidth[Orientation.Vertical];
+            detailedTimingDescriptor.ImageSize[Orientation.Horizontal] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.ImageSize[Orientation.Horizontal];
+            detailedTimingDescriptor.ImageSize[Orientation.Vertical] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.ImageSize[Orientation.Vertical];
+            detailedTimingDescriptor.Polarity[Orientation.Horizontal] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.Polarity[Orientation.Horizontal];
+            detailedTimingDescriptor.Polarity[Orientation.Vertical] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.Polarity[Orientation.Vertical];
+            detailedTimingDescriptor.Frequency[Orientation.Horizontal] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.Frequency[Orientation.Horizontal];
+            detailedTimingDescriptor.Frequency[Orientation.Vertical] =
+                selectedDetailedTimingPreset.DetailedTimingDescriptor.Frequency[Orientation.Vertical];
             detailedTimingDescriptor.IsInterlaced = selectedDetailedTimingPreset.DetailedTimingDescriptor.IsInterlaced;
             detailedTimingDescriptor.RefreshMode = selectedDetailedTimingPreset.DetailedTimingDescriptor.RefreshMode;
             detailedTimingDescriptor.StereoMode = selectedDetailedTimingPreset.DetailedTimingDescriptor.StereoMode;

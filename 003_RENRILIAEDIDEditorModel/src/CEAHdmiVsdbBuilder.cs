@@ -52,8 +52,8 @@ namespace RENRILIA.EDIDEditor.Model
                 block.MaximumTMDSClock = canparse ? maxtmdsvalue : -1;
                 block.Is3DSupported = vsdb.Is3DPresent.Equals(Is3DPresent.Not3DPresent) ? Supported.No : Supported.Yes;
                 block.IsAudioInfoSupported = vsdb.SupportedAI.Equals(AI.UnableToIndicate) ? Supported.No : Supported.Yes;
-                block.IsDVIDualSupported = vsdb.SupportedDualDVI.Equals(DualDVI.One) ? Supported.No : Supported.Yes;
-                block.IsYUV444Supported = vsdb.SupportedDCY444.Equals(DCY444.Y444) ? Supported.No : Supported.Yes;
+                block.IsDVIDualSupported = vsdb.SupportedDualDVI.Equals(DualDVI.One) ? Supported.Yes : Supported.No;
+                block.IsYUV444Supported = vsdb.SupportedDCY444.Equals(DCY444.Y444) ? Supported.Yes : Supported.No;
                 block.ImageSize = (RENRILIA.EDIDEditor.Model.ImageSize)vsdb.ImageSize;
                 block.MultiPresent3D = (int)vsdb.MultiPresent3D;
 
