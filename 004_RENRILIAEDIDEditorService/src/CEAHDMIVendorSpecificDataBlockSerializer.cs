@@ -223,7 +223,7 @@ namespace RENRILIA.EDIDEditor.Service
 
                 SerializeLatencyData(HDMILatencyVSDB);
             }
-            else if (_hdmiVendorSpecificDataBlock.IsHdmiVideoPresent)
+            else if (_hdmiVendorSpecificDataBlock.PayloadLength >= 8)
             {
                 _offsetHelper.MoveNext();
             }

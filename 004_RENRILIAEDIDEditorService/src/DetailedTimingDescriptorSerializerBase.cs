@@ -350,7 +350,7 @@ namespace RENRILIA.EDIDEditor.Service
 
         void SerializePolarity(Int32 offset, Orientation orientation, BitIndex bitIndex)
         {
-            if (_detailedTimingDescriptor.Polarity[orientation] == Polarity.Negative)
+            if (_detailedTimingDescriptor.Polarity[orientation] == Polarity.Positive)
             {
                 SerializationHelper.SetBit(_serializedData, offset, (Byte)bitIndex);
             }
