@@ -39,7 +39,7 @@ namespace RENRILIA.EDIDEditor.Model
             }
             else
             {
-                displayParametersBuilder = (_edid.SummaryInfo.VideoFormat == eSummaryVideoFormat.eSummaryVideo_NonRGB)
+                displayParametersBuilder = (_edid.SummaryInfo.VideoFormat == eSummaryVideoFormat.DisplayPort)
                                            && IsEDIDv14(_edid.Blocks.EDIDVesaBlock.Segments.EDIDStructureVersion)
                                                ? new EDIDv14DisplayParametersBuilder(_edidContentDTO, _edid.Blocks.EDIDVesaBlock.Segments)
                                                : new DisplayParametersBuilder(_edidContentDTO, _edid.Blocks.EDIDVesaBlock.Segments);

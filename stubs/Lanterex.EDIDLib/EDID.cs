@@ -135,7 +135,7 @@ namespace Lanterex.EDIDLib
         }
     }
 
-    public enum eSummaryVideoFormat { VGA, DVI, HDMI, DisplayPort, eSummaryVideo_NonRGB, Analog, Digital, SDI, EDID_VIDEO_HDMI, EDID_VIDEO_NONE }
+    public enum eSummaryVideoFormat { VGA, DVI, HDMI, DisplayPort, Analog, Digital, SDI, EDID_VIDEO_HDMI, EDID_VIDEO_NONE }
     public enum eSummaryAudioFormat { Unknown, Unsupported, PCM, IEC_60958_SPDIF, NONPCM, EDID_None = Unknown }
 
     public interface IEDIDSummaryInfo

@@ -75,5 +75,31 @@ namespace RENRILIA.Tests.EDIDEditor.Facade
             Assert.Equal(good.EDIDBuffer, recovered.EDIDBuffer);
             Assert.Equal("GOOD", recovered.VESABlock.Descriptors.OfType<IMonitorDescriptor>().Single().MonitorName);
         }
+
+        [Fact]
+        public void ConvertToDifferentVideoFormat_HdmiDviAndDisplayPort_CarryTheTargetFormat()
+        {
+            var operations = new EDIDFileOperations();
+            var hdmi = operations.OpenEDIDBuffer(TestEdid.WithCea());
+
+            var dvi = operations.ConvertToDifferentVideoFormat(DetailedVideoFormat.SingleLinkDVI, hdmi);
+            Assert.Equal(("DVI", DetailedVideoFormat.SingleLinkDVI, 128, 0), (dvi.SummaryInformation.VideoFormat, dvi.SummaryInformation.DetailedVideoFormat,
+                dvi.EDIDBuffer.Count, dvi.VESABlock.ExtensionBlock));
+            Assert.Null(dvi.CEABlock);
+
+            var hdmi20 = operations.ConvertToDifferentVideoFormat(DetailedVideoFormat.HDMIv20, operations.OpenEDIDBuffer(TestEdid.Base(0)));
+            Assert.Equal(("HDMI", DetailedVideoFormat.HDMIv20, 1), (hdmi20.SummaryInformation.VideoFormat, hdmi20.SummaryInformation.DetailedVideoFormat, hdmi20.VESABlock.ExtensionBlock));
+            Assert.Single(hdmi20.CEABlock.DataBlocks.OfType<ICEAHDMIVendorSpecificDataBlock>());
+            Assert.Single(hdmi20.CEABlock.DataBlocks.OfType<ICEAHDMIForumVendorSpecificDataBlock>());
+
+            var dp = operations.ConvertToDifferentVideoFormat(DetailedVideoFormat.DisplayPortVersion12, hdmi);
+            Assert.Equal(("DisplayPort", DetailedVideoFormat.DisplayPortVersion12, new System.Version(1, 4)),
+                (dp.SummaryInformation.VideoFormat, dp.SummaryInformation.DetailedVideoFormat, dp.VESABlock.VendorProductInformation.Version));
+            Assert.Equal(DigitalVideoInterfaceStandard.DisplayPort, Assert.IsAssignableFrom<IEDIDv14DisplayParameters>(dp.VESABlock.DisplayParameters).DigitalVideoInterfaceStandard);
+            Assert.Empty(dp.CEABlock.DataBlocks.OfType<ICEAHDMIVendorSpecificDataBlock>());
+            Assert.True(ChecksumsHold(dp.EDIDBuffer.ToArray()));
+
+            Assert.Throws<EDIDReadWriteException>(() => operations.ConvertToDifferentVideoFormat(DetailedVideoFormat.HDMIv20, null));
+        }
     }
 }
