@@ -8,8 +8,8 @@ namespace RENRILIA.EDIDEditor.Service
 {
     public class CETimingPresetService
     {
-        const string PresetFileName = @"Presets\CETimingPresets.xml";
-        const string Y420PresetFileName = @"Presets\CETimingY420Presets.xml";
+        static readonly string PresetFileName = Path.Combine("Presets", "CETimingPresets.xml");
+        static readonly string Y420PresetFileName = Path.Combine("Presets", "CETimingY420Presets.xml");
         const string PresetTag = "Preset";
         const string DisplayTextTag = "DisplayText";
         const string MinVerticalFrequencyTag = "MinVerticalFrequency";

@@ -12,7 +12,7 @@ namespace RENRILIA.EDIDEditor.Service
 	{
 		#region Private Members
 
-		private const string PresetFileName = @"Presets\DetailedTimingPresets.xml";
+		private static readonly string PresetFileName = Path.Combine("Presets", "DetailedTimingPresets.xml");
         private const string PresetTag = "Preset";
         private const string DisplayTextTag = "DisplayText";
         private const string ActiveTimeTag = "ActiveTime";
@@ -53,7 +53,7 @@ namespace RENRILIA.EDIDEditor.Service
         private static IDetailedTimingPreset CreateDetailedTimingPreset(XElement preset, DetailedVideoFormat detailedVideoFormat)
         {
             var pixelClock = preset.Element(PixelClockTag).Value;
-            var cultureInfo = CultureInfo.CurrentCulture;
+            var cultureInfo = (CultureInfo)CultureInfo.CurrentCulture.Clone();
             cultureInfo.NumberFormat.NumberDecimalSeparator = ".";
             var pixelClockValue = float.Parse(pixelClock, cultureInfo);
             if (pixelClockValue > DetailedTimingHelper.GetPixelClockLimit(detailedVideoFormat))

@@ -8,7 +8,7 @@ namespace RENRILIA.EDIDEditor.Service
 {
     public class StandardTimingPresetService : IStandardTimingPresetService
     {
-        private const string PresetFileName = @"Presets\StandardTimimgPresets.xml";
+        private static readonly string PresetFileName = Path.Combine("Presets", "StandardTimimgPresets.xml");
         private const string PresetTag = "Preset";
         private const string DisplayTextTag = "DisplayText";
         private const string HorizontalActivePixelsTag = "HorizontalActivePixels";
