@@ -70,7 +70,7 @@ namespace RENRILIA.EDIDEditor.Service
 
 			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.BT2020RGB))
 			{
-				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 5);
+				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 7);
 			}
 
 			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.BT2020YCC))
@@ -80,7 +80,7 @@ namespace RENRILIA.EDIDEditor.Service
 
 			if (_colorimetryDataBlock.IsColorimetrySupported(Colorimetry.BT2020cYCC))
 			{
-				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 7);
+				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 5);
 			}
 
 			_offsetHelper.MoveNext();

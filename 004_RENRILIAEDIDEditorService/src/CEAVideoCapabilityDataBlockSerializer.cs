@@ -33,25 +33,25 @@ namespace RENRILIA.EDIDEditor.Service
 		private void SerializeVideoCapabilityData()
 		{
 			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.QS))
-				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
+				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 6);
 
 			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.SCE1))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 1);
 
 			if(_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.SCE0))
-				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
+				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 0);
 
 			if(_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.SPT1))
-				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 3);
+				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 5);
 
 			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.SPT0))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 4);
 
 			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.SIT1))
-				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 5);
+				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 3);
 
 			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.SIT0))
-				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 6);
+				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 2);
 
 			if (_videoCapabilityDataBlock.IsVideoCapabilitySupported(VideoCapability.QY))
 				SerializationHelper.SetBit(_serializedData, _offsetHelper.CurrentOffset, 7);

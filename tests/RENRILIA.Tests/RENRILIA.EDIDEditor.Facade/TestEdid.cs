@@ -24,11 +24,11 @@ namespace RENRILIA.Tests.EDIDEditor.Facade
         }
 
         /// <summary>Base block and a CTA-861 block: video (VIC 16 native, 4, 31, 3), audio (LPCM 2ch, AC-3 6ch),
-        /// speaker allocation (FL/FR, LFE, FC, RL/RR), HDMI VSDB (1.0.0.0, 30/36-bit, Y444, 225 MHz, graphics), one 720p DTD.</summary>
-        public static byte[] WithCea()
+        /// speaker allocation (FL/FR, LFE, FC, RL/RR), HDMI VSDB (1.0.0.0, 30/36-bit, Y444, 225 MHz, graphics), or the blocks given; one 720p DTD.</summary>
+        public static byte[] WithCea(byte[] blocks = null)
         {
             var cea = new byte[128];
-            byte[] blocks =
+            blocks = blocks ?? new byte[]
             {
                 0x44, 0x90, 0x04, 0x1F, 0x03,
                 0x26, 0x09, 0x07, 0x07, 0x15, 0x04, 0x50,
