@@ -71,7 +71,8 @@ namespace RENRILIA.EDIDEditor.Model
         block.DSCAllBpp = hdmiForumVSDB.DSCAllBpp == Lanterex.EDIDLib.DSCAllBpp.Unsupported ? Supported.No : Supported.Yes;
         block.DSC16Bpc = hdmiForumVSDB.DSC16Bpc == Lanterex.EDIDLib.DSC16Bpc.Unsupported ? Supported.No : Supported.Yes;
         block.DSC12Bpc = hdmiForumVSDB.DSC12Bpc == Lanterex.EDIDLib.DSC12Bpc.Unsupported ? Supported.No : Supported.Yes;
-        block.DSC10Bpc = hdmiForumVSDB.DSCAllBpp == Lanterex.EDIDLib.DSCAllBpp.Unsupported ? Supported.No : Supported.Yes;
+        block.DSC10Bpc = hdmiForumVSDB.DSC10Bpc == Lanterex.EDIDLib.DSC10Bpc.Unsupported ? Supported.No : Supported.Yes;
+        block.DSC1p2 = hdmiForumVSDB.DSC1p2 == Lanterex.EDIDLib.DSC1p2.Unsupported ? Supported.No : Supported.Yes;
         block.DSC_Max_FRL_Rate = (DSC_Max_FRL_Rate)hdmiForumVSDB.DSC_Max_FRL_Rate;
         block.DSCMaxSlices = (DSC_Max_Slices)hdmiForumVSDB.DSCMaxSlices;
         block.DSCTotalChunkBytes = hdmiForumVSDB.DSCTotalChunkBytes;

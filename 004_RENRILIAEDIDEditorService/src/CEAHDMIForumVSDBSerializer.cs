@@ -99,7 +99,12 @@ namespace RENRILIA.EDIDEditor.Service
             }
             if (_hdmiForumVSDB.PayloadLength == HDMIFORUM2_1PAYLOAD)
             {
-                _offsetHelper.MoveNext(HDMIFORUM2_1SETTINGS_OFFSET);
+                SerializeVRRSettings();
+                SerializeVRRmin();
+                SerializeVRRMax();
+                SerializeDSCbitSupport();
+                SerializeDSCFRLSupport();
+                SerializeDSCChuncks();
             }
         }
 
@@ -322,7 +327,7 @@ namespace RENRILIA.EDIDEditor.Service
             var frlRate = (byte)_hdmiForumVSDB.DSC_Max_FRL_Rate;
             var slices = (byte)_hdmiForumVSDB.DSCMaxSlices;
 
-            _serializedData[_offsetHelper.CurrentOffset] = (byte)((frlRate << 4) | slices);
+            _serializedData[_offsetHelper.CurrentOffset] = (byte)(frlRate | slices);
             _offsetHelper.MoveNext();
         }
 

@@ -149,6 +149,7 @@ namespace Lanterex.EDIDLib
     public enum CNMVRR { Unsupported, Supported } public enum FastVActive { Unsupported, Supported } public enum AutoLowLatencyMode { Unsupported, Supported }
     public enum FAPA_Start { Unsupported, Supported } public enum DSCNative420 { Unsupported, Supported } public enum DSCAllBpp { Unsupported, Supported }
     public enum DSC16Bpc { Unsupported, Supported } public enum DSC12Bpc { Unsupported, Supported }
+    public enum DSC10Bpc { Unsupported, Supported } public enum DSC1p2 { Unsupported, Supported }
 
     /// <summary>HF-VSDB: version (4), Max_TMDS_Character_Rate (5), flags (6), FRL and 4:2:0 deep colour (7),
     /// VRR/ALLM flags (8), VRR range (9-10), DSC (11-13).</summary>
@@ -178,10 +179,12 @@ namespace Lanterex.EDIDLib
         FAPA_Start FAPA_Start => (FAPA_Start)(this.B(8) & 1);
         int VRRMin => this.B(9) & 0x3F;
         int VRRMax => (this.B(9) >> 6) << 8 | this.B(10);
+        DSC1p2 DSC1p2 => (DSC1p2)(this.B(11) >> 7 & 1);
         DSCNative420 DSCNative420 => (DSCNative420)(this.B(11) >> 6 & 1);
         DSCAllBpp DSCAllBpp => (DSCAllBpp)(this.B(11) >> 3 & 1);
         DSC16Bpc DSC16Bpc => (DSC16Bpc)(this.B(11) >> 2 & 1);
         DSC12Bpc DSC12Bpc => (DSC12Bpc)(this.B(11) >> 1 & 1);
+        DSC10Bpc DSC10Bpc => (DSC10Bpc)(this.B(11) & 1);
         /// <summary>DSC_Max_FRL_Rate in place (byte 12 bits 7-4, the low bits cleared).</summary>
         int DSC_Max_FRL_Rate => this.B(12) & 0xF0;
         /// <summary>DSC_MaxSlices code (byte 12 bits 3-0).</summary>

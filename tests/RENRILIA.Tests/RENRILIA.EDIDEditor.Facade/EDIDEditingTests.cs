@@ -15,9 +15,9 @@ namespace RENRILIA.Tests.EDIDEditor.Facade
         [Theory]
         [InlineData(null)]
         [InlineData("")]
-        // video + 4:2:0 map, colorimetry, video capability, HDR static, HF-VSDB, HDMI VSDB with latencies, HDMI audio,
+        // video + 4:2:0 map, colorimetry, video capability, HDR static, HF-VSDB with VRR and DSC, HDMI VSDB with latencies, HDMI audio,
         // room configuration, speaker location, InfoFrame, vendor video, HDR dynamic, VESA DTC
-        [InlineData("45 90 04 1F 03 61 E2 0F 01 E3 05 C3 00 E2 00 5A E6 06 0D 01 78 5A 20 67 D8 5D C4 01 78 80 00 6A 03 0C 00 10 00 38 2D 81 15 0B " +
+        [InlineData("45 90 04 1F 03 61 E2 0F 01 E3 05 C3 00 E2 00 5A E6 06 0D 01 78 5A 20 6D D8 5D C4 01 78 80 30 12 70 2C 8B 23 05 6A 03 0C 00 10 00 38 2D 81 15 0B " +
                     "EB 12 01 01 01 07 07 07 0F 00 00 10 EB 13 E5 0F 00 00 10 10 08 00 00 00 E8 14 20 00 61 01 10 20 30 E4 20 00 00 02 " +
                     "E6 01 46 D0 00 01 02 E5 07 03 01 00 01 A3 01 02 03")]
         public void ApplyChanges_Unchanged_GivesTheSameBytes(string ceaBlocks)
