@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using Lanterex.Communication.Services.Base.Contracts;
-using Lanterex.Pro.Communication.Contracts.Assets;
 using Lanterex.Pro.Communication.Contracts.Data;
 using Lanterex.Pro.Communication.Contracts.IPLinkPro;
 using Lanterex.Pro.Communication.Contracts.GlobalMessaging;
