@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 using System.Threading;
 using System.Net;
@@ -9,10 +10,11 @@ using System.Threading.Tasks;
 
 using Lanterex.Communication.UDP.Extensions;
 using Lanterex.Communication.UDP.Instrumentation;
+using Lanterex.Communication.UDP.SIS.Serial;
 
 namespace Lanterex.Communication.UDP
 {
-	abstract class UdpClientBase : IUdpClient, IDisposable
+	public abstract class UdpClientBase : IUdpClient, IDisposable
 	{
 		internal const long DEFAULT_UDP_BROADCAST_INTERVAL = 3000;
 		internal const long MIN_UDP_BROADCAST_INTERVAL = 3000;
@@ -36,9 +38,11 @@ namespace Lanterex.Communication.UDP
 
 		protected Int64 BroadcastInterval = UdpClientBase.DEFAULT_UDP_BROADCAST_INTERVAL;
 
-		public UdpClientBase()
+		protected UdpClientBase(UdpServiceType serviceType, Int64 interval = UdpClientBase.DEFAULT_UDP_BROADCAST_INTERVAL)
 		{
-			BroadcastInterval = UdpClientBase.DEFAULT_UDP_BROADCAST_INTERVAL;
+			BroadcastInterval = interval;
+			ServiceType = serviceType;
+			BroadcastPort = UdpDiscoveryManager.GetUdpServiceContext(serviceType)[serviceType].Item1;
 
 			this.InstructionFilter = EventInstructionFilter.None;
 
@@ -201,6 +205,7 @@ namespace Lanterex.Communication.UDP
 				throw new InvalidOperationException("The Broadcast Discovery Service is already running!\r\nYou must first stop the broadcaster before attempting to start it.");
 
 			Initialize();
+			Start();
 		}
 
 		/// <summary>
@@ -228,6 +233,7 @@ namespace Lanterex.Communication.UDP
 
 			SelectedNetworks = nics;
 			Initialize();
+			Start();
 		}
 
 		/// <summary>
@@ -252,6 +258,7 @@ namespace Lanterex.Communication.UDP
 		public virtual void Disconnect()
 		{
 			UnInitialize("Disconnect");
+			Stop();
 		}
 
 		/// <summary>
@@ -698,8 +705,108 @@ namespace Lanterex.Communication.UDP
 				}
 			}
 		}
-		protected abstract void BroadcastingThreadProc(CancellationToken ct);
-		protected abstract void ProcessUdpPacket(UdpDataContext context);
+
+		/// <summary>
+		/// Binds the service's port, sends the broadcast request to each target every interval (unless paused)
+		/// and queues each packet received, until cancelled.
+		/// </summary>
+		protected virtual void BroadcastingThreadProc(CancellationToken ct)
+		{
+			try
+			{
+				using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+				{
+					socket.EnableBroadcast = true;
+					socket.Bind(new IPEndPoint(IPAddress.Any, BroadcastPort));
+
+					byte[] buffer = new byte[UInt16.MaxValue];
+					DateTime nextBroadcast = DateTime.MinValue;
+					while (!ct.IsCancellationRequested)
+					{
+						if (!IsPaused && DateTime.UtcNow >= nextBroadcast)
+						{
+							SendBroadcastRequest(socket);
+							nextBroadcast = DateTime.UtcNow.AddMilliseconds(Interlocked.Read(ref BroadcastInterval));
+						}
+
+						if (!socket.Poll(100000, SelectMode.SelectRead))
+							continue;
+
+						EndPoint remote = new IPEndPoint(IPAddress.Any, 0);
+						try
+						{
+							Int32 read = socket.ReceiveFrom(buffer, ref remote);
+							QueueEvent(EventType.DataReceived, new UdpDataContext(buffer.Take(read).ToArray(), (IPEndPoint)remote, socket, read));
+						}
+						catch (SocketException ex) when (ex.SocketErrorCode == SocketError.ConnectionReset)
+						{
+							// An earlier request found no listener (Windows reports the ICMP reply here).
+						}
+					}
+				}
+			}
+			catch (SocketException ex) when (ex.SocketErrorCode == SocketError.AddressAlreadyInUse)
+			{
+				OnPortOccupied(this, BroadcastPort);
+				Stop();
+			}
+			catch (Exception ex)
+			{
+				InstrumentationHelper.LogException(false, ex);
+			}
+		}
+
+		private void SendBroadcastRequest(Socket socket)
+		{
+			byte[] request = GetBroadcastRequest();
+			foreach (IPEndPoint target in GetBroadcastTargets())
+			{
+				try
+				{
+					socket.SendTo(request, target);
+				}
+				catch (SocketException ex)
+				{
+					InstrumentationHelper.LogException(false, ex);
+				}
+			}
+			QueueEvent(EventType.DataSent, null);
+		}
+
+		/// <summary>
+		/// The broadcast address of each chosen network at the service's port, or the one target that the
+		/// appSettings key "Lanterex.Communication.UDP.BroadcastTarget" names ("address" or "address:port").
+		/// </summary>
+		private IEnumerable<IPEndPoint> GetBroadcastTargets()
+		{
+			IPEndPoint target;
+			if (IPEndPoint.TryParse(ConfigurationManager.AppSettings["Lanterex.Communication.UDP.BroadcastTarget"] ?? "", out target))
+				return new[] { target.Port == 0 ? new IPEndPoint(target.Address, BroadcastPort) : target };
+
+			return (BroadcastAddresses ?? new List<IPAddress>()).Where(a => a != null).Select(a => new IPEndPoint(a, BroadcastPort));
+		}
+
+		private void QueueEvent(EventType eventType, Object data)
+		{
+			lock (_eventQueue)
+			{
+				_eventQueue.Enqueue(new EventQueueData(eventType, data));
+			}
+			_eventProcessingWaitHandle?.Set();
+		}
+
+		/// <summary>
+		/// Reports a received packet that the client's instruction takes for a device's reply, through the filters.
+		/// </summary>
+		private void ProcessUdpPacket(UdpDataContext context)
+		{
+			Command command = new Command(context.Response, context.EndPoint);
+			if (OnPacketReceive(command))
+				ProcessFilters(new UdpResponse(command, ServiceType));
+		}
+
+		protected abstract byte[] GetBroadcastRequest();
+		protected abstract bool OnPacketReceive(Command command);
 		#endregion Virtual Methods
 
 		#region Protected Properties
@@ -725,6 +832,8 @@ namespace Lanterex.Communication.UDP
 
 		// MultiNIC specific
 		protected EventInstructionFilter InstructionFilter { get; set; }
+
+		protected UdpServiceType ServiceType { get; private set; }
 
 		protected CancellationTokenSource B_cts { get; set; }
 		protected CancellationTokenSource R_cts { get; set; }

@@ -41,7 +41,7 @@ namespace Lanterex.Communication.UDP
             _BroadcastInterval = broadcastInterval;
         }
 
-        private static IDictionary<UdpServiceType, Tuple<int, bool>> GetUdpServiceContext(UdpServiceType serviceType)
+        internal static IDictionary<UdpServiceType, Tuple<int, bool>> GetUdpServiceContext(UdpServiceType serviceType)
         {
             var dic = new Dictionary<UdpServiceType, Tuple<int, bool>>(3);
 
