@@ -22,7 +22,7 @@ namespace Lanterex.Windows.Controls.Graphs
     // ThumbControls for Filter Sliders
 
     [TemplatePart(Name = "PART_Thumb", Type = typeof(DSPFilterThumb))]
-    internal class DSPFilterSliderPrimative : Slider
+    internal class DSPFilterSliderPrimative : System.Windows.Controls.Slider
     {
         /// <summary>
         /// Set only through the Thumb property from OnApplyTemplate; it stays null when the

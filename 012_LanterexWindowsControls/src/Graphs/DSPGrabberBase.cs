@@ -9,7 +9,7 @@ using System.Windows.Controls.Primitives;
 
 namespace Lanterex.Windows.Controls.Graphs
 {
-    internal abstract class DSPGrabberBase : Slider
+    internal abstract class DSPGrabberBase : System.Windows.Controls.Slider
     {
         #region Dependency Properties
         public static readonly DependencyProperty ThumbStyleProperty =

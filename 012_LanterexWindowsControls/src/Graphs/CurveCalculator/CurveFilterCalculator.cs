@@ -507,7 +507,7 @@ namespace Lanterex.Windows.Controls.Graphs.CurveCalculator
         public double GetParametricFilterQValue(double centerFrequency, double qFrequency, eGrabberType grabberType)
         {
             double retValue = 1;
-            if (grabberType == eGrabberType.QMiddle)
+            if (grabberType == eGrabberType.Left)
             {
                 retValue = (2 / (-Math.Log10(qFrequency) + Math.Log10(centerFrequency)))/2;
             }

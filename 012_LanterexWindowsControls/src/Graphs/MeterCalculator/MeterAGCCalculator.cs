@@ -1,0 +1,29 @@
+namespace Lanterex.Windows.Controls.Graphs.MeterCalculator
+{
+    /// <summary>
+    /// The output level an AGC gives for an input level, on the static curve that
+    /// CurveAGCCalculator draws.
+    /// </summary>
+    public static class MeterAGCCalculator
+    {
+        public static double GetOutput(double input, bool isBypassed, double threshold, double maximumGain, double target, double window)
+        {
+            if (isBypassed || input < threshold)
+            {
+                return input;
+            }
+
+            double windowBottom = target - window / 2;
+            double windowTop = target + window / 2;
+            if (input + maximumGain < windowBottom)
+            {
+                return input + maximumGain;
+            }
+            if (input < windowBottom)
+            {
+                return windowBottom;
+            }
+            return input > windowTop ? windowTop : input;
+        }
+    }
+}
