@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Lanterex.Windows.Controls.Graphs.Common;
 using System.Windows.Input;
 
 namespace Lanterex.Windows.Controls.Graphs

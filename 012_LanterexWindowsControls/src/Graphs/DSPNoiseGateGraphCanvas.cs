@@ -7,7 +7,6 @@
  * Threshold and attenuation changes only move lines, while assigning a new Curve re-projects it
  * into CurveShow.
  */
-using Lanterex.Windows.Controls.Graphs.CanvasLines;
 using Lanterex.Windows.Controls.Graphs.CanvasTransformer;
 using System;
 using System.Windows;

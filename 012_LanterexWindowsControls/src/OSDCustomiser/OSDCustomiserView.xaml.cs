@@ -9,6 +9,7 @@
  * indices the second. Changing the row or column selection rebuilds the grid and empties it.
  */
 using Lanterex.Windows.Controls.Command;
+using Lanterex.Windows.Controls.OSDCustomiser.Models;
 using Lanterex.Windows.Controls.OSDCustomiser.ViewModels;
 using Lanterex.Windows.Controls.Properties;
 using System;

@@ -11,6 +11,7 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using Lanterex.Windows.Controls.OSDCustomiser.Models;
 
 #endregion
 
