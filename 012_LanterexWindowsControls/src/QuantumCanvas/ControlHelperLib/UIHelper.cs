@@ -31,17 +31,17 @@ namespace Lanterex.Windows.Controls.QuantumCanvas.ControlHelperLib
         }
 
         /// <summary>
-        /// The panel that hosts the items of itemsControl (its ItemsPresenter's child).
+        /// The panel that hosts the items of itemsControl, once its ItemsPresenter (if any) has
+        /// built it.
         /// </summary>
         public static T GetItemsPanel<T>(ItemsControl itemsControl) where T : Panel
         {
             ItemsPresenter presenter = FindVisualChild<ItemsPresenter>(itemsControl);
-            if (presenter == null)
+            if (presenter != null)
             {
-                return null;
+                presenter.ApplyTemplate();
             }
-            presenter.ApplyTemplate();
-            return FindVisualChild<T>(presenter);
+            return FindVisualChild<T>(itemsControl);
         }
     }
 }
