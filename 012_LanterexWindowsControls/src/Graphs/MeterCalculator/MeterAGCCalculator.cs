@@ -2,7 +2,8 @@ namespace Lanterex.Windows.Controls.Graphs.MeterCalculator
 {
     /// <summary>
     /// The output level an AGC gives for an input level, on the static curve that
-    /// CurveAGCCalculator draws.
+    /// CurveAGCCalculator draws (the meter is not given the target maximum, so its window top is
+    /// not capped).
     /// </summary>
     public static class MeterAGCCalculator
     {
