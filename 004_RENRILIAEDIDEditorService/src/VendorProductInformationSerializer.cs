@@ -52,7 +52,7 @@ namespace RENRILIA.EDIDEditor.Service
 
         private void SerializeSerialNumber()
         {
-            byte[] temp = BitConverter.GetBytes(Int32.Parse(_vendorProductInformation.SerialNumber));
+            byte[] temp = BitConverter.GetBytes(UInt32.Parse(_vendorProductInformation.SerialNumber));
             _serializedData[12] = temp[0];
             _serializedData[13] = temp[1];
             _serializedData[14] = temp[2];

@@ -27,7 +27,7 @@ namespace RENRILIA.Tests.EDIDEditor.Facade
             var dto = new EDIDFileOperations().OpenEDIDFile(Write("plain.bin", TestEdid.Base(0)));
 
             var vendor = dto.VESABlock.VendorProductInformation;
-            Assert.Equal(("QXZ", "1A2B", "12345", 10, 2020, new Version(1, 3)),
+            Assert.Equal(("QXZ", "1A2B", "2309737967", 10, 2020, new Version(1, 3)),
                 (vendor.ManufacturerID, vendor.ProductCode, vendor.SerialNumber, vendor.WeekOfManufacture, vendor.YearOfManufacture, vendor.Version));
             var dtd = dto.VESABlock.Descriptors.OfType<IDetailedTimingDescriptor>().Single();
             Assert.Equal((148.5, 1920, 1080, 280, 45), ((double)dtd.PixelClock, dtd.ActiveTime[Orientation.Horizontal], dtd.ActiveTime[Orientation.Vertical],

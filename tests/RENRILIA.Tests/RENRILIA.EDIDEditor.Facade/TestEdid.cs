@@ -10,8 +10,8 @@ namespace RENRILIA.Tests.EDIDEditor.Facade
         {
             var b = new byte[128];
             new byte[] { 0x00, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x00 }.CopyTo(b, 0);
-            // "QXZ", product 0x1A2B, serial 12345, week 10 of 2020, EDID 1.3, digital input
-            new byte[] { 0x47, 0x1A, 0x2B, 0x1A, 0x39, 0x30, 0, 0, 10, 30, 1, 3, 0x80, 52, 29, 120, 0x0A }.CopyTo(b, 8);
+            // "QXZ", product 0x1A2B, serial 0x89ABCDEF, week 10 of 2020, EDID 1.3, digital input
+            new byte[] { 0x47, 0x1A, 0x2B, 0x1A, 0xEF, 0xCD, 0xAB, 0x89, 10, 30, 1, 3, 0x80, 52, 29, 120, 0x0A }.CopyTo(b, 8);
             // established: 640x480@60, 800x600@60, 1024x768@60; standard: 1280x1024@60 (5:4), 1920x1080@60 (16:9)
             new byte[] { 0x21, 0x08, 0x00, 0x81, 0x80, 0xD1, 0xC0 }.CopyTo(b, 35);
             for (int i = 42; i < 54; i++) b[i] = 1;
