@@ -138,8 +138,8 @@ namespace Lanterex.EDIDLib
         RoomConfiguration = 19, SpeakerLocation = 20, InfoFrame = 32
     }
     public enum CEADataBlockType { VendorSpecificTag = 3 }
-    public enum EDIDDataBlockTags { AudioTag = 1, VideoTag = 2, VendorSpecificTag = 3, SpeakerAllocationTag = 4, ExtendedTag = 7 }
-    public enum ExtendedCEADataBlockTags { YCbCr420VideoDataBlock = 14, YCbCr420CapabilityMapDataBlock = 15 }
+    public enum EDIDDataBlockTags { VendorSpecificTag = 3, ExtendedTag = 7 }
+    public enum ExtendedCEADataBlockTags { YCbCr420VideoDataBlock = 14 }
 
     public interface ICEADataBlockBase : IEDIDCell
     {
