@@ -26,10 +26,10 @@ namespace Lanterex.EDIDLib
 
     public class EDID : IEDID
     {
+        /// <summary>An EDID with no data yet (EDIDBinBuffer is null until a file or buffer is read).</summary>
         public EDID(EDIDSource source)
         {
             EDIDSource = source;
-            CreateEDID(new byte[0]);
         }
 
         public EDIDSource EDIDSource { get; }
@@ -37,7 +37,7 @@ namespace Lanterex.EDIDLib
         public byte[] EDIDBinBuffer { get; private set; }
         public IEDIDBlocks Blocks { get; private set; }
         public IEDIDSummaryInfo SummaryInfo { get; private set; }
-        public int CountExtensionBlocks => EDIDBinBuffer.Length >= 128 ? EDIDBinBuffer[126] : 0;
+        public int CountExtensionBlocks => EDIDBinBuffer?.Length >= 128 ? EDIDBinBuffer[126] : 0;
 
         /// <summary>Reads and parses a binary EDID file; returns the number of bytes read.</summary>
         public long ReadEDIDFile(string filePath)

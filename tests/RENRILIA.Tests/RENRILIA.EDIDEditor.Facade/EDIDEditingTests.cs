@@ -69,15 +69,24 @@ namespace RENRILIA.Tests.EDIDEditor.Facade
         [Fact]
         public void RecoverFromException_AfterAFailedApply_GivesTheLastGoodEDID()
         {
+            byte[] bytes = TestEdid.WithCea();
+            string path = Path.Combine(Directory.CreateTempSubdirectory("edid").FullName, "recover.bin");
+            File.WriteAllBytes(path, bytes);
             var operations = new EDIDFileOperations();
-            var dto = operations.OpenEDIDBuffer(TestEdid.WithCea());
-            dto.VESABlock.Descriptors.OfType<IMonitorDescriptor>().Single().MonitorName = "GOOD";
-            var good = operations.ApplyChanges(dto);
-            dto.CEABlock.DataBlocks.OfType<ICEAHDMIVendorSpecificDataBlock>().Single().CECPhysicalAddress = "1.0.0.99";
+            void BreakAndApply(IEDIDContentDTO dto)
+            {
+                dto.CEABlock.DataBlocks.OfType<ICEAHDMIVendorSpecificDataBlock>().Single().CECPhysicalAddress = "1.0.0.99";
+                Assert.Throws<EDIDReadWriteException>(() => operations.ApplyChanges(dto));
+            }
 
-            Assert.Throws<EDIDReadWriteException>(() => operations.ApplyChanges(dto));
-            var recovered = operations.RecoverFromException("unused.bin");
+            BreakAndApply(operations.OpenEDIDFile(path));
+            var fromFile = operations.RecoverFromException(path);
+            fromFile.VESABlock.Descriptors.OfType<IMonitorDescriptor>().Single().MonitorName = "GOOD";
+            var good = operations.ApplyChanges(fromFile);
+            BreakAndApply(good);
+            var recovered = operations.RecoverFromException(path);
 
+            Assert.Equal(bytes, fromFile.EDIDBuffer);
             Assert.Equal(good.EDIDBuffer, recovered.EDIDBuffer);
             Assert.Equal("GOOD", recovered.VESABlock.Descriptors.OfType<IMonitorDescriptor>().Single().MonitorName);
         }
