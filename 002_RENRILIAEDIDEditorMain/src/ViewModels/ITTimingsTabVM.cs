@@ -14,11 +14,8 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
     using RENRILIA.Infrastructure.ViewModels;
 
     using RENRILIA.EDIDEditor.Main.Interfaces;
-    using RENRILIA.EDIDEditor.ViewModels;
     using RENRILIA.EDIDEditor.Facade;
     using RENRILIA.EDIDEditor.Model;
-
-    using Lanterex.CorLib.Extensions;
 
     #endregion //using
 

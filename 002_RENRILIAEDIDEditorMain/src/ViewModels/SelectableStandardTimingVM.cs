@@ -12,6 +12,7 @@ using RENRILIA.EDIDEditor.Model;
 using Lanterex.Windows.Data.Validation.Rules;
 using System.Collections.ObjectModel;
 using Orientation = RENRILIA.EDIDEditor.Model.Orientation;
+using StereoMode = RENRILIA.EDIDEditor.Model.StereoMode;
 
 namespace RENRILIA.EDIDEditor.Main.ViewModels
 {

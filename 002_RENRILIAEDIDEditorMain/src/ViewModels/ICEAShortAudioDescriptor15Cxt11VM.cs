@@ -1,0 +1,6 @@
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface ICEAShortAudioDescriptor15Cxt11VM : ICEAShortAudioDescriptor15VM
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface ICEAShortAudioDescriptor15Cxt12VM : ICEAShortAudioDescriptor15VM
+    {
+    }
+}

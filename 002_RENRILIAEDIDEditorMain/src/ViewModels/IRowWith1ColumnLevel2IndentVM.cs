@@ -1,0 +1,6 @@
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface IRowWith1ColumnLevel2IndentVM : IRowWith1ColumnVM
+    {
+    }
+}

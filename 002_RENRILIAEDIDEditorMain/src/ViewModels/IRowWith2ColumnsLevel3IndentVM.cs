@@ -1,0 +1,6 @@
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface IRowWith2ColumnsLevel3IndentVM : IRowWith2ColumnsIndentedVM
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface IRowWith3ColumnsLevel2IndentVM : IRowWith3ColumnsVM
+    {
+    }
+}

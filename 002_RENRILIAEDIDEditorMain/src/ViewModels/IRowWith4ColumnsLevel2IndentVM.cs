@@ -1,0 +1,6 @@
+namespace RENRILIA.EDIDEditor.Main.ViewModels
+{
+    public interface IRowWith4ColumnsLevel2IndentVM : IRowWith4ColumnsVM
+    {
+    }
+}
