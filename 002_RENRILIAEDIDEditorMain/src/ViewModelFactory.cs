@@ -23,16 +23,16 @@ namespace RENRILIA.EDIDEditor.Main
         {
             switch (_edidContentDTO.SummaryInformation.DetailedVideoFormat)
             {
-                case DetailedVideoFormat.DisplayPort10:
-                case DetailedVideoFormat.DisplayPort11:
-                case DetailedVideoFormat.DisplayPort12:
+                case DetailedVideoFormat.DisplayPortVersion11:
+                case DetailedVideoFormat.DisplayPortVersion12:
+                case DetailedVideoFormat.DisplayPortVersion14:
                     return new DisplayPortSummaryVM(_edidContentDTO);
-                case DetailedVideoFormat.HDMI20:
+                case DetailedVideoFormat.HDMIv20:
                     return new HDMIVersion2SummaryVM(_edidContentDTO);
-                case DetailedVideoFormat.HDMI21:
+                case DetailedVideoFormat.HDMIv21:
                     return new HDMIVersion21SummaryVM(_edidContentDTO);
-                case DetailedVideoFormat.HDMI10A:
-                case DetailedVideoFormat.HDMI14A:
+                case DetailedVideoFormat.HDMIv13:
+                case DetailedVideoFormat.HDMIv14:
                     return new HDMISummaryVM(_edidContentDTO);
                 default:
                     return new SummaryVM(_edidContentDTO);
@@ -57,7 +57,7 @@ namespace RENRILIA.EDIDEditor.Main
                     return new VendorProductInfoVM(_edidContentDTO.VESABlock.VendorProductInformation);
 
                 case Block0SectionType.DisplayParameters:
-                    if (_edidContentDTO.SummaryInformation.DetailedVideoFormat.Equals(DetailedVideoFormat.Analog))
+                    if (_edidContentDTO.SummaryInformation.DetailedVideoFormat.Equals(DetailedVideoFormat.VGA))
                     {
                         return new VGADisplayParametersVM(_edidContentDTO.VESABlock.DisplayParameters, _edidContentDTO.VESABlock.VendorProductInformation);
                     }
@@ -74,7 +74,7 @@ namespace RENRILIA.EDIDEditor.Main
                     return new TimingsVM(_edidContentDTO.VESABlock.EstablishedTimings, _edidContentDTO.VESABlock.StandardTimings);
 
                 case Block0SectionType.Descriptor1:
-                    return new PreferredDetailedTimingVM(_edidContentDTO.VESABlock.Descriptors[0] as IDetailedTimingDescriptor, 1, DTDLocation.VESABlock, _edidContentDTO.SummaryInformation.DetailedVideoFormat); //The value 1 indicats descriptor number
+                    return new PreferredDetailedTimingVM(_edidContentDTO.VESABlock.Descriptors[0] as IDetailedTimingDescriptor, 1, DTDLocation.VESA, _edidContentDTO.SummaryInformation.DetailedVideoFormat); //The value 1 indicats descriptor number
                 case Block0SectionType.Descriptor2:
                     return GetAdditionalDescriptorVM(2); //The value 2 indicates descriptor number
                 case Block0SectionType.Descriptor3:
@@ -146,7 +146,7 @@ namespace RENRILIA.EDIDEditor.Main
             var count = 1;
             foreach (var detailedTimingDescriptor in _edidContentDTO.CEABlock.DetailedTimingDescriptors)
             {
-                result.Add(new PreferredDetailedTimingVM(detailedTimingDescriptor, count, DTDLocation.CEABlock, _edidContentDTO.SummaryInformation.DetailedVideoFormat));
+                result.Add(new PreferredDetailedTimingVM(detailedTimingDescriptor, count, DTDLocation.CEA, _edidContentDTO.SummaryInformation.DetailedVideoFormat));
                 count++;
             }
             return result;
@@ -178,8 +178,8 @@ namespace RENRILIA.EDIDEditor.Main
         /// </summary>
         private static bool IsDisplayPort(DetailedVideoFormat detailedVideoFormat)
         {
-            return (detailedVideoFormat == DetailedVideoFormat.DisplayPort10) || (detailedVideoFormat == DetailedVideoFormat.DisplayPort11)
-                    || (detailedVideoFormat == DetailedVideoFormat.DisplayPort12);
+            return (detailedVideoFormat == DetailedVideoFormat.DisplayPortVersion11) || (detailedVideoFormat == DetailedVideoFormat.DisplayPortVersion12)
+                    || (detailedVideoFormat == DetailedVideoFormat.DisplayPortVersion14);
         }
 
         /// <summary>
@@ -203,7 +203,7 @@ namespace RENRILIA.EDIDEditor.Main
                 var detailedTimingDescriptor = descriptor as IDetailedTimingDescriptor;
                 if (detailedTimingDescriptor != null)
                 {
-                    return new PreferredDetailedTimingVM(detailedTimingDescriptor, descriptorIndex, DTDLocation.VESABlock, _edidContentDTO.SummaryInformation.DetailedVideoFormat);
+                    return new PreferredDetailedTimingVM(detailedTimingDescriptor, descriptorIndex, DTDLocation.VESA, _edidContentDTO.SummaryInformation.DetailedVideoFormat);
                 }
 
                 var monitorDescriptor = descriptor as IMonitorDescriptor;

@@ -65,13 +65,13 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             switch (_aspectRatio)
             {
-                case AspectRatioOption.Ratio16By10:
+                case AspectRatioOption.Option16x10:
                     return orientation == Orientation.Horizontal ? 16 : 10;
-                case AspectRatioOption.Ratio16By9:
+                case AspectRatioOption.Option16x9:
                     return orientation == Orientation.Horizontal ? 16 : 9;
-                case AspectRatioOption.Ratio4By3:
+                case AspectRatioOption.Option4x3:
                     return orientation == Orientation.Horizontal ? 4 : 3;
-                case AspectRatioOption.Ratio5By4:
+                case AspectRatioOption.Option5x4:
                     return orientation == Orientation.Horizontal ? 5 : 4;
                 default:
                     return 0;

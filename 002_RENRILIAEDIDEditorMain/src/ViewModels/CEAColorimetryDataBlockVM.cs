@@ -141,10 +141,10 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             get
             {
                 StringBuilder metadataProfileBuilder = new StringBuilder();
-                this.AppendProfileIfSupported(Colorimetry.MetadataProfile0, metadataProfileBuilder);
-                this.AppendProfileIfSupported(Colorimetry.MetadataProfile1, metadataProfileBuilder);
-                this.AppendProfileIfSupported(Colorimetry.MetadataProfile2, metadataProfileBuilder);
-                this.AppendProfileIfSupported(Colorimetry.MetadataProfile3, metadataProfileBuilder);
+                this.AppendProfileIfSupported(Colorimetry.MD0, metadataProfileBuilder);
+                this.AppendProfileIfSupported(Colorimetry.MD1, metadataProfileBuilder);
+                this.AppendProfileIfSupported(Colorimetry.MD2, metadataProfileBuilder);
+                this.AppendProfileIfSupported(Colorimetry.MD3, metadataProfileBuilder);
 
                 return StringDisplayHelper.GetDisplayString(metadataProfileBuilder.ToString());
             }
@@ -188,16 +188,16 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             var profileLabel = 0;
             switch (colorimetry)
             {
-                case Colorimetry.MetadataProfile0:
+                case Colorimetry.MD0:
                     profileLabel = 0;
                     break;
-                case Colorimetry.MetadataProfile1:
+                case Colorimetry.MD1:
                     profileLabel = 1;
                     break;
-                case Colorimetry.MetadataProfile2:
+                case Colorimetry.MD2:
                     profileLabel = 2;
                     break;
-                case Colorimetry.MetadataProfile3:
+                case Colorimetry.MD3:
                     profileLabel = 3;
                     break;
             }
@@ -219,7 +219,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                return this.GetDisplayString(Colorimetry.SYCC601);
+                return this.GetDisplayString(Colorimetry.sYCC601);
             }
         }
 
@@ -231,7 +231,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                return this.GetDisplayString(Colorimetry.XVYCC601);
+                return this.GetDisplayString(Colorimetry.xvYCC601);
             }
         }
 
@@ -242,7 +242,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                return this.GetDisplayString(Colorimetry.XVYCC709);
+                return this.GetDisplayString(Colorimetry.xvYCC709);
             }
         }
 
@@ -287,10 +287,10 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             if (!_colorimetryDataBlock.IsColorimetrySupported(colorimetry))
             {
-                return StringDisplayHelper.GetSupportedDisplayString(Supported.Unsupported);
+                return StringDisplayHelper.GetSupportedDisplayString(Supported.No);
             }
 
-            return StringDisplayHelper.GetSupportedDisplayString(Supported.Supported);
+            return StringDisplayHelper.GetSupportedDisplayString(Supported.Yes);
         }
         #endregion
     }

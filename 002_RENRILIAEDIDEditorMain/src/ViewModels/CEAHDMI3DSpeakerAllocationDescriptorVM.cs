@@ -19,25 +19,25 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             new Dictionary<SpeakerAllocationChannel3D, Tuple<string, string>>()
                 {
                     { SpeakerAllocationChannel3D.BC, new Tuple<string, string>("BC:", "Back Center")} , // Back center
-                    { SpeakerAllocationChannel3D.BL_BR, new Tuple<string, string>("BL/BR:", "Back Left/Back Right")} , // Back left/ Back right
+                    { SpeakerAllocationChannel3D.BLBR, new Tuple<string, string>("BL/BR:", "Back Left/Back Right")} , // Back left/ Back right
                     { SpeakerAllocationChannel3D.BtFC, new Tuple<string, string>("BtFC:", "Bottom Front Center")} , // Bottom Front center
-                    { SpeakerAllocationChannel3D.BtFL_BtFR, new Tuple<string, string>("BtFL/BtFR:", "Bottom Front Left/Bottom Front Right")} , // Bottom Front left/Bottom Front Right
+                    { SpeakerAllocationChannel3D.BtFLBtFR, new Tuple<string, string>("BtFL/BtFR:", "Bottom Front Left/Bottom Front Right")} , // Bottom Front left/Bottom Front Right
                     { SpeakerAllocationChannel3D.FC, new Tuple<string, string>("FC:", "Front Center")} , // Front center
-                    { SpeakerAllocationChannel3D.FLC_FRC, new Tuple<string, string>("FLC/FRC:", "Front Left Center/Front Right Center")} , // Front Left Center/ Front Right center
-                    { SpeakerAllocationChannel3D.FL_FR, new Tuple<string, string>("FL/FR:", "Front Left/Front Right")} , // Front left/ Front right
-                    { SpeakerAllocationChannel3D.FLW_FRW, new Tuple<string, string>("FLW/FRW:", "Front Left Wide/Front Right Wide")} , // Front Left Wide/ Front Right Wide
+                    { SpeakerAllocationChannel3D.FLCFRC, new Tuple<string, string>("FLC/FRC:", "Front Left Center/Front Right Center")} , // Front Left Center/ Front Right center
+                    { SpeakerAllocationChannel3D.FLFR, new Tuple<string, string>("FL/FR:", "Front Left/Front Right")} , // Front left/ Front right
+                    { SpeakerAllocationChannel3D.FLWFRW, new Tuple<string, string>("FLW/FRW:", "Front Left Wide/Front Right Wide")} , // Front Left Wide/ Front Right Wide
                     { SpeakerAllocationChannel3D.LFE1, new Tuple<string, string>("LFE1:", "Low Frequency Effect 1")} , // Low Frequency Effect 1
                     { SpeakerAllocationChannel3D.LFE2, new Tuple<string, string>("LFE2:", "Low Frequency Effect 2")} , // Low Frequency Effect 2
-                    { SpeakerAllocationChannel3D.LSd_RSd, new Tuple<string, string>("LSd/LRd:", "Left Surround Direct/Right Surround Direct")} , // Left surround direct/ Right surround direct
-                    { SpeakerAllocationChannel3D.LS_RS, new Tuple<string, string>("LS/RS:", "Left Surround/Right Surround")} , // Left surround/ Right surround
-                    { SpeakerAllocationChannel3D.SiL_SiR, new Tuple<string, string>("SiL/SiR:", "Side Left/Side Right")} , // Side left/ Side right
+                    { SpeakerAllocationChannel3D.LSdLRd, new Tuple<string, string>("LSd/LRd:", "Left Surround Direct/Right Surround Direct")} , // Left surround direct/ Right surround direct
+                    { SpeakerAllocationChannel3D.LSRS, new Tuple<string, string>("LS/RS:", "Left Surround/Right Surround")} , // Left surround/ Right surround
+                    { SpeakerAllocationChannel3D.SiLSiR, new Tuple<string, string>("SiL/SiR:", "Side Left/Side Right")} , // Side left/ Side right
                     { SpeakerAllocationChannel3D.TpBC, new Tuple<string, string>("TpBC:", "Top Back Center")} , // Top Back center
-                    { SpeakerAllocationChannel3D.TpBL_TpBR, new Tuple<string, string>("TpBL/TpBR:", "Top Back Left/Top Back Right")} , // Top Back left/ Top Back right
+                    { SpeakerAllocationChannel3D.TpBLTpBR, new Tuple<string, string>("TpBL/TpBR:", "Top Back Left/Top Back Right")} , // Top Back left/ Top Back right
                     { SpeakerAllocationChannel3D.TpC, new Tuple<string, string>("TpC:", "Top Center")} , // Top center
                     { SpeakerAllocationChannel3D.TpFC, new Tuple<string, string>("TpFC:", "Top Front Center")} , // Top Front center
-                    { SpeakerAllocationChannel3D.TpFL_TpFR, new Tuple<string, string>("TpFL/TpFR:", "Top Front Left/Top Front Right")} , // Top Front left/ Top Front right
-                    { SpeakerAllocationChannel3D.TpLS_TpRS, new Tuple<string, string>("TpLS/TpRS:", "Top Left Surround/Top Right Surround")} , // Top Left Surround/ Top Right Surround
-                    { SpeakerAllocationChannel3D.TpSiL_TpSiR, new Tuple<string, string>("TpSiL/TpSiR:", "Top Side Left/Top Side Right")} // Top Side left/ Top Side right
+                    { SpeakerAllocationChannel3D.TpFLTpFR, new Tuple<string, string>("TpFL/TpFR:", "Top Front Left/Top Front Right")} , // Top Front left/ Top Front right
+                    { SpeakerAllocationChannel3D.TpLSTpRS, new Tuple<string, string>("TpLS/TpRS:", "Top Left Surround/Top Right Surround")} , // Top Left Surround/ Top Right Surround
+                    { SpeakerAllocationChannel3D.TpSiLTpSiR, new Tuple<string, string>("TpSiL/TpSiR:", "Top Side Left/Top Side Right")} // Top Side left/ Top Side right
                 };
         #endregion
         
@@ -103,7 +103,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             {
                 if (_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations.ContainsKey(channelType))
                 {
-                    if (!_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[channelType].Equals(Supported.Unsupported))
+                    if (!_hdmi3DSpeakerAllocationDescriptor.SpeakerAllocations[channelType].Equals(Supported.No))
                     {
                         speakerAllocations.Add(new CEAHDMI3DSpeakerAllocationChannelVM
                                                         {

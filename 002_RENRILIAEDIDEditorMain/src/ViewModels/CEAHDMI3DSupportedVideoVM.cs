@@ -92,15 +92,15 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                     return @"Field Alternative";
                 case Structure3D.FramePacking:
                     return @"Frame Packing";
-                case Structure3D.L_Depth:
+                case Structure3D.LDepth:
                     return @"L + Depth";
-                case Structure3D.L_Depth_Graphics_GraphicsDepth:
+                case Structure3D.LDepthGraphics:
                     return @"L + depth + graphics + graphics-depth";
                 case Structure3D.LineAlternative:
                     return @"Line Alternative";
-                case Structure3D.SideBySide_Full:
+                case Structure3D.SideBySideFull:
                     return @"Side-by-Side (Full)";
-                case Structure3D.SideBySide_Half:
+                case Structure3D.SideBySideHalf:
                     return @"Side-by-Side (Half)";
                 case Structure3D.TopAndBottom:
                     return @"Top-and-Bottom";

@@ -27,7 +27,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
     {
       get
       {
-        return this._hdmiForumVSDB.MDelta.Equals(Supported.Supported) ? "1" : "0";
+        return this._hdmiForumVSDB.MDelta.Equals(Supported.Yes) ? "1" : "0";
       }
     }
 
@@ -35,7 +35,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
     {
       get
       {
-        return this._hdmiForumVSDB.CinemaVRR.Equals(Supported.Supported) ? "1" : "0";
+        return this._hdmiForumVSDB.CinemaVRR.Equals(Supported.Yes) ? "1" : "0";
       }
     }
 
@@ -43,7 +43,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
     {
       get
       {
-        return this._hdmiForumVSDB.CNMVRR.Equals(Supported.Supported) ? "1" : "0";
+        return this._hdmiForumVSDB.CNMVRR.Equals(Supported.Yes) ? "1" : "0";
       }
     }
 
@@ -67,7 +67,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
     {
       get
       {
-        return this._hdmiForumVSDB.FAPA_Start.Equals(Supported.Supported) ? "1" : "0";
+        return this._hdmiForumVSDB.FAPA_Start.Equals(Supported.Yes) ? "1" : "0";
       }
     }
 

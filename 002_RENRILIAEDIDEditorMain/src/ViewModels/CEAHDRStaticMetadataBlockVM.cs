@@ -33,7 +33,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                return GetLuminanceDisplayText(Luminance.Average);
+                return GetLuminanceDisplayText(Luminance.MaxFrameAverage);
             }
         }
 
@@ -96,7 +96,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             }
             reportRows.Add(new RowWith1ColumnVM(LuminanceDataLabel));
             reportRows.Add(new RowWith2ColumnsLevel2IndentVM(MaxLuminanceLabel, MaxLuminance, IsLuminanceDataAvailable(Luminance.Max), "cd/m", "2"));
-            reportRows.Add(new RowWith2ColumnsLevel2IndentVM(AverageLuminanceLabel, AverageLuminance, IsLuminanceDataAvailable(Luminance.Average), "cd/m", "2"));
+            reportRows.Add(new RowWith2ColumnsLevel2IndentVM(AverageLuminanceLabel, AverageLuminance, IsLuminanceDataAvailable(Luminance.MaxFrameAverage), "cd/m", "2"));
             reportRows.Add(new RowWith2ColumnsLevel2IndentVM(MinLuminanceLabel, MinLuminance, IsLuminanceDataAvailable(Luminance.Min), "cd/m", "2"));
 
             //append an empty row just to space out the section
@@ -159,13 +159,13 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             switch(eotf)
             {
-                case EOTF.TraditionalGammaSDR:
+                case EOTF.SDR:
                     return "Traditional Gamma - SDR Luminance Range";
-                case EOTF.TraditionalGammaHDR:
+                case EOTF.HDR:
                     return "Traditional Gamma - HDR Luminance Range";
-                case EOTF.ST2084:
+                case EOTF.SMPTE:
                     return "SMPTE ST2084";
-                case EOTF.HybridLogGamma:
+                case EOTF.HLG:
                     return "Hybrid Log-Gamma (HLG)";
             }
             return string.Empty;

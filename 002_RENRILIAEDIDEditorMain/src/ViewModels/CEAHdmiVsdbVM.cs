@@ -260,16 +260,16 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
                 switch (_hdmiVSDBDataBlock.ImageSize)
                 {
-                    case Model.ImageSize.NoAdditionalInfo:
+                    case Model.ImageSize.NoAdditionalInformation:
                         imageSizeText = ResourceLocator.GetResourceString("Fixed_NoAdditionalInfo");
                         break;
                     case Model.ImageSize.CorrectAspectRatio:
                         imageSizeText = ResourceLocator.GetResourceString("Fixed_CorrectAspectRatio");
                         break;
-                    case Model.ImageSize.CorrectSizeUpTo1cm:
+                    case Model.ImageSize.CorrectSize1cm:
                         imageSizeText = ResourceLocator.GetResourceString("Fixed_CorrectSizeUpTo1cm");
                         break;
-                    case Model.ImageSize.CorrectSizeUpTo5cm:
+                    case Model.ImageSize.CorrectSize5cm:
                         imageSizeText = ResourceLocator.GetResourceString("Fixed_CorrectSizeUpTo5cm");
                         break;
                 }

@@ -67,7 +67,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                return _shortAudioDescriptor10.DolbyAtmos_Supported == Supported.Supported;
+                return _shortAudioDescriptor10.DolbyAtmos_Supported == Supported.Yes;
             }         
         }
 
@@ -78,7 +78,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                return _shortAudioDescriptor10.ACMOD28_Supported == Supported.Supported;
+                return _shortAudioDescriptor10.ACMOD28_Supported == Supported.Yes;
             }
         }
 

@@ -67,7 +67,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                return _shortAudioDescriptor11.DTS_X == Supported.Supported;
+                return _shortAudioDescriptor11.DTS_X == Supported.Yes;
             }         
         }
 
@@ -78,7 +78,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                return _shortAudioDescriptor11.DTS_HD_Master_Audio == Supported.Supported;
+                return _shortAudioDescriptor11.DTS_HD_Master_Audio == Supported.Yes;
             }
         }
 

@@ -45,7 +45,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
     {
       get
       {
-        return _shortAudioDescriptor12.DolbyAtmos_Supported == Supported.Supported;
+        return _shortAudioDescriptor12.DolbyAtmos_Supported == Supported.Yes;
       }
     }
 
@@ -56,7 +56,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
     {
       get
       {
-        return _shortAudioDescriptor12.EMDFHashCalculation_Optional == Optional.Optional;
+        return _shortAudioDescriptor12.EMDFHashCalculation_Optional == Optional.Yes;
       }
     }
 

@@ -39,8 +39,8 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                var underScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.CEUnderscanned);
-                var overScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.CEOverscanned);
+                var underScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.SCE0);
+                var overScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.SCE1);
                 if (!underScanSupport && !overScanSupport)
                 {
                     return ResourceLocator.GetResourceString("Fixed_CEFormatsNotSupported");
@@ -53,8 +53,8 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                var underScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.ITUnderscanned);
-                var overScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.ITOverscanned);
+                var underScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.SIT0);
+                var overScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.SIT1);
                 if (!overScanSupport && !underScanSupport)
                 {
                     return ResourceLocator.GetResourceString("Fixed_ITFormatsNotSupported");
@@ -67,8 +67,8 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                var underScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.PTUnderscanned);
-                var overScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.PTOverscanned);
+                var underScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.SPT0);
+                var overScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.SPT1);
                 if (!overScanSupport && !underScanSupport)
                 {
                     return ResourceLocator.GetResourceString("Fixed_NoData");
@@ -77,8 +77,8 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             }
         }
 
-        public string YCCQuantizationRange { get { return _vcdb.IsVideoCapabilitySupported(VideoCapability.YCCQuantizationRange) ? ResourceLocator.GetResourceString("Fixed_SelectableAVIYQ") : ResourceLocator.GetResourceString("Fixed_NoData"); } }
-        public string RGBQuantizationRange { get { return _vcdb.IsVideoCapabilitySupported(VideoCapability.RGBQuantizationRange) ? ResourceLocator.GetResourceString("Fixed_SelectableAVIQ") : ResourceLocator.GetResourceString("Fixed_NoData"); } }
+        public string YCCQuantizationRange { get { return _vcdb.IsVideoCapabilitySupported(VideoCapability.QY) ? ResourceLocator.GetResourceString("Fixed_SelectableAVIYQ") : ResourceLocator.GetResourceString("Fixed_NoData"); } }
+        public string RGBQuantizationRange { get { return _vcdb.IsVideoCapabilitySupported(VideoCapability.QS) ? ResourceLocator.GetResourceString("Fixed_SelectableAVIQ") : ResourceLocator.GetResourceString("Fixed_NoData"); } }
 
         #endregion //Public Properties
 

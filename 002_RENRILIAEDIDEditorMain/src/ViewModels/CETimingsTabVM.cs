@@ -288,7 +288,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
         private void ApplyChangesToHdmiForumVsdb()
         {
-            if (_videoFormat == DetailedVideoFormat.HDMI_A_FRL_12GBPS)
+            if (_videoFormat == DetailedVideoFormat.HDMIv21)
             {
                 if (EditableCETimings.ShortVideoDescriptors420Orig.Count() == 0
                     && EditableCETimings.CompatSvdsOrig.Count() == 0)
@@ -441,9 +441,9 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                return _videoFormat == DetailedVideoFormat.YCbCr_420_A ||
-                    _videoFormat == DetailedVideoFormat.HDMI_A_FRL_12GBPS ||
-                    _videoFormat == DetailedVideoFormat.HDMI_A_TMDS;
+                return _videoFormat == DetailedVideoFormat.HDMIv14 ||
+                    _videoFormat == DetailedVideoFormat.HDMIv21 ||
+                    _videoFormat == DetailedVideoFormat.HDMIv20;
             }
         }
 
@@ -451,13 +451,13 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                if (!(_videoFormat == DetailedVideoFormat.DP_11
-                    || _videoFormat == DetailedVideoFormat.DP_12
-                    || _videoFormat == DetailedVideoFormat.DP_14
-                    || _videoFormat == DetailedVideoFormat.HDMI_A_14_XXBPC
-                    || _videoFormat == DetailedVideoFormat.YCbCr_420_A
-                    || _videoFormat == DetailedVideoFormat.HDMI_A_FRL_12GBPS
-                    || _videoFormat == DetailedVideoFormat.HDMI_A_TMDS))
+                if (!(_videoFormat == DetailedVideoFormat.DisplayPortVersion11
+                    || _videoFormat == DetailedVideoFormat.DisplayPortVersion12
+                    || _videoFormat == DetailedVideoFormat.DisplayPortVersion14
+                    || _videoFormat == DetailedVideoFormat.HDMIv13
+                    || _videoFormat == DetailedVideoFormat.HDMIv14
+                    || _videoFormat == DetailedVideoFormat.HDMIv21
+                    || _videoFormat == DetailedVideoFormat.HDMIv20))
                 {
                     return false;
                 }
@@ -469,8 +469,8 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                return _videoFormat == DetailedVideoFormat.DP_11 || _videoFormat == DetailedVideoFormat.DP_12
-                    || _videoFormat == DetailedVideoFormat.DP_14;
+                return _videoFormat == DetailedVideoFormat.DisplayPortVersion11 || _videoFormat == DetailedVideoFormat.DisplayPortVersion12
+                    || _videoFormat == DetailedVideoFormat.DisplayPortVersion14;
             }
         }
 

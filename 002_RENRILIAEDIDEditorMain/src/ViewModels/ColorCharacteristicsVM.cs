@@ -41,7 +41,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 {ChromaColor.Red, string.Format(ChromaDisplayFormat, _colorCharacteristics.Chroma[ChromaColor.Red].X.ToString("F3"), _colorCharacteristics.Chroma[ChromaColor.Red].Y.ToString("F3"))},
                 {ChromaColor.Green, string.Format(ChromaDisplayFormat, _colorCharacteristics.Chroma[ChromaColor.Green].X.ToString("F3"), _colorCharacteristics.Chroma[ChromaColor.Green].Y.ToString("F3"))},
                 {ChromaColor.Blue, string.Format(ChromaDisplayFormat, _colorCharacteristics.Chroma[ChromaColor.Blue].X.ToString("F3"), _colorCharacteristics.Chroma[ChromaColor.Blue].Y.ToString("F3"))},
-                {ChromaColor.WhitePoint, string.Format(ChromaDisplayFormat, _colorCharacteristics.Chroma[ChromaColor.WhitePoint].X.ToString("F3"), _colorCharacteristics.Chroma[ChromaColor.WhitePoint].Y.ToString("F3"))}
+                {ChromaColor.White, string.Format(ChromaDisplayFormat, _colorCharacteristics.Chroma[ChromaColor.White].X.ToString("F3"), _colorCharacteristics.Chroma[ChromaColor.White].Y.ToString("F3"))}
             };
         }
 
@@ -75,7 +75,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 new RowWith2ColumnsIndentedVM(RedChromaLabel, Chroma[ChromaColor.Red]),
                 new RowWith2ColumnsIndentedVM(GreenChromaLabel, Chroma[ChromaColor.Green]),
                 new RowWith2ColumnsIndentedVM(BlueChromaLabel, Chroma[ChromaColor.Blue]),
-                new RowWith2ColumnsIndentedVM(WhitePointLabel, Chroma[ChromaColor.WhitePoint]),
+                new RowWith2ColumnsIndentedVM(WhitePointLabel, Chroma[ChromaColor.White]),
                 new TitleIndentedVM(string.Empty)
             };
 

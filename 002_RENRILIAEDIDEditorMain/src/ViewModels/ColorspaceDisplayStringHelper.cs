@@ -17,7 +17,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
         #region Public Methods
 
-        public static void AppendColorspaceDisplayString(StringBuilder colorspaceDisplayValue, ColorSpaceValue colorspaceValue)
+        public static void AppendColorspaceDisplayString(this StringBuilder colorspaceDisplayValue, ColorSpaceValue colorspaceValue)
         {
             if (colorspaceDisplayValue == null)
             {
@@ -54,7 +54,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             switch (colorSpaceValues)
             {
-                case ColorSpaceValue.RGB:
+                case ColorSpaceValue.RGB444:
                     return RGBColorSpace;
                 case ColorSpaceValue.YCbCr444:
                     return YCbCr444ColorSpace;

@@ -138,7 +138,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
 				if (hdmiForumVSDB != null)
 				{
-					if (_edidContentDTO.SummaryInformation.DetailedVideoFormat == DetailedVideoFormat.HDMI21)
+					if (_edidContentDTO.SummaryInformation.DetailedVideoFormat == DetailedVideoFormat.HDMIv21)
 					{
 						dataBlockVMCollection.Add(CreateHDMIForumVsdbVM21(hdmiForumVSDB));
 					}

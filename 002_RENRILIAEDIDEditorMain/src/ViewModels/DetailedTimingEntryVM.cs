@@ -166,13 +166,13 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             return new ObservableCollection<IStereoModeVM>
                 {
-                    new StereoModeVM(StereoMode.None, ResourceLocator.GetResourceString("Fixed_NoStereo")),
-                    new StereoModeVM(StereoMode.FSRightImage, ResourceLocator.GetResourceString("Fixed_FieldSequentialRightImage")),
-                    new StereoModeVM(StereoMode.FSLeftImage, ResourceLocator.GetResourceString("Fixed_FieldSequentialLeftImage")),
-                    new StereoModeVM(StereoMode.TWIRightImage, ResourceLocator.GetResourceString("Fixed_TwoWayInterleavedRightImage")),
-                    new StereoModeVM(StereoMode.TWILeftImage, ResourceLocator.GetResourceString("Fixed_TwoWayInterleavedLeftImage")),
-                    new StereoModeVM(StereoMode.FWI, ResourceLocator.GetResourceString("Fixed_FourWayInterleaved")),
-                    new StereoModeVM(StereoMode.SBSI, ResourceLocator.GetResourceString("Fixed_SideBySideInterleaved")),
+                    new StereoModeVM(StereoMode.NoStereo, ResourceLocator.GetResourceString("Fixed_NoStereo")),
+                    new StereoModeVM(StereoMode.FieldSequentialRightImage, ResourceLocator.GetResourceString("Fixed_FieldSequentialRightImage")),
+                    new StereoModeVM(StereoMode.FieldSequentialLeftImage, ResourceLocator.GetResourceString("Fixed_FieldSequentialLeftImage")),
+                    new StereoModeVM(StereoMode.TwoWayInterleavedRightImage, ResourceLocator.GetResourceString("Fixed_TwoWayInterleavedRightImage")),
+                    new StereoModeVM(StereoMode.TwoWayInterleavedLeftImage, ResourceLocator.GetResourceString("Fixed_TwoWayInterleavedLeftImage")),
+                    new StereoModeVM(StereoMode.FourWayInterleaved, ResourceLocator.GetResourceString("Fixed_FourWayInterleaved")),
+                    new StereoModeVM(StereoMode.SideBySideInterleaved, ResourceLocator.GetResourceString("Fixed_SideBySideInterleaved")),
                 };
         }
 

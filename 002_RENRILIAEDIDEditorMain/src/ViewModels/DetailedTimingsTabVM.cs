@@ -112,7 +112,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                     {
                         if (_edidContentDTO.CEABlock.DataBlocks == null || _edidContentDTO.CEABlock.DataBlocks.Count == 0)
                         {
-                            if (_edidContentDTO.CEABlock.DisplaySupport.BasicAudio == Supported.Sink)
+                            if (_edidContentDTO.CEABlock.DisplaySupport.BasicAudio == Supported.No)
                             {
                                 _edidContentDTO.CEABlock = null;
                                 _edidContentDTO.VESABlock.ExtensionBlock -= 1;
@@ -186,16 +186,16 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             if (_edidContentDTO.VESABlock.Descriptors.Any(x => x is IDummyDescriptor))
             {
-                dtdLocation = DTDLocation.VESABlock;
+                dtdLocation = DTDLocation.VESA;
                 return true;
             }
-            dtdLocation = DTDLocation.CEABlock;
+            dtdLocation = DTDLocation.CEA;
             if (_edidContentDTO.CEABlock == null)
             {
 
-                if (_videoFormat == DetailedVideoFormat.NoneHDMI20OrGreater
-                   || _videoFormat == DetailedVideoFormat.MonitorUnknown
-                   || _videoFormat == DetailedVideoFormat.NoneDP12OrGreater)
+                if (_videoFormat == DetailedVideoFormat.VGA
+                   || _videoFormat == DetailedVideoFormat.SingleLinkDVI
+                   || _videoFormat == DetailedVideoFormat.DualLinkDVI)
                 {
                     return false;
                 }
@@ -213,7 +213,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
         public bool IsDP11Or12
         {
-            get { return _videoFormat == DetailedVideoFormat.DP11OrBlank ||_videoFormat == DetailedVideoFormat.PreferDP12ButAble11; }
+            get { return _videoFormat == DetailedVideoFormat.DisplayPortVersion11 ||_videoFormat == DetailedVideoFormat.DisplayPortVersion12; }
         }
 
         private int AddVESADetailedTimings(ObservableCollection<IDetailedTimingEntryVM> detailedTimings, int dtdOneBaseIndex)
@@ -228,7 +228,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 foreach (var descriptor in allAvailableDTD)
                 {
                     var detailedTimingDescriptor = descriptor as IDetailedTimingDescriptor;
-                    var detailedTimingEntryVM = new DetailedTimingEntryVM(CreateArguments(detailedTimingDescriptor, dtdOneBaseIndex, DTDLocation.VESABlock));
+                    var detailedTimingEntryVM = new DetailedTimingEntryVM(CreateArguments(detailedTimingDescriptor, dtdOneBaseIndex, DTDLocation.VESA));
                     detailedTimings.Add(detailedTimingEntryVM);
                     Add(detailedTimingEntryVM);
                     dtdOneBaseIndex++;
@@ -246,7 +246,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
             foreach (var detailedTimingDescriptor in _edidContentDTO.CEABlock.DetailedTimingDescriptors)
             {
-                var detailedTimingEntryVM = new DetailedTimingEntryVM(CreateArguments(detailedTimingDescriptor, dtdOneBaseIndex, DTDLocation.CEABlock));
+                var detailedTimingEntryVM = new DetailedTimingEntryVM(CreateArguments(detailedTimingDescriptor, dtdOneBaseIndex, DTDLocation.CEA));
                 detailedTimings.Add(detailedTimingEntryVM);
                 Add(detailedTimingEntryVM);
                 dtdOneBaseIndex++;
@@ -288,16 +288,16 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                         switch (index)
                         {
                             case 2:
-                                _edidContentDTO.VESABlock.Descriptors[index].DescriptorAddress = DescriptorAddress.Descriptor018;
+                                _edidContentDTO.VESABlock.Descriptors[index].DescriptorAddress = DescriptorAddress.Descriptor3;
                                 break;
                             case 3:
-                                _edidContentDTO.VESABlock.Descriptors[index].DescriptorAddress = DescriptorAddress.Descriptor036;
+                                _edidContentDTO.VESABlock.Descriptors[index].DescriptorAddress = DescriptorAddress.Descriptor4;
                                 break;
                         }
                     }
-                    newDTD.DescriptorAddress = DescriptorAddress.Descriptor012;
+                    newDTD.DescriptorAddress = DescriptorAddress.Descriptor2;
                     _edidContentDTO.VESABlock.Descriptors[1] = newDTD;
-                    RefreshAvailableDetailedTimingsAdd(newDTD, DTDLocation.VESABlock);
+                    RefreshAvailableDetailedTimingsAdd(newDTD, DTDLocation.VESA);
                     return;
                 }
             }
@@ -307,7 +307,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 cEABlockDpTemplate.Build();
             }
             _edidContentDTO.CEABlock.DetailedTimingDescriptors.Add(newDTD);
-            RefreshAvailableDetailedTimingsAdd(newDTD, DTDLocation.CEABlock);
+            RefreshAvailableDetailedTimingsAdd(newDTD, DTDLocation.CEA);
         }
 
         private void RefreshAvailableDetailedTimingsAdd(IDetailedTimingDescriptor newDTD, DTDLocation location)
@@ -326,7 +326,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
         private void RemoveDetailedTiming(IDetailedTimingDescriptor detailedTimingDescriptor, DTDLocation dtdLocation)
         {
-            if (dtdLocation == DTDLocation.VESABlock)
+            if (dtdLocation == DTDLocation.VESA)
             {
                 var dtdInVesa = _edidContentDTO.VESABlock.Descriptors.Where(x => x == detailedTimingDescriptor);
                 if (dtdInVesa.Any())
@@ -345,13 +345,13 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                     switch (index)
                     {
                         case 1:
-                            _edidContentDTO.VESABlock.Descriptors[index].DescriptorAddress = DescriptorAddress.Descriptor012;
+                            _edidContentDTO.VESABlock.Descriptors[index].DescriptorAddress = DescriptorAddress.Descriptor2;
                             break;
                         case 2:
-                            _edidContentDTO.VESABlock.Descriptors[index].DescriptorAddress = DescriptorAddress.Descriptor018;
+                            _edidContentDTO.VESABlock.Descriptors[index].DescriptorAddress = DescriptorAddress.Descriptor3;
                             break;
                         case 3:
-                            _edidContentDTO.VESABlock.Descriptors[index].DescriptorAddress = DescriptorAddress.Descriptor036;
+                            _edidContentDTO.VESABlock.Descriptors[index].DescriptorAddress = DescriptorAddress.Descriptor4;
                             break;
                     }
                 }

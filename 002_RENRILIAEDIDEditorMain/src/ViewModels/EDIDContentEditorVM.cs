@@ -59,13 +59,13 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                if ((this.videoFormat == DetailedVideoFormat.HDMI1) ||
-                    (this.videoFormat == DetailedVideoFormat.HDMI2) ||
-                    (this.videoFormat == DetailedVideoFormat.HDMI3) ||
-                    (this.videoFormat == DetailedVideoFormat.DP1) ||
-                    (this.videoFormat == DetailedVideoFormat.DP2) ||
-                    (this.videoFormat == DetailedVideoFormat.DP3) ||
-                    (this.videoFormat == DetailedVideoFormat.DP4))
+                if ((this.videoFormat == DetailedVideoFormat.HDMIv13) ||
+                    (this.videoFormat == DetailedVideoFormat.HDMIv14) ||
+                    (this.videoFormat == DetailedVideoFormat.HDMIv20) ||
+                    (this.videoFormat == DetailedVideoFormat.HDMIv21) ||
+                    (this.videoFormat == DetailedVideoFormat.DisplayPortVersion11) ||
+                    (this.videoFormat == DetailedVideoFormat.DisplayPortVersion12) ||
+                    (this.videoFormat == DetailedVideoFormat.DisplayPortVersion14))
                 {
                     return true;
                 }

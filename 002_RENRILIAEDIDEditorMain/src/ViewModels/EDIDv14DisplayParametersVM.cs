@@ -91,7 +91,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             // any other value prints its enum name.
             switch (digitalVideoInterfaceStandard)
             {
-                case DigitalVideoInterfaceStandard.Reserved:
+                case DigitalVideoInterfaceStandard.FutureUse:
                     return this.ResourceLocator.GetResourceString("Fixed_Reserved");
                 case DigitalVideoInterfaceStandard.HDMIa:
                     return "HDMI-a";

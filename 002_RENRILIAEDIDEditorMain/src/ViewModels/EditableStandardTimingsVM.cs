@@ -105,7 +105,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                                {Orientation.Horizontal, 256},
                                {Orientation.Vertical, 160}
                             },
-                        AspectRatio = AspectRatioOption.Undefined,
+                        AspectRatio = AspectRatioOption.Option16x10,
                         RefreshRate = 60,
                     };
             }

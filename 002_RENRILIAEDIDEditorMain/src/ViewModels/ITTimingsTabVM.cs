@@ -100,7 +100,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             int index = 0;
             foreach (IStandardTiming timing in _supportedStandardTimings)
             {
-                if (timing.ActivePixels[Orientation.Columns] == stdTiming.StandardTiming.ActivePixels[Orientation.Columns]
+                if (timing.ActivePixels[Orientation.Horizontal] == stdTiming.StandardTiming.ActivePixels[Orientation.Horizontal]
                     && timing.AspectRatio == stdTiming.StandardTiming.AspectRatio
                     && timing.RefreshRate == stdTiming.StandardTiming.RefreshRate)
                 {

@@ -36,12 +36,12 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             {InfoFrameType.Reserved, "Reserved" },
             {InfoFrameType.VendorSpecific, "Vendor Specific" },
-            {InfoFrameType.AVI, "Auxiliary Video Information" },
+            {InfoFrameType.AuxiliaryVideoInformation, "Auxiliary Video Information" },
             {InfoFrameType.SourceProductDescription, "Source Product Description" },
             {InfoFrameType.Audio, "Audio" },
             {InfoFrameType.MPEGSource, "MPEG Source" },
             {InfoFrameType.NTSC_VBI, "NTSC VBI" },
-            {InfoFrameType.DynamicRangeMastering, "Dynamic Range and Mastering" },
+            {InfoFrameType.DynamicRangeAndMastering, "Dynamic Range and Mastering" },
         };
 
 

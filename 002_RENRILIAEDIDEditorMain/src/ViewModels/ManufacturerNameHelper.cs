@@ -2,7 +2,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 {
     public static class ManufacturerNameHelper
     {
-        public static string GetManufacturerName(string manufacturerID)
+        public static string GetManufacturerName(this string manufacturerID)
         {
             switch (manufacturerID)
             {

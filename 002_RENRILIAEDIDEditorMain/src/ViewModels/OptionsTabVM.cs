@@ -1,5 +1,6 @@
 using RENRILIA.EDIDEditor.Main.Interfaces;
 using RENRILIA.EDIDEditor.Model;
+using RENRILIA.Infrastructure.Conditions;
 using RENRILIA.Infrastructure.Control;
 using RENRILIA.Infrastructure.Helpers;
 using RENRILIA.Infrastructure.ViewModels;
@@ -120,17 +121,17 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 {
                     foreach (var colorSpaceValue in vesaV14.ColorSpace.ColorSpaces)
                     {
-                        if (colorSpaceValue == ColorSpaceValue.RGB_YCbCr_422)
+                        if (colorSpaceValue == ColorSpaceValue.YCbCr422)
                             _yuv422Model = true;
-                        else if (colorSpaceValue == ColorSpaceValue.RGB_YCbCr_444)
+                        else if (colorSpaceValue == ColorSpaceValue.YCbCr444)
                             _yuv444Model = true;
                     }
                 }
             }
             else if (_edidContentDTO.CEABlock != null)
             {
-                _yuv422Model = _edidContentDTO.CEABlock.DisplaySupport.YCbCr422 == Supported.Supported ? true : false;
-                _yuv444Model = _edidContentDTO.CEABlock.DisplaySupport.YCbCr444 == Supported.Supported ? true : false;
+                _yuv422Model = _edidContentDTO.CEABlock.DisplaySupport.YCbCr422 == Supported.Yes ? true : false;
+                _yuv444Model = _edidContentDTO.CEABlock.DisplaySupport.YCbCr444 == Supported.Yes ? true : false;
             }
 
             if (IsHdmi14Or20Or21)
@@ -187,15 +188,15 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 var hdmiForumBlock = CEAHDMIForumVendorSpecificDataBlock;
                 if (hdmiForumBlock != null)
                 {
-                    if (hdmiForumBlock.DC30Bit420 == Supported.Supported)
+                    if (hdmiForumBlock.DC30Bit420 == Supported.Yes)
                         _tenBitCheckBox420Model = true;
-                    if (hdmiForumBlock.DC36Bit420 == Supported.Supported)
+                    if (hdmiForumBlock.DC36Bit420 == Supported.Yes)
                     {
                         _tenBitCheckBox420Model = true;
                         _twelveBitCheckBox420Model = true;
                     }
 
-                    if (hdmiForumBlock.DC48Bit420 == Supported.Supported)
+                    if (hdmiForumBlock.DC48Bit420 == Supported.Yes)
                     {
                         _tenBitCheckBox420Model = true;
                         _twelveBitCheckBox420Model = true;
@@ -282,46 +283,46 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
         public bool IsHdmiOrDp
         {
-            get { return _videoFormat == DetailedVideoFormat.DP11 ||
-                         _videoFormat == DetailedVideoFormat.DP12 ||
-                         _videoFormat == DetailedVideoFormat.DP14 ||
-                         _videoFormat == DetailedVideoFormat.HDMI ||
-                         _videoFormat == DetailedVideoFormat.HDMI14 ||
-                         _videoFormat == DetailedVideoFormat.HDMI20 ||
-                         _videoFormat == DetailedVideoFormat.HDMI21; }
+            get { return _videoFormat == DetailedVideoFormat.DisplayPortVersion11 ||
+                         _videoFormat == DetailedVideoFormat.DisplayPortVersion12 ||
+                         _videoFormat == DetailedVideoFormat.DisplayPortVersion14 ||
+                         _videoFormat == DetailedVideoFormat.HDMIv13 ||
+                         _videoFormat == DetailedVideoFormat.HDMIv14 ||
+                         _videoFormat == DetailedVideoFormat.HDMIv20 ||
+                         _videoFormat == DetailedVideoFormat.HDMIv21; }
         }
 
         public bool IsHdmi14Or20Or21
         {
-            get { return _videoFormat == DetailedVideoFormat.HDMI14 ||
-                         _videoFormat == DetailedVideoFormat.HDMI20 ||
-                         _videoFormat == DetailedVideoFormat.HDMI21; }
+            get { return _videoFormat == DetailedVideoFormat.HDMIv14 ||
+                         _videoFormat == DetailedVideoFormat.HDMIv20 ||
+                         _videoFormat == DetailedVideoFormat.HDMIv21; }
         }
 
         public bool IsHdmi20Or21
         {
-            get { return _videoFormat == DetailedVideoFormat.HDMI20 ||
-                         _videoFormat == DetailedVideoFormat.HDMI21; }
+            get { return _videoFormat == DetailedVideoFormat.HDMIv20 ||
+                         _videoFormat == DetailedVideoFormat.HDMIv21; }
         }
 
         public bool IsHdmi21
         {
-            get { return _videoFormat == DetailedVideoFormat.HDMI21; }
+            get { return _videoFormat == DetailedVideoFormat.HDMIv21; }
         }
 
         public bool IsDP11Or12Or14
         {
-            get { return _videoFormat == DetailedVideoFormat.DP11 ||
-                         _videoFormat == DetailedVideoFormat.DP12 ||
-                         _videoFormat == DetailedVideoFormat.DP14; }
+            get { return _videoFormat == DetailedVideoFormat.DisplayPortVersion11 ||
+                         _videoFormat == DetailedVideoFormat.DisplayPortVersion12 ||
+                         _videoFormat == DetailedVideoFormat.DisplayPortVersion14; }
         }
 
         public bool IsDP12OrDP14OrHdmi20OrHdmi21
         {
-            get { return _videoFormat == DetailedVideoFormat.DP12 ||
-                         _videoFormat == DetailedVideoFormat.DP14 ||
-                         _videoFormat == DetailedVideoFormat.HDMI20 ||
-                         _videoFormat == DetailedVideoFormat.HDMI21; }
+            get { return _videoFormat == DetailedVideoFormat.DisplayPortVersion12 ||
+                         _videoFormat == DetailedVideoFormat.DisplayPortVersion14 ||
+                         _videoFormat == DetailedVideoFormat.HDMIv20 ||
+                         _videoFormat == DetailedVideoFormat.HDMIv21; }
         }
 
         public bool Is420RatesAvailable { get { return _420RatesAvailable; } }
@@ -418,8 +419,8 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             else if(_dummyDescriptor != null)
             {
                 _monitorDescriptor = new MonitorDescriptor();
-                _monitorDescriptor.IsRequired = false;
-                _monitorDescriptor.IsReserved = false;
+                _monitorDescriptor.IsRequired = 0;
+                _monitorDescriptor.IsReserved = 0;
                 _monitorDescriptor.MonitorName = value;
                 _monitorDescriptor.DescriptorAddress = _dummyDescriptor.DescriptorAddress;
 
@@ -464,18 +465,18 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             {
                 if (value)
                 {
-                    if (!IsColorSpacePresent(ColorSpaceValue.RGB_YCbCr_422))
-                        AddColorSpaceInVesa(ColorSpaceValue.RGB_YCbCr_422);
+                    if (!IsColorSpacePresent(ColorSpaceValue.YCbCr422))
+                        AddColorSpaceInVesa(ColorSpaceValue.YCbCr422);
                 }
                 else
                 {
-                    if (IsColorSpacePresent(ColorSpaceValue.RGB_YCbCr_422))
-                        RemoveColorSpaceInVesa(ColorSpaceValue.RGB_YCbCr_422);
+                    if (IsColorSpacePresent(ColorSpaceValue.YCbCr422))
+                        RemoveColorSpaceInVesa(ColorSpaceValue.YCbCr422);
                 }
             }
             
             if (_edidContentDTO.CEABlock != null)
-                _edidContentDTO.CEABlock.DisplaySupport.YCbCr422 = value ? Supported.Supported : Supported.Unsupported;
+                _edidContentDTO.CEABlock.DisplaySupport.YCbCr422 = value ? Supported.Yes : Supported.No;
         }
 
         /// <summary>
@@ -496,31 +497,31 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             {
                 if (value)
                 {
-                    if (!IsColorSpacePresent(ColorSpaceValue.RGB_YCbCr_444))
-                        AddColorSpaceInVesa(ColorSpaceValue.RGB_YCbCr_444);
+                    if (!IsColorSpacePresent(ColorSpaceValue.YCbCr444))
+                        AddColorSpaceInVesa(ColorSpaceValue.YCbCr444);
                 }
                 else
                 {
-                    if (IsColorSpacePresent(ColorSpaceValue.RGB_YCbCr_444))
-                        RemoveColorSpaceInVesa(ColorSpaceValue.RGB_YCbCr_444);
+                    if (IsColorSpacePresent(ColorSpaceValue.YCbCr444))
+                        RemoveColorSpaceInVesa(ColorSpaceValue.YCbCr444);
                 }
             }
 
             if (_edidContentDTO.CEABlock != null)
             {
-                _edidContentDTO.CEABlock.DisplaySupport.YCbCr444 = value ? Supported.Supported : Supported.Unsupported;
+                _edidContentDTO.CEABlock.DisplaySupport.YCbCr444 = value ? Supported.Yes : Supported.No;
                 var cEAHDMIVSDB = FindCEAHDMIVendorSpecificDataBlock();
                 if (cEAHDMIVSDB != null)
                 {
                     if (!value)
                     {
-                        cEAHDMIVSDB.IsYUV444Supported = Supported.Unsupported;
+                        cEAHDMIVSDB.IsYUV444Supported = Supported.No;
                     }
                     else
                     {
                         //refer CQ11068
                         if (cEAHDMIVSDB.ColorBitDepth.Contains(_tenBitString) || cEAHDMIVSDB.ColorBitDepth.Contains(_twelveBitString) || cEAHDMIVSDB.ColorBitDepth.Contains(_sixteenBitString))
-                            cEAHDMIVSDB.IsYUV444Supported = Supported.Supported;
+                            cEAHDMIVSDB.IsYUV444Supported = Supported.Yes;
                     }
                 }
             }
@@ -629,7 +630,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                     if (!hdmiVSDB.ColorBitDepth.Contains(_tenBitString) &&
                        !hdmiVSDB.ColorBitDepth.Contains(_twelveBitString) &&
                        !hdmiVSDB.ColorBitDepth.Contains(_sixteenBitString))
-                        hdmiVSDB.IsYUV444Supported = Supported.Unsupported;
+                        hdmiVSDB.IsYUV444Supported = Supported.No;
                     else
                         hdmiVSDB.IsYUV444Supported = _edidContentDTO.CEABlock.DisplaySupport.YCbCr444;
                 }
@@ -727,14 +728,14 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             {
                 if (value)
                 {
-                    CEAHDMIForumVendorSpecificDataBlock.DC30Bit420 = Supported.Supported;
+                    CEAHDMIForumVendorSpecificDataBlock.DC30Bit420 = Supported.Yes;
                 }
                 else
                 {
                     //refer CQ11068
                     if(SixteenBitCheckBox420.Value || TwelveBitCheckBox420.Value)
                         return;
-                    CEAHDMIForumVendorSpecificDataBlock.DC30Bit420 = Supported.Unsupported;
+                    CEAHDMIForumVendorSpecificDataBlock.DC30Bit420 = Supported.No;
                 }
             }
         }
@@ -757,15 +758,15 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             {
                 if (value)
                 {
-                    CEAHDMIForumVendorSpecificDataBlock.DC30Bit420 = Supported.Supported;
-                    CEAHDMIForumVendorSpecificDataBlock.DC36Bit420 = Supported.Supported;
+                    CEAHDMIForumVendorSpecificDataBlock.DC30Bit420 = Supported.Yes;
+                    CEAHDMIForumVendorSpecificDataBlock.DC36Bit420 = Supported.Yes;
                 }
                 else
                 {
                     //refer CQ11068
                     if (SixteenBitCheckBox420.Value)
                         return;
-                    CEAHDMIForumVendorSpecificDataBlock.DC36Bit420 = Supported.Unsupported;
+                    CEAHDMIForumVendorSpecificDataBlock.DC36Bit420 = Supported.No;
                 }
             }
         }
@@ -788,14 +789,14 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             {
                 if (value)
                 {
-                    CEAHDMIForumVendorSpecificDataBlock.DC30Bit420 = Supported.Supported;
-                    CEAHDMIForumVendorSpecificDataBlock.DC36Bit420 = Supported.Supported;
-                    CEAHDMIForumVendorSpecificDataBlock.DC48Bit420 = Supported.Supported;
+                    CEAHDMIForumVendorSpecificDataBlock.DC30Bit420 = Supported.Yes;
+                    CEAHDMIForumVendorSpecificDataBlock.DC36Bit420 = Supported.Yes;
+                    CEAHDMIForumVendorSpecificDataBlock.DC48Bit420 = Supported.Yes;
                 }
                 else
                 {
                     //refer CQ11068
-                    CEAHDMIForumVendorSpecificDataBlock.DC48Bit420 = Supported.Unsupported;
+                    CEAHDMIForumVendorSpecificDataBlock.DC48Bit420 = Supported.No;
                 }
             }
         }

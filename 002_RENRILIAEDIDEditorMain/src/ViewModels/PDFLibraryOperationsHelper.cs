@@ -88,7 +88,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         public static void SavePDFFile(Document pdfDocument, string pathToFile)
         {
             DdlWriter.WriteToString(pdfDocument);
-            var renderer = new PdfDocumentRenderer(true, PdfFontEmbedding.Default) { Document = pdfDocument };
+            var renderer = new PdfDocumentRenderer(true) { Document = pdfDocument };
             renderer.RenderDocument();
             renderer.PdfDocument.Save(pathToFile);
             Process.Start(pathToFile);

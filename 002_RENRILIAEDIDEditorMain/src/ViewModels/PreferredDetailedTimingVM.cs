@@ -228,10 +228,10 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             string stereoLabel = string.Empty;
             switch (_detailedTimingDescriptor.StereoMode)
             {
-                case StereoMode.None:
+                case StereoMode.NoStereo:
                     stereoLabel = ResourceLocator.GetResourceString("Fixed_NoStereo");
                     break;
-                case StereoMode.FieldSeqentialRightImage:
+                case StereoMode.FieldSequentialRightImage:
                     stereoLabel = ResourceLocator.GetResourceString("Fixed_FieldSequentialRightImage");
                     break;
                 case StereoMode.FieldSequentialLeftImage:

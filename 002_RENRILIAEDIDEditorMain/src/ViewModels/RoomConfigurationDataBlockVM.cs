@@ -70,16 +70,16 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             _roomConfigurationDataBlock = roomConfigurationDataBlock;
 
             _speakerCount = roomConfigurationDataBlock.SpeakerCount.ToString();
-            _sld = roomConfigurationDataBlock.SLD == Model.SLD.Supported ? ResourceLocator.GetResourceString("Fixed_Yes") : ResourceLocator.GetResourceString("Fixed_No");
-            _speaker = roomConfigurationDataBlock.Speaker == Model.Speaker.Supported ? ResourceLocator.GetResourceString("Fixed_Yes") : ResourceLocator.GetResourceString("Fixed_No");
-            _display = roomConfigurationDataBlock.Display == Model.Display.Supported ? ResourceLocator.GetResourceString("Fixed_Yes") : ResourceLocator.GetResourceString("Fixed_No");
+            _sld = roomConfigurationDataBlock.SLD == Model.SLD.Yes ? ResourceLocator.GetResourceString("Fixed_Yes") : ResourceLocator.GetResourceString("Fixed_No");
+            _speaker = roomConfigurationDataBlock.Speaker == Model.Speaker.Yes ? ResourceLocator.GetResourceString("Fixed_Yes") : ResourceLocator.GetResourceString("Fixed_No");
+            _display = roomConfigurationDataBlock.Display == Model.Display.Yes ? ResourceLocator.GetResourceString("Fixed_Yes") : ResourceLocator.GetResourceString("Fixed_No");
 
-            if (roomConfigurationDataBlock.SLD == Model.SLD.Supported)
+            if (roomConfigurationDataBlock.SLD == Model.SLD.Yes)
             {
                 _xmax = roomConfigurationDataBlock.Xmax.ToString();
                 _ymax = roomConfigurationDataBlock.Ymax.ToString();
                 _zmax = roomConfigurationDataBlock.Zmax.ToString();
-                if (roomConfigurationDataBlock.Display == Model.Display.Supported)
+                if (roomConfigurationDataBlock.Display == Model.Display.Yes)
                 {
                     _displayX = roomConfigurationDataBlock.DisplayX.ToString();
                     _displayY = roomConfigurationDataBlock.DisplayY.ToString();
@@ -127,7 +127,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             {
                 if (RCSpeakerAllocationChannels.ContainsKey(foo))
                 {
-                    if (!RCSpeakerAllocationChannels[foo].Equals(Supported.NotSupported))
+                    if (!RCSpeakerAllocationChannels[foo].Equals(Supported.No))
                     {
                         reportRows.Add(new RowWith2ColumnsLevel2IndentVM(SpeakerAllocationDescriptorTextMap[foo].Item1, SpeakerAllocationDescriptorTextMap[foo].Item2));
                     }
@@ -138,7 +138,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             //Speaker Location Descriptor
             reportRows.Add(new RowWith1ColumnVM($"{SpeakerLocationDescriptorsPresentLabel}  {SLD}"));
 
-            if(_roomConfigurationDataBlock.SLD == Model.SLD.Supported)
+            if(_roomConfigurationDataBlock.SLD == Model.SLD.Yes)
             {
                 reportRows.Add(new RowWith2ColumnsLevel2IndentVM("Xmax:", Xmax));
                 reportRows.Add(new RowWith2ColumnsLevel2IndentVM("Ymax:", Ymax));
@@ -146,7 +146,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
                 reportRows.Add(new RowWith2ColumnsIndentedVM(DisplayCoordinatesPresentLabel, Display));
 
-                if (_roomConfigurationDataBlock.Display == Model.Display.Supported)
+                if (_roomConfigurationDataBlock.Display == Model.Display.Yes)
                 {
                     reportRows.Add(new RowWith2ColumnsLevel2IndentVM("X:", DisplayX));
                     reportRows.Add(new RowWith2ColumnsLevel2IndentVM("Y:", DisplayY));
@@ -165,26 +165,26 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             return new Dictionary<RCSpeakerAllocationChannelVM, Supported>()
             {
-                { RCSpeakerAllocationChannelVM.BC, _roomConfigurationDataBlock.BC.Equals(BC.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.BLBR, _roomConfigurationDataBlock.BL_BR.Equals(BL_BR.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.BtFC, _roomConfigurationDataBlock.BtFC.Equals(BtFC.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.BtFLBtFR, _roomConfigurationDataBlock.BtFL_BtFR.Equals(BtFL_BtFR.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.FC, _roomConfigurationDataBlock.FC.Equals(Model.FC.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.FLCFRC, _roomConfigurationDataBlock.FLC_FRC.Equals(FLC_FRC.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.FLFR, _roomConfigurationDataBlock.FL_FR.Equals(FL_FR.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.FLWFRW, _roomConfigurationDataBlock.FLW_FRW.Equals(FLW_FRW.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.LFE1, _roomConfigurationDataBlock.LFE1.Equals(Model.LFE1.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.LFE2, _roomConfigurationDataBlock.LFE2.Equals(Model.LFE2.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.RLCRRC, _roomConfigurationDataBlock.RLC_RRC.Equals(RLC_RRC.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.LSRS, _roomConfigurationDataBlock.LS_RS.Equals(LS_RS.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.SiLSiR, _roomConfigurationDataBlock.SiL_SiR.Equals(SiL_SiR.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.TpBC, _roomConfigurationDataBlock.TpBC.Equals(TpBC.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.TpBLTpBR, _roomConfigurationDataBlock.TpBL_TpBR.Equals(TpBL_TpBR.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.TpC, _roomConfigurationDataBlock.TpC.Equals(Model.TpC.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.TpFC, _roomConfigurationDataBlock.TpFC.Equals(Model.TpFC.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.TpFLTpFR, _roomConfigurationDataBlock.TpFL_TpFR.Equals(TpFL_TpFR.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.TpLSTpRS, _roomConfigurationDataBlock.TpLS_TpRS.Equals(TpLS_TpRS.Supported) ? Supported.Supported : Supported.NotSupported},
-                { RCSpeakerAllocationChannelVM.TpSiLTpSiR, _roomConfigurationDataBlock.TpSiL_TpSiR.Equals(TpSiL_TpSiR.Supported) ? Supported.Supported : Supported.NotSupported},
+                { RCSpeakerAllocationChannelVM.BC, _roomConfigurationDataBlock.BC.Equals(BC.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.BLBR, _roomConfigurationDataBlock.BL_BR.Equals(BL_BR.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.BtFC, _roomConfigurationDataBlock.BtFC.Equals(BtFC.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.BtFLBtFR, _roomConfigurationDataBlock.BtFL_BtFR.Equals(BtFL_BtFR.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.FC, _roomConfigurationDataBlock.FC.Equals(Model.FC.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.FLCFRC, _roomConfigurationDataBlock.FLC_FRC.Equals(FLC_FRC.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.FLFR, _roomConfigurationDataBlock.FL_FR.Equals(FL_FR.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.FLWFRW, _roomConfigurationDataBlock.FLW_FRW.Equals(FLW_FRW.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.LFE1, _roomConfigurationDataBlock.LFE1.Equals(Model.LFE1.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.LFE2, _roomConfigurationDataBlock.LFE2.Equals(Model.LFE2.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.RLCRRC, _roomConfigurationDataBlock.RLC_RRC.Equals(RLC_RRC.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.LSRS, _roomConfigurationDataBlock.LS_RS.Equals(LS_RS.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.SiLSiR, _roomConfigurationDataBlock.SiL_SiR.Equals(SiL_SiR.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.TpBC, _roomConfigurationDataBlock.TpBC.Equals(TpBC.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.TpBLTpBR, _roomConfigurationDataBlock.TpBL_TpBR.Equals(TpBL_TpBR.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.TpC, _roomConfigurationDataBlock.TpC.Equals(Model.TpC.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.TpFC, _roomConfigurationDataBlock.TpFC.Equals(Model.TpFC.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.TpFLTpFR, _roomConfigurationDataBlock.TpFL_TpFR.Equals(TpFL_TpFR.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.TpLSTpRS, _roomConfigurationDataBlock.TpLS_TpRS.Equals(TpLS_TpRS.Yes) ? Supported.Yes : Supported.No},
+                { RCSpeakerAllocationChannelVM.TpSiLTpSiR, _roomConfigurationDataBlock.TpSiL_TpSiR.Equals(TpSiL_TpSiR.Yes) ? Supported.Yes : Supported.No},
             };
         }
         #endregion

@@ -51,11 +51,11 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             switch (audioFormat)
             {
-                case AudioFormat.PCM:
+                case AudioFormat.LPCM:
                     return Lanterex.Windows.Resources.Properties.ResourceManagerService.Instance.GetResourceString("AudioType_DisplayText_LPCM");
-                case AudioFormat.DOLBY_DIGITAL:
+                case AudioFormat.SPDIF:
                     return Lanterex.Windows.Resources.Properties.ResourceManagerService.Instance.GetResourceString("AudioType_DisplayText_SPDIF");
-                case AudioFormat.DTS:
+                case AudioFormat.Multi:
                     return Lanterex.Windows.Resources.Properties.ResourceManagerService.Instance.GetResourceString("AudioType_DisplayText_MultiChannel");
                 default:
                     return string.Empty;
@@ -199,7 +199,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 new RowWith2ColumnsVM(this.ColorspaceLabel,this.Colorspace),
             };
             
-            if (_edidContentDTO.SummaryInformation.DetailedVideoFormat != DetailedVideoFormat.Undefined)
+            if (_edidContentDTO.SummaryInformation.DetailedVideoFormat != DetailedVideoFormat.VGA)
             {
                 reportRowContent.Add(new RowWith2ColumnsVM(this.ColorBitDepthLabel, this.ColorBitDepth));
             }

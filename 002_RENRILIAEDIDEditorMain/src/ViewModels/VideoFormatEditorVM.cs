@@ -144,7 +144,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 videoFormatSelections.Add(videoFormat, resourceKey);
             }
 
-            videoFormatSelections.Remove(DetailedVideoFormat.DisplayPort14);
+            videoFormatSelections.Remove(DetailedVideoFormat.DisplayPortVersion14);
             return videoFormatSelections;
         }
 
@@ -158,21 +158,21 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             switch (videoFormat)
             {
-                case DetailedVideoFormat.DisplayPort11:
+                case DetailedVideoFormat.DisplayPortVersion11:
                     return ResourceLocator.GetResourceString("Fixed_DisplayPort11Description");                
-                case DetailedVideoFormat.DisplayPort12:
+                case DetailedVideoFormat.DisplayPortVersion12:
                     return ResourceLocator.GetResourceString("Fixed_DisplayPort12Description");
-                case DetailedVideoFormat.DisplayPort14:
+                case DetailedVideoFormat.DisplayPortVersion14:
                     return ResourceLocator.GetResourceString("Fixed_DisplayPort14Description");
                 case DetailedVideoFormat.DualLinkDVI:
                     return ResourceLocator.GetResourceString("Fixed_DualLinkDVIDescription");                
-                case DetailedVideoFormat.HDMI13:
+                case DetailedVideoFormat.HDMIv13:
                     return ResourceLocator.GetResourceString("Fixed_HDMI13Description");
-                case DetailedVideoFormat.HDMI14:
+                case DetailedVideoFormat.HDMIv14:
                     return ResourceLocator.GetResourceString("Fixed_HDMI14Description");
-                case DetailedVideoFormat.HDMI20:
+                case DetailedVideoFormat.HDMIv20:
                     return ResourceLocator.GetResourceString("Fixed_HDMI20Description");
-                case DetailedVideoFormat.HDMI21:
+                case DetailedVideoFormat.HDMIv21:
                     return ResourceLocator.GetResourceString("Fixed_HDMI21Description");
                 case DetailedVideoFormat.SingleLinkDVI:
                     return ResourceLocator.GetResourceString("Fixed_SingleLinkDVIDescription");

@@ -15,7 +15,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.Helpers
         /// </summary>
         /// <param name="displayValue">The reference display value</param>
         /// <returns>The display string for a given display value</returns>
-        public static string GetDisplayString(string displayValue)
+        public static string GetDisplayString(this string displayValue)
         {
             // Check if display value is null or empty. Return Not Applicable display string.
             if (!string.IsNullOrEmpty(displayValue))
@@ -30,7 +30,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.Helpers
         /// <param name="displayValue">The reference display value</param>
         /// <param name="displayDescription">The reference display description</param>
         /// <returns>The display string for a given display value and display description</returns>
-        public static string GetDisplayString(string displayValue, string displayDescription)
+        public static string GetDisplayString(this string displayValue, string displayDescription)
         {
             // Check if display value is null or empty. Return Not Applicable display string.
             if (!string.IsNullOrEmpty(displayValue))
@@ -45,7 +45,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.Helpers
         /// <param name="displayValue">The reference display value</param>
         /// <param name="displayDescription">The reference display description</param>
         /// <returns>The display string for a given display value and display description</returns>
-        public static string GetDisplayString(int displayValue, string displayDescription)
+        public static string GetDisplayString(this int displayValue, string displayDescription)
         {
             // Check if display value is less than 1. Return Not Applicable display string.
             if (displayValue >= 1)
@@ -60,7 +60,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.Helpers
         /// <param name="displayValue">The reference display value</param>
         /// <param name="displayDescription">The reference display description</param>
         /// <returns>The display string for a given display value and display description</returns>
-        public static string GetDisplayString(double displayValue, string displayDescription)
+        public static string GetDisplayString(this double displayValue, string displayDescription)
         {
             // Check if display value is less than 1. Return Not Applicable display string.
             if (displayValue >= 1)
@@ -77,7 +77,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.Helpers
         /// <param name="displayDescription">The reference display description</param>
         /// <param name="format">Format string</param>
         /// <returns>Display string</returns>
-        public static string GetDisplayString(double displayValue, string displayDescription, string format)
+        public static string GetDisplayString(this double displayValue, string displayDescription, string format)
         {
             // Check if display value is less than 1. Return Not Applicable display string.
             if (displayValue >= 1)
@@ -96,7 +96,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.Helpers
         /// <param name="showValueForZeroData">Flag to show data for zero value EDID External Monitor Subsection</param>
 
         /// <returns>Display string</returns>
-        public static string GetDisplayString(double displayValue, string displayDescription, string format, bool showDecimalForWholeNuumber, bool showValueForZeroData)
+        public static string GetDisplayString(this double displayValue, string displayDescription, string format, bool showDecimalForWholeNuumber, bool showValueForZeroData)
         {
             string displayFormat;
 
@@ -130,7 +130,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.Helpers
         /// <param name="showDecimalForWholeNuumber">Flag to show context for decimal format</param>
         /// <param name="showValueForZeroData">Flag to show data for zero value EDID External Monitor Subsection</param>
         /// <returns>Display string</returns>
-        public static string GetDisplayString(string displayValue, string displayDescription, string format, bool showDecimalForWholeNuumber, bool showValueForZeroData)
+        public static string GetDisplayString(this string displayValue, string displayDescription, string format, bool showDecimalForWholeNuumber, bool showValueForZeroData)
         {
             return GetDisplayString(double.Parse(displayValue), displayDescription, format, showDecimalForWholeNuumber, showValueForZeroData);
         }
@@ -140,13 +140,13 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.Helpers
         /// </summary>
         /// <param name="supported">The reference supported value</param>
         /// <returns>The display string for a given supported value</returns>
-        public static string GetSupportedDisplayString(Supported supported)
+        public static string GetSupportedDisplayString(this Supported supported)
         {
             switch (supported)
             {
-                case Supported.Supported:
+                case Supported.Yes:
                     return ResourceManagerService.Instance.GetResourceString("Fixed_SupportedString");
-                case Supported.NotSupported:
+                case Supported.No:
                     return ResourceManagerService.Instance.GetResourceString("Fixed_NotSupportedString");
                 default:
                     return string.Empty;
@@ -162,9 +162,9 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.Helpers
         {
             switch (optional)
             {
-                case Optional.Optional:
+                case Optional.Yes:
                     return ResourceManagerService.Instance.GetResourceString("Fixed_OptionalString");
-                case Optional.Required:
+                case Optional.No:
                     return ResourceManagerService.Instance.GetResourceString("Fixed_RequiredString");
                 default:
                     return string.Empty;
@@ -181,31 +181,31 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.Helpers
             string videoFormatText;
             switch (videoFormat)
             {
-                case DetailedVideoFormat.DisplayPort_1_1:
+                case DetailedVideoFormat.DisplayPortVersion11:
                     videoFormatText = "DisplayPort 1.1";
                     break;
-                case DetailedVideoFormat.DisplayPort_1_2:
+                case DetailedVideoFormat.DisplayPortVersion12:
                     videoFormatText = "DisplayPort 1.2";
                     break;
-                case DetailedVideoFormat.DisplayPort_1_4:
+                case DetailedVideoFormat.DisplayPortVersion14:
                     videoFormatText = "DisplayPort 1.4";
                     break;
-                case DetailedVideoFormat.DVI_DL:
+                case DetailedVideoFormat.DualLinkDVI:
                     videoFormatText = "DVI Dual Link";
                     break;
-                case DetailedVideoFormat.HDMI_1_3:
+                case DetailedVideoFormat.HDMIv13:
                     videoFormatText = "HDMI 1.3";
                     break;
-                case DetailedVideoFormat.HDMI_1_4:
+                case DetailedVideoFormat.HDMIv14:
                     videoFormatText = "HDMI 1.4";
                     break;
-                case DetailedVideoFormat.HDMI_2_0:
+                case DetailedVideoFormat.HDMIv20:
                     videoFormatText = "HDMI 2.0";
                     break;
-                case DetailedVideoFormat.HDMI_2_1:
+                case DetailedVideoFormat.HDMIv21:
                     videoFormatText = "HDMI 2.1";
                     break;
-                case DetailedVideoFormat.DVI_SL:
+                case DetailedVideoFormat.SingleLinkDVI:
                     videoFormatText = "DVI Single Link";
                     break;
                 case DetailedVideoFormat.VGA:
@@ -227,19 +227,19 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.Helpers
         {
             switch (maxFRLRate)
             {
-                case Max_FRL_Rate.NotSupported:
+                case Max_FRL_Rate.No_Fixed_Rate_Link:
                     return Resources.Fixed_NotSupportedString;
-                case Max_FRL_Rate._9Gpbs_3_lanes:
+                case Max_FRL_Rate._3_Gbps_3_Lane:
                     return string.Format(Resources.Fixed_GpbsLanes, 3, 3);
-                case Max_FRL_Rate._18Gpbs_3_lanes:
+                case Max_FRL_Rate._6_Gbps_3_Lane:
                     return string.Format(Resources.Fixed_GpbsLanes, 6, 3);
-                case Max_FRL_Rate._27Gpbs_4_lanes:
+                case Max_FRL_Rate._6_Gbps_4_Lane:
                     return string.Format(Resources.Fixed_GpbsLanes, 6, 4);
-                case Max_FRL_Rate._32Gpbs_4_lanes:
+                case Max_FRL_Rate._8_Gbps_4_Lane:
                     return string.Format(Resources.Fixed_GpbsLanes, 8, 4);
-                case Max_FRL_Rate._40Gpbs_4_lanes:
+                case Max_FRL_Rate._10_Gbps_4_Lane:
                     return string.Format(Resources.Fixed_GpbsLanes, 10, 4);
-                case Max_FRL_Rate._48Gpbs_4_lanes:
+                case Max_FRL_Rate._12_Gbps_4_Lane:
                     return string.Format(Resources.Fixed_GpbsLanes, 12, 4);
                 default:
                     return string.Empty;
@@ -255,19 +255,19 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.Helpers
         {
             switch (maxFRLRate)
             {
-                case DSC_Max_FRL_Rate.NotSupported:
+                case DSC_Max_FRL_Rate.No_Fixed_Rate_Link:
                     return Resources.Fixed_NotSupportedString;
-                case DSC_Max_FRL_Rate._9Gpbs_3_lanes:
+                case DSC_Max_FRL_Rate._3_Gbps_3_Lane:
                     return string.Format(Resources.Fixed_GpbsLanes, 3, 3);
-                case DSC_Max_FRL_Rate._18Gpbs_3_lanes:
+                case DSC_Max_FRL_Rate._6_Gbps_3_Lane:
                     return string.Format(Resources.Fixed_GpbsLanes, 6, 3);
-                case DSC_Max_FRL_Rate._27Gpbs_4_lanes:
+                case DSC_Max_FRL_Rate._6_Gbps_4_Lane:
                     return string.Format(Resources.Fixed_GpbsLanes, 6, 4);
-                case DSC_Max_FRL_Rate._32Gpbs_4_lanes:
+                case DSC_Max_FRL_Rate._8_Gbps_4_Lane:
                     return string.Format(Resources.Fixed_GpbsLanes, 8, 4);
-                case DSC_Max_FRL_Rate._40Gpbs_4_lanes:
+                case DSC_Max_FRL_Rate._10_Gbps_4_Lane:
                     return string.Format(Resources.Fixed_GpbsLanes, 10, 4);
-                case DSC_Max_FRL_Rate._48Gpbs_4_lanes:
+                case DSC_Max_FRL_Rate._12_Gbps_4_Lane:
                     return string.Format(Resources.Fixed_GpbsLanes, 12, 4);
                 default:
                     return string.Empty;
@@ -283,21 +283,21 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.Helpers
         {
             switch (dSCMaxSlices)
             {
-                case DSC_Max_Slices.NotSupported:
+                case DSC_Max_Slices.DSC1a_Not_Supported:
                     return Resources.Fixed_NotSupportedString;
-                case DSC_Max_Slices.SlicesOf_1:
+                case DSC_Max_Slices._1_Slice:
                     return string.Format(Resources.Fixed_SlicesPerMHz, 1, 340);
-                case DSC_Max_Slices.SlicesOf_2:
+                case DSC_Max_Slices._2_Slice:
                     return string.Format(Resources.Fixed_SlicesPerMHz, 2, 340);
-                case DSC_Max_Slices.SlicesOf_4:
+                case DSC_Max_Slices._4_Slice:
                     return string.Format(Resources.Fixed_SlicesPerMHz, 4, 340);
-                case DSC_Max_Slices.SlicesOf_8_340MHz:
+                case DSC_Max_Slices._8_Slice:
                     return string.Format(Resources.Fixed_SlicesPerMHz, 8, 340);
-                case DSC_Max_Slices.SlicesOf_8_400MHz:
+                case DSC_Max_Slices._8_Slice_400:
                     return string.Format(Resources.Fixed_SlicesPerMHz, 8, 400);
-                case DSC_Max_Slices.SlicesOf_12:
+                case DSC_Max_Slices._12_Slice:
                     return string.Format(Resources.Fixed_SlicesPerMHz, 12, 400);
-                case DSC_Max_Slices.SlicesOf_16:
+                case DSC_Max_Slices._16_Slice:
                     return string.Format(Resources.Fixed_SlicesPerMHz, 16, 400);
                 default:
                     return Resources.Fixed_Reserved;
