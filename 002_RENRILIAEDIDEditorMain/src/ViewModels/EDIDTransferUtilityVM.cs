@@ -211,9 +211,9 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 <USBDeviceChangedEvent>().Subscribe(
                     (a) =>
                         {
-                            SelectedUSBIndex = -1;
                             if (_connectionType == ConnectionType.Usb)  //USB device windows broadcast
                             {
+                                SelectedUSBIndex = -1;
                                 LanterexUSBDevices = FindLanterexUsbDevices();
                                 if (LanterexUSBDevices.Count >= 1) SelectedUSBIndex = 0;
                             }
@@ -988,14 +988,8 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                     fs.Read(bArray, 0, bArray.Length);
                     fs.Close();
 
-                    for (int i = 0; i < bArray.Length; i++)
-                    {
-                        if (bArray[i] != _edidContent.EDIDBuffer[i])
-                        {
-                            retVal = false;
-                            break;
-                        }
-                    }
+                    //Compared with the file that was sent
+                    retVal = bArray.SequenceEqual(File.ReadAllBytes(_currentEDIDFile.FileName));
                 }
                 catch (Exception) { retVal = false; }
             }
@@ -1017,10 +1011,10 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             {
                 try
                 {
-                    byte[] myArray = new byte[257];
+                    byte[] myArray = new byte[_edidContent.EDIDBuffer.Count + 1];
     
                     myArray[0] = (byte)slot;
-                    Array.Copy(_edidContent.EDIDBuffer.ToArray(), 0, myArray, 1, 256);
+                    Array.Copy(_edidContent.EDIDBuffer.ToArray(), 0, myArray, 1, _edidContent.EDIDBuffer.Count);
 
                     BinaryPacket packet = new BinaryPacket("    EDID");
                     packet.Data = myArray;
@@ -1065,10 +1059,10 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 
                 byte[] buffer = returnedCommand.BinaryDataResponse.Data;
                 //Fist byte is a dont care
-                if (buffer.Length == 257)
+                if (buffer.Length == _edidContent.EDIDBuffer.Count + 1)
                 {
                     //Assigning to the bound EDIDContent causes problems, so the arrays are compared instead.
-                    for (int i = 1; i < 257; i++)
+                    for (int i = 1; i < buffer.Length; i++)
                     {
                         if (buffer[i] != _edidContent.EDIDBuffer[i - 1])
                         {
