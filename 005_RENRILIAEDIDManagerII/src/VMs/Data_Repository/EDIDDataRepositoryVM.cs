@@ -348,7 +348,7 @@ namespace RENRILIA.EDIDManager.II.VMs.Data_Repository
         {
             get
             {
-                if (this._InputCollection == null)
+                if (this._OutputCollection == null)
                     return default(IEnumerable<IEDIDOutputVM>);
 
                 lock (((System.Collections.ICollection)this._OutputCollection).SyncRoot)

@@ -10,7 +10,6 @@ namespace RENRILIA.EDIDManager.II.VMs.EDID_File
     using RENRILIA.EDIDManager.II.Contracts;
     using RENRILIA.EDIDManager.II.Helpers;
     using RENRILIA.EDIDManager.II.VMs.EDID_File.EDID_Library_Helpers;
-    using RENRILIA.EDIDManager.II.VMs.EDID_File.Interpreters;
     using RENRILIA.EDIDEditor.Model;
     using RENRILIA.Infrastructure.Logging;
     using Lanterex.Windows.Resources.Properties;
@@ -1182,11 +1181,9 @@ namespace RENRILIA.EDIDManager.II.VMs.EDID_File
         {
             try
             {
-                using (VideoFormatInterpreter videoFormatInterpreter = new VideoFormatInterpreter(_deviceEDID))
-                {
-                    eSummaryVideoFormat sumVideoFormat = _deviceEDID.SummaryInfo.VideoFormat;
-                    _mVideoFormat = videoFormatInterpreter.InterpretVideoFormat(sumVideoFormat);
-                }
+                VideoFormatInterpreter videoFormatInterpreter = new VideoFormatInterpreter(new EDIDContentDTOBuilder(_deviceEDID).Build());
+                eSummaryVideoFormat sumVideoFormat = _deviceEDID.SummaryInfo.VideoFormat;
+                _mVideoFormat = (EDIDVideoFormat)Enum.Parse(typeof(EDIDVideoFormat), videoFormatInterpreter.InterpretVideoFormat(sumVideoFormat).ToString());
             }
             catch (Exception ex)
             {

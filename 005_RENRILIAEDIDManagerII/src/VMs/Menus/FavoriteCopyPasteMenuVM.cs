@@ -258,12 +258,12 @@ namespace RENRILIA.EDIDManager.II.VMs.Menus
         /// </summary>
         private void DeleteHandler(object parameter)
         {
-            if(EDIDData.SelectedEDIDFile != null)
+            if(EDIDData.SelectedFavoriteEDIDFile != null)
             {
                 // Delete edid from the favorites.
                 EDIDLibrarySingleton.Instance.UpdateFavorites(
                     ChangeType.Remove,
-                    EDIDData.SelectedEDIDFile as IEDIDFileVM
+                    EDIDData.SelectedFavoriteEDIDFile as IEDIDFileVM
                     );
             }
         }
