@@ -63,7 +63,7 @@ namespace RENRILIA.EDIDManager.II.Operations
 
             if (libraryEDID == null || libraryEDID is EmptyEDIDFileVM)
             {
-                ShowMessage("MsgBox_AddEDIDToLocalLibraryFailedMessage", MessageBoxImage.Error);
+                ShowAddFailedMessage();
                 return;
             }
 
@@ -75,14 +75,14 @@ namespace RENRILIA.EDIDManager.II.Operations
             libraryService.TriggerOnSearchAndBringEDIDIntoViewEvent(libraryEDID);
         }
 
-        private static void ShowMessage(string messageKey, MessageBoxImage image)
+        private static void ShowAddFailedMessage()
         {
             var resourceLocator = ServiceContainer.Instance.GetService<IResourceLocator>();
             ServiceContainer.Instance.GetService<IMessageBoxService>().Show(
-                resourceLocator.GetResourceString(messageKey),
+                resourceLocator.GetResourceString("MsgBox_AddEDIDToLocalLibraryFailedMessage"),
                 resourceLocator.GetResourceString("Fixed_EDIDMinder"),
                 MessageBoxButton.OK,
-                image);
+                MessageBoxImage.Error);
         }
 
         public void Dispose()

@@ -49,6 +49,11 @@ namespace RENRILIA.EDIDManager.II.Operations
                 Console.WriteLine(@"CreateLibraryOperation, Execute :" + e);
             }
 
+            ShowCreateLibraryFailedMessage();
+        }
+
+        private void ShowCreateLibraryFailedMessage()
+        {
             _messageBoxService?.Show(_resourceLocator?.GetResourceString("MsgBox_CreateEDIDLibraryFailedMessage"),
                 _resourceLocator?.GetResourceString("Fixed_EDIDMinder"),
                 MessageBoxButton.OK,

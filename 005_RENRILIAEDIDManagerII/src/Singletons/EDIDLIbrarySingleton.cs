@@ -71,13 +71,13 @@ namespace RENRILIA.EDIDManager.II.Singletons
                     var libraryService = ServiceContainer.Instance.GetService<IEDIDLibraryService>();
                     if (libraryService.CurrentLibraryStatus == EDIDLibraryActivityEventArgs.Status.Stable)
                     {
-                        _mAvailableEDIDCollection = libraryService.GetLibraryEDIDs(_mLibraryScope).ToList();
+                        _mAvailableEDIDCollection = libraryService.GetLibraryEDIDs(_mLibraryScope).ToList<IEDIDVM>();
                         OnLibraryActivity?.Invoke(this, new EDIDLibraryActivityEventArgs(null, EDIDLibraryActivityEventArgs.Status.InitCompleted, EDIDLibraryActivityEventArgs.ChangeType.Multiple));
                     }
 
                     if (libraryService.CurrentFavoriteStatus == EDIDLibraryActivityEventArgs.Status.Stable)
                     {
-                        _mFavoriteEDIDCollection = libraryService.GetFavoriteEDIDs().ToList();
+                        _mFavoriteEDIDCollection = libraryService.GetFavoriteEDIDs().ToList<IEDIDVM>();
                         OnFavortiesActivity?.Invoke(this, new EDIDLibraryActivityEventArgs(null, EDIDLibraryActivityEventArgs.Status.InitCompleted, EDIDLibraryActivityEventArgs.ChangeType.Multiple));
                     }
 
@@ -101,7 +101,7 @@ namespace RENRILIA.EDIDManager.II.Singletons
                     return;
                 }
 
-                _mAvailableEDIDCollection = service.GetLibraryEDIDs(_mLibraryScope).ToList();
+                _mAvailableEDIDCollection = service.GetLibraryEDIDs(_mLibraryScope).ToList<IEDIDVM>();
                 OnLibraryActivity?.Invoke(s, e);
             };
 
@@ -117,7 +117,7 @@ namespace RENRILIA.EDIDManager.II.Singletons
                     return;
                 }
 
-                _mFavoriteEDIDCollection = service.GetFavoriteEDIDs().ToList();
+                _mFavoriteEDIDCollection = service.GetFavoriteEDIDs().ToList<IEDIDVM>();
                 OnFavortiesActivity?.Invoke(s, e);
             };
         }

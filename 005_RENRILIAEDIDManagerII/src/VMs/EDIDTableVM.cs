@@ -1,6 +1,5 @@
 namespace RENRILIA.EDIDManager.II.VMs
 {
-    using RENRILIA.EDIDManager.II.Constants;
     using RENRILIA.EDIDManager.II.Contracts;
     using RENRILIA.EDIDManager.II.Services;
     using RENRILIA.Infrastructure.ViewModels;

@@ -1,4 +1,3 @@
-using RENRILIA.EDIDManager.II.VMs.Modeling;
 using RENRILIA.EDIDManager.II.VMs.IO;
 using RENRILIA.EDIDManager.II.VMs;
 using RENRILIA.EDIDEditor.Model;

@@ -9,7 +9,6 @@ using RENRILIA.EDIDManager.II.Contracts.Services;
 using RENRILIA.EDIDManager.II.Services;
 using RENRILIA.EDIDManager.II.Helpers;
 using RENRILIA.EDIDManager.II.VMs.EDID_File;
-using RENRILIA.EDIDManager.II.VMs.Factory;
 using RENRILIA.Infrastructure.Control;
 
 namespace RENRILIA.EDIDManager.II.VMs.Menus
