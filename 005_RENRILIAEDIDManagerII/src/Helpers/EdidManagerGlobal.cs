@@ -377,7 +377,7 @@ namespace RENRILIA.EDIDManager.II.Helpers
             private static string CreateCommonPath(string path)
             {
                 string fullPath = Infrastructure.Helpers.Paths.GetSpecialFolder(Environment.SpecialFolder.CommonDocuments);
-                fullPath = Path.Combine(fullPath, path);//This is either a file or directory based on the contract.
+                fullPath = Path.Combine(fullPath, path.Replace('\\', Path.DirectorySeparatorChar));//This is either a file or directory based on the contract.
 
                 //Common approach for anyone needing to make sure the directory is accessible
                 if (Directory.Exists(fullPath))
@@ -405,7 +405,7 @@ namespace RENRILIA.EDIDManager.II.Helpers
             private static string CreateLocalPath(string _path)
             {
                 string path = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                path = Path.Combine(path, _path);//This is either a file or directory based on the contract.
+                path = Path.Combine(path, _path.Replace('\\', Path.DirectorySeparatorChar));//This is either a file or directory based on the contract.
 
                 //Common approach for anyone needing to make sure the directory is accessible
                 if (Directory.Exists(path))
