@@ -124,8 +124,8 @@ namespace RENRILIA.EDIDManager.II.VMs
             _mModelAudioFormatEnum = _mEDIDTableNode.AudioFormat;
             _mIsHDTV = _mEDIDTableNode.IsHDTV;
             _mIsInterlaced = _mEDIDTableNode.IsInterlaced;
-            VideoFormatEnum = _mModelVideoFormatEnum;
-            AudioFormatEnum = _mModelAudioFormatEnum;
+            VideoFormatEnum = (EDIDVideoFormat)_mModelVideoFormatEnum;
+            AudioFormatEnum = (EDIDAudioFormat)_mModelAudioFormatEnum;
             _mManufacturer = "Lanterex";
             _mFilePath = string.Empty;
             _mIsSelected = false;

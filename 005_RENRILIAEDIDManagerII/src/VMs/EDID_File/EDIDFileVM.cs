@@ -1159,7 +1159,7 @@ namespace RENRILIA.EDIDManager.II.VMs.EDID_File
                 if ((_deviceEDID?.SummaryInfo?.AudioFormat != null) && IsExtended)
                 {
                     // Set the audio format
-                    _mAudioFormat = _deviceEDID.SummaryInfo.AudioFormat.AudioFormatType;
+                    _mAudioFormat = (EDIDAudioFormat)_deviceEDID.SummaryInfo.AudioFormat.AudioFormatType;
                     _mAudioFormatToString = _deviceEDID.SummaryInfo.AudioFormat.ToString();
                 }
             }

@@ -198,7 +198,7 @@ namespace RENRILIA.EDIDManager.II.VMs.Menus
             {
                 if(edid != null && !edid.IsNull && !string.IsNullOrEmpty(Path.GetDirectoryName(edid.FilePath)))
                 {
-                    Process.Start(Path.GetDirectoryName(edid.FilePath));
+                    Process.Start(new ProcessStartInfo(Path.GetDirectoryName(edid.FilePath)) { UseShellExecute = true });
                 }
             }
             catch(Exception e)
