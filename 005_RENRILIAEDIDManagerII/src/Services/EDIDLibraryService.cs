@@ -181,24 +181,37 @@ namespace RENRILIA.EDIDManager.II.Services
         {
             foreach (var folder in folders)
             {
-                var watcher = new FileSystemWatcher(folder)
+                try
                 {
-                    IncludeSubdirectories = true,
-                    NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.LastWrite | NotifyFilters.Size
-                };
-
-                watcher.Created += (s, e) => AddOrUpdateEDID(e.FullPath);
-                watcher.Changed += (s, e) => AddOrUpdateEDID(e.FullPath);
-                watcher.Deleted += (s, e) => RemoveEDIDs(e.FullPath);
-                watcher.Renamed += (s, e) =>
+                    _watchers.Add(CreateWatcher(folder));
+                }
+                catch (Exception e)
                 {
-                    RemoveEDIDs(e.OldFullPath);
-                    AddOrUpdateEDID(e.FullPath);
-                };
-                watcher.EnableRaisingEvents = true;
-
-                _watchers.Add(watcher);
+                    // The library is still read; only its later changes go unseen.
+                    Console.WriteLine(@"EDIDLibraryService, StartWatching :" + e);
+                }
             }
+        }
+
+        private FileSystemWatcher CreateWatcher(string folder)
+        {
+            var watcher = new FileSystemWatcher(folder)
+            {
+                IncludeSubdirectories = true,
+                NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.LastWrite | NotifyFilters.Size
+            };
+
+            watcher.Created += (s, e) => AddOrUpdateEDID(e.FullPath);
+            watcher.Changed += (s, e) => AddOrUpdateEDID(e.FullPath);
+            watcher.Deleted += (s, e) => RemoveEDIDs(e.FullPath);
+            watcher.Renamed += (s, e) =>
+            {
+                RemoveEDIDs(e.OldFullPath);
+                AddOrUpdateEDID(e.FullPath);
+            };
+            watcher.EnableRaisingEvents = true;
+
+            return watcher;
         }
 
         /// <summary>
