@@ -124,7 +124,7 @@ namespace Lanterex.Windows.Controls
                 // DoDragDrop does not return until the drop completes or is cancelled. Only the
                 // Link effect is offered, so a target must accept Link for the drop to be allowed;
                 // it can read the grid back with GetData("source").
-                DragDrop.DoDragDrop(sender as TieGrid, data, DragDropEffects.Link);
+                System.Windows.DragDrop.DoDragDrop(sender as TieGrid, data, DragDropEffects.Link);
             }
         }
 
