@@ -12,7 +12,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using ImagePaths = Lanterex.Windows.Controls.Internal.ImagePaths;
+using ImagePaths = Lanterex.Windows.Controls.Slider.ImagePaths;
 
 namespace Lanterex.Windows.Controls.Slider
 {
