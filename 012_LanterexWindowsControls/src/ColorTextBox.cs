@@ -273,7 +273,7 @@ namespace Lanterex.Windows.Controls
             }
             else
             {
-                throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, Resources.ColorTextBox_InvalidByteException, mByte));
+                throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, Properties.Resources.ColorTextBox_InvalidByteException, mByte));
             }
         }
 

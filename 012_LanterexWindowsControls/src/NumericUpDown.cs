@@ -170,7 +170,7 @@ namespace Lanterex.Windows.Controls
             if (TextBox != null)
             {
                 TextBox.SetBinding(TextBox.TextProperty, new Binding("Text") { Source = this, Mode = BindingMode.TwoWay });
-                TextBox.SetBinding(TextBoxBase.IsReadOnlyProperty, new Binding("IsReadOnly") { Source = this });
+                TextBox.SetBinding(System.Windows.Controls.Primitives.TextBoxBase.IsReadOnlyProperty, new Binding("IsReadOnly") { Source = this });
                 TextBox.Loaded += TextBox_Loaded;
                 TextBox.LostFocus += TextBox_LostFocus;
             }

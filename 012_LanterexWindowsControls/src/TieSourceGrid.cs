@@ -44,7 +44,7 @@ namespace Lanterex.Windows.Controls
             {
                 TieSourceGrid tieSourceGrid = (TieSourceGrid)sender;
                 DataObject dataObject = new DataObject("Source", (TieSourceGrid)sender);
-                DragDrop.DoDragDrop(((TieSourceGrid)sender), dataObject, DragDropEffects.Move);
+                System.Windows.DragDrop.DoDragDrop(((TieSourceGrid)sender), dataObject, DragDropEffects.Move);
               
             }
         }

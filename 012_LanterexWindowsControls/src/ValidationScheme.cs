@@ -18,6 +18,7 @@ namespace Lanterex.Windows.Controls
         PresetName,
         InputName,
         OutputName,
-        FileName
+        FileName,
+        Password
     }
 }

@@ -35,7 +35,7 @@ namespace Lanterex.Windows.Controls.Core
 			MemberExpression memberExpression = propertyExpression.Body as MemberExpression;
 			if (memberExpression == null)
 			{
-				throw new ArgumentException(Resources.PropertySupport_NotMemberAccessExpression_Exception, "propertyExpression");
+				throw new ArgumentException(Properties.Resources.PropertySupport_NotMemberAccessExpression_Exception, "propertyExpression");
 			}
 
 			// Field access is also a MemberExpression, so this second check is what excludes
@@ -43,7 +43,7 @@ namespace Lanterex.Windows.Controls.Core
 			PropertyInfo property = memberExpression.Member as PropertyInfo;
 			if (property == null)
 			{
-				throw new ArgumentException(Resources.PropertySupport_ExpressionNotProperty_Exception, "propertyExpression");
+				throw new ArgumentException(Properties.Resources.PropertySupport_ExpressionNotProperty_Exception, "propertyExpression");
 			}
 
 			// Passing true includes non-public getters, so private and protected properties pass
@@ -51,7 +51,7 @@ namespace Lanterex.Windows.Controls.Core
 			MethodInfo getMethod = property.GetGetMethod(true);
 			if (getMethod.IsStatic)
 			{
-				throw new ArgumentException(Resources.PropertySupport_StaticExpression_Exception, "propertyExpression");
+				throw new ArgumentException(Properties.Resources.PropertySupport_StaticExpression_Exception, "propertyExpression");
 			}
 
 			return memberExpression.Member.Name;
