@@ -35,7 +35,9 @@ namespace Lanterex.Windows.Controls.MessageBox
             window.IconText.Text = GetGlyph(settings.Icon, icon);
             window.IconText.Visibility = window.IconText.Text.Length == 0 ? Visibility.Collapsed : Visibility.Visible;
             window.OptionCheckBox.Content = settings.CheckBoxText;
-            window.OptionCheckBox.Visibility = settings.CheckBoxVisibility;
+            window.OptionCheckBox.Visibility = string.IsNullOrEmpty(settings.CheckBoxText) && settings.CheckBoxVisibility == Visibility.Visible
+                ? Visibility.Collapsed // a check box without a caption offers nothing
+                : settings.CheckBoxVisibility;
             window.OptionCheckBox.IsChecked = settings.IsChecked;
             window.AddButtons(button, defaultResult, settings);
 

@@ -1,4 +1,4 @@
-// The library's themes: no theme-specific dictionaries, the generic one in this assembly.
 using System.Windows;
 
+// The default styles of this library's controls are in Themes/Generic.xaml of this assembly.
 [assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
