@@ -106,7 +106,7 @@ namespace Lanterex.Windows.Controls.SizePosition.TestPattern
 			}
 			catch( Exception e )
 			{
-				MessageBox.Show( e.Message );
+				System.Windows.MessageBox.Show( e.Message );
 			}
 		}
 
