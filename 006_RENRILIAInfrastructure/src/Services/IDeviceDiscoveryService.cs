@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using RENRILIA.Infrastructure.EventArguments;
+
+namespace RENRILIA.Infrastructure.Services
+{
+    /// <summary>Finds devices on the network; the device program that shows the connection dialog adds it.</summary>
+    public interface IDeviceDiscoveryService
+    {
+        event EventHandler<DeviceDiscoveredEventArgs> OnDeviceDiscovered;
+
+        bool IsBroadcasting { get; }
+
+        /// <summary>Only devices with these part numbers are reported.</summary>
+        void DiscoveryFilter(IEnumerable<string> partNumbers);
+
+        /// <summary>Starts listening; with startAutomatically it also broadcasts the discovery request.</summary>
+        void StartDiscovery(bool startAutomatically);
+
+        void StopDiscovery();
+    }
+
+    /// <summary>A host address used before, as the connection dialog lists it.</summary>
+    public class MostRecentHostAddress
+    {
+        public MostRecentHostAddress(string hostAddress)
+        {
+            HostAddress = hostAddress;
+        }
+
+        public string HostAddress { get; private set; }
+
+        public override string ToString()
+        {
+            return HostAddress;
+        }
+    }
+}
