@@ -56,9 +56,9 @@ namespace Lanterex.CDA.Subsystem
         public StringParameter Category { get; } = new StringParameter();
         public StringParameter Command { get; } = new StringParameter();
         public StringParameter URI { get; } = new StringParameter();
-        public Parameter<int> CommandType { get; } = new Parameter<int>();
-        public Parameter<int> Delay { get; } = new Parameter<int>();
-        public Parameter<int> Inactivity { get; } = new Parameter<int>();
+        public IntParameter CommandType { get; } = new IntParameter(0, 0, int.MaxValue, false);
+        public IntParameter Delay { get; } = new IntParameter(0, 0, int.MaxValue, false);
+        public IntParameter Inactivity { get; } = new IntParameter(0, 0, int.MaxValue, false);
         public SettingWithOptions Port { get; } = new SettingWithOptions();
         public SettingWithOptions Destination { get; } = new SettingWithOptions();
         public BooleanParameter HasInactivity { get; } = new BooleanParameter();

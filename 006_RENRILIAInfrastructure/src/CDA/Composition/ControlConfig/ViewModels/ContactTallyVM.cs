@@ -2,10 +2,8 @@ namespace RENRILIA.Infrastructure.CDA.Composition.ControlConfig.ViewModels
 {
     using Control;
     using Lanterex.CDA.Subsystem;
-    using Lanterex.Windows.Resources.Icons;
     using Lanterex.Windows.Resources.Properties;
-    using Infrastructure.Control.Tools;
-    using Helpers;
+    using RENRILIA.Infrastructure.Helpers;
     using Infrastructure.ViewModels;
     using Infrastructure.ViewModels.ParametersVM;
     using Snippets;

@@ -200,12 +200,12 @@ namespace RENRILIA.Infrastructure.CDA.Composition.ControlConfig.ViewModels
         #region Events
         private void DeviceCECList_CECListUpdated(object sender, EventArgs e)
         {
-            Helpers.DispatcherHelper.CheckBeginInvokeOnUI(RebuildTriggers);
+            DispatcherHelper.CheckBeginInvokeOnUI(RebuildTriggers);
         }
 
         private void ContactTallyVM_NoneModeChanged(object sender, EventArgs e)
         {
-            Helpers.DispatcherHelper.CheckBeginInvokeOnUI(() =>
+            DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
                 ContactTallyVM ctvm = sender as ContactTallyVM;
 
@@ -266,7 +266,7 @@ namespace RENRILIA.Infrastructure.CDA.Composition.ControlConfig.ViewModels
 
         private void DeviceCECList_CECMapUpdated(object sender, EventArgs e)
         {
-            Helpers.DispatcherHelper.CheckBeginInvokeOnUI(() =>
+            DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
                 foreach (TriggerVM tl in Triggers)
                 {

@@ -1,0 +1,13 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace RENRILIA.Infrastructure.CDA.Composition.ControlConfig.Views
+{
+    public partial class ContactTallyTriggerView : UserControl
+    {
+        public ContactTallyTriggerView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows;
+
+namespace RENRILIA.Infrastructure.Composition.ConnectionDialog
+{
+    public partial class ConnectionWindow : Window
+    {
+        public ConnectionWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}
