@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace RENRILIA.Infrastructure.Services
 {
@@ -7,25 +6,6 @@ namespace RENRILIA.Infrastructure.Services
     public interface IMessageEventService
     {
         TEvent GetMessageEvent<TEvent>() where TEvent : new();
-    }
-
-    public class MessageEventService : IMessageEventService
-    {
-        private readonly Dictionary<Type, object> _events = new Dictionary<Type, object>();
-
-        public TEvent GetMessageEvent<TEvent>() where TEvent : new()
-        {
-            lock (_events)
-            {
-                object messageEvent;
-                if (!_events.TryGetValue(typeof(TEvent), out messageEvent))
-                {
-                    messageEvent = new TEvent();
-                    _events[typeof(TEvent)] = messageEvent;
-                }
-                return (TEvent)messageEvent;
-            }
-        }
     }
 
     /// <summary>Puts the module's view model into the shell window.</summary>
