@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using Lanterex.CDA.Parameter;
 
-namespace Lanterex.CDA.Subsystem
+namespace Lanterex.CDA.Parameter
 {
     /// <summary>One slot of a device's EDID table: the EDID bytes and the timing it was made for.</summary>
     public class EDIDTableNode
@@ -29,7 +29,10 @@ namespace Lanterex.CDA.Subsystem
         public bool IsHDTV { get; set; }
         public bool IsInterlaced { get; set; }
     }
+}
 
+namespace Lanterex.CDA.Subsystem
+{
     public interface IEDIDSubsystem
     {
         bool HasDefaultEDID { get; }

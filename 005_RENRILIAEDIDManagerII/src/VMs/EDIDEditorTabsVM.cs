@@ -5,7 +5,6 @@ using RENRILIA.EDIDManager.II.Contracts;
 using RENRILIA.EDIDManager.II.Contracts.Flags;
 using RENRILIA.EDIDManager.II.Factory;
 using RENRILIA.EDIDManager.II.VMs.Flags;
-using RENRILIA.Infrastructure.Enums;
 using RENRILIA.Infrastructure.Helpers;
 using RENRILIA.Infrastructure.Interfaces;
 using RENRILIA.Infrastructure.Presenters;

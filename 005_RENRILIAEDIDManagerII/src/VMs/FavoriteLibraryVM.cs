@@ -13,7 +13,6 @@ namespace RENRILIA.EDIDManager.II.VMs
     using RENRILIA.EDIDManager.II.VMs.Filters;
     using RENRILIA.EDIDManager.II.VMs.IO;
     using RENRILIA.EDIDManager.II.VMs.Menus;
-    using RENRILIA.Infrastructure.Common;
     using RENRILIA.Infrastructure.Helpers;
     using RENRILIA.Infrastructure.Logging;
     using RENRILIA.Infrastructure.Services;
@@ -24,7 +23,6 @@ namespace RENRILIA.EDIDManager.II.VMs
     using System.Linq;
     using System.Linq.Expressions;
     using System.Windows;
-    using static RENRILIA.Infrastructure.Common.LogSource;
 
     /// <summary>
     /// Class FavoriteLibraryVM. This class handles all the functionality for the Favorite Library.

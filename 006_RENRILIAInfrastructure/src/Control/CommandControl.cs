@@ -6,7 +6,20 @@ using RENRILIA.Infrastructure.ViewModels;
 namespace RENRILIA.Infrastructure.Control
 {
     /// <summary>What a command does when it runs; the argument is the command parameter.</summary>
-    public delegate void CommandReceiverDelegate(object parameter);
+    public class CommandReceiverDelegate
+    {
+        private readonly Action<object> _action;
+
+        public CommandReceiverDelegate(Action<object> action)
+        {
+            _action = action;
+        }
+
+        public void RunAction(object parameter)
+        {
+            _action?.Invoke(parameter);
+        }
+    }
 
     /// <summary>A command that a view model offers: what it runs and the conditions it needs.</summary>
     public interface IConcreteCommand : ICommand
@@ -58,7 +71,7 @@ namespace RENRILIA.Infrastructure.Control
         public virtual void Execute(object parameter)
         {
             if (!CanExecute(parameter)) { return; }
-            CommandReceiver?.Invoke(parameter);
+            CommandReceiver?.RunAction(parameter);
         }
 
         protected override void CleanUp()

@@ -87,7 +87,7 @@ namespace RENRILIA.Infrastructure.Control
             {
                 IsChecked = !IsChecked;
             }
-            CommandReceiver?.Invoke(parameter);
+            CommandReceiver?.RunAction(parameter);
             OnExecuted?.Invoke(this, EventArgs.Empty);
         }
 

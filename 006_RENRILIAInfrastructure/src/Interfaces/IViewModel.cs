@@ -45,7 +45,7 @@ namespace RENRILIA.Infrastructure.Interfaces
     /// <summary>
     /// The view model of a module's main content.
     /// </summary>
-    public interface IContentVM : IViewModel
+    public interface IContentVM : IEAFShellState
     {
     }
 }

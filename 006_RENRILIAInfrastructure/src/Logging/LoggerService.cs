@@ -13,7 +13,7 @@ namespace RENRILIA.Infrastructure.Logging
 
     public interface ILoggerService
     {
-        void WriteError(Exception ex, Category category);
+        void WriteError(Exception exception, Category category = Category.Exception, int priority = 0);
 
         void WriteDebug(Exception ex, int level);
     }
@@ -23,9 +23,9 @@ namespace RENRILIA.Infrastructure.Logging
     {
         public static LoggerService Instance { get; } = new LoggerService();
 
-        public void WriteError(Exception ex, Category category)
+        public void WriteError(Exception exception, Category category = Category.Exception, int priority = 0)
         {
-            Trace.TraceError("[{0}] {1}", category, ex);
+            Trace.TraceError("[{0}, priority {1}] {2}", category, priority, exception);
         }
 
         public void WriteDebug(Exception ex, int level)

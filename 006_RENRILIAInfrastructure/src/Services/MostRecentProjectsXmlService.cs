@@ -13,7 +13,7 @@ namespace RENRILIA.Infrastructure.Services
 
         event Action<string> ItemRemoved;
 
-        IEnumerable<string> RecentItems();
+        IList<string> RecentItems();
 
         void InsertItem(string item);
 
@@ -41,7 +41,7 @@ namespace RENRILIA.Infrastructure.Services
 
         public event Action<string> ItemRemoved;
 
-        public IEnumerable<string> RecentItems()
+        public IList<string> RecentItems()
         {
             return _items.ToList();
         }

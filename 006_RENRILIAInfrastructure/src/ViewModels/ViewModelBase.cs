@@ -110,5 +110,19 @@ namespace RENRILIA.Infrastructure.ViewModels
             : base(resourceLocator)
         {
         }
+
+        protected ViewModel(Guid activityID)
+            : this(activityID, ResourceLocatorDefault.Instance)
+        {
+        }
+
+        protected ViewModel(Guid activityID, IResourceLocator resourceLocator)
+            : base(resourceLocator)
+        {
+            ActivityID = activityID;
+        }
+
+        /// <summary>Tells apart the activities (a module's content, a presenter) that view models belong to.</summary>
+        public Guid ActivityID { get; private set; }
     }
 }

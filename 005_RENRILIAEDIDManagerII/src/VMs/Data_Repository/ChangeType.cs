@@ -1,5 +1,4 @@
 using System.Windows;
-using RENRILIA.Infrastructure.BaseClasses;
 using RENRILIA.Infrastructure.Interfaces;
 using m = RENRILIA.EDIDEditor.Main;
 

@@ -1,4 +1,3 @@
-using RENRILIA.Infrastructure.Toolkit.ViewModel;
 using RENRILIA.EDIDManager.II.Contracts;
 using RENRILIA.EDIDManager.II.Contracts.IO;
 using RENRILIA.EDIDManager.II.Contracts.Validation;

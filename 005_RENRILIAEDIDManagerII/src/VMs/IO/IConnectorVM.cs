@@ -3,7 +3,6 @@ using System.ComponentModel;
 using RENRILIA.EDIDManager.II.Enums;
 using RENRILIA.Infrastructure.Interfaces;
 using RENRILIA.Infrastructure.ViewModels.ParametersVM;
-using RENRILIA.Infrastructure.ViewModels.PopulationVM;
 
 namespace RENRILIA.EDIDManager.II.VMs.IO
 {

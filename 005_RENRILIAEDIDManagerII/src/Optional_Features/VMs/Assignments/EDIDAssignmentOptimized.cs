@@ -5,7 +5,6 @@ using RENRILIA.EDIDManager.II.Enums;
 using RENRILIA.EDIDManager.II.Helpers;
 using RENRILIA.EDIDManager.II.Optional_Features.Contracts;
 using RENRILIA.EDIDManager.II.Validation;
-using RENRILIA.Infrastructure.Attributes;
 using RENRILIA.Infrastructure.Services;
 using System;
 using System.Collections.Generic;
