@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 
 namespace RENRILIA.Infrastructure.Conditions
@@ -30,42 +30,36 @@ namespace RENRILIA.Infrastructure.Conditions
     }
 
     /// <summary>
-    /// The conditions a command needs: met when all of them are met.
+    /// The conditions a command needs: met when all of them are met. A change of the list or of one of
+    /// its conditions raises ConditionsChanged.
     /// </summary>
     public class ConditionCollection
     {
-        private readonly List<ConditionDelegate> _conditions = new List<ConditionDelegate>();
+        public ConditionCollection()
+        {
+            Conditions = new ConditionList(this);
+        }
 
         public event EventHandler ConditionsChanged;
 
-        public IEnumerable<ConditionDelegate> Conditions => _conditions;
+        public ConditionList Conditions { get; private set; }
 
-        public bool ConditionsMet => _conditions.All(c => c.ConditionMet);
+        public bool ConditionsMet => Conditions.All(c => c.ConditionMet);
 
         public void AddCondition(ConditionDelegate condition)
         {
-            if (condition == null || _conditions.Contains(condition)) { return; }
-            _conditions.Add(condition);
-            condition.ConditionChanged += Condition_ConditionChanged;
-            RaiseConditionsChanged();
+            if (condition == null || Conditions.Contains(condition)) { return; }
+            Conditions.Add(condition);
         }
 
         public void RemoveCondition(ConditionDelegate condition)
         {
-            if (_conditions.Remove(condition))
-            {
-                condition.ConditionChanged -= Condition_ConditionChanged;
-                RaiseConditionsChanged();
-            }
+            Conditions.Remove(condition);
         }
 
         public void Clear()
         {
-            foreach (var condition in _conditions)
-            {
-                condition.ConditionChanged -= Condition_ConditionChanged;
-            }
-            _conditions.Clear();
+            Conditions.Clear();
         }
 
         public void RaiseConditionsChanged()
@@ -76,6 +70,48 @@ namespace RENRILIA.Infrastructure.Conditions
         private void Condition_ConditionChanged(object sender, EventArgs e)
         {
             RaiseConditionsChanged();
+        }
+
+        public sealed class ConditionList : Collection<ConditionDelegate>
+        {
+            private readonly ConditionCollection _owner;
+
+            internal ConditionList(ConditionCollection owner)
+            {
+                _owner = owner;
+            }
+
+            protected override void InsertItem(int index, ConditionDelegate item)
+            {
+                base.InsertItem(index, item);
+                item.ConditionChanged += _owner.Condition_ConditionChanged;
+                _owner.RaiseConditionsChanged();
+            }
+
+            protected override void SetItem(int index, ConditionDelegate item)
+            {
+                this[index].ConditionChanged -= _owner.Condition_ConditionChanged;
+                base.SetItem(index, item);
+                item.ConditionChanged += _owner.Condition_ConditionChanged;
+                _owner.RaiseConditionsChanged();
+            }
+
+            protected override void RemoveItem(int index)
+            {
+                this[index].ConditionChanged -= _owner.Condition_ConditionChanged;
+                base.RemoveItem(index);
+                _owner.RaiseConditionsChanged();
+            }
+
+            protected override void ClearItems()
+            {
+                foreach (var item in this)
+                {
+                    item.ConditionChanged -= _owner.Condition_ConditionChanged;
+                }
+                base.ClearItems();
+                _owner.RaiseConditionsChanged();
+            }
         }
     }
 }
