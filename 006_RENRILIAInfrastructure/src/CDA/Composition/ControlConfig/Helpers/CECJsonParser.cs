@@ -163,7 +163,7 @@ namespace RENRILIA.Infrastructure.CDA.Composition.ControlConfig.Helpers
                         action.ID.SyncValue(item.Name.ToString());
                         action.Description.SyncValue(item.Value["description"].ToString());
                         action.SetCategory(item.Value["category"].ToString());
-                        action.IsUserDefined.SyncValue(action.Description.Equals("User Defined Command"));
+                        action.IsUserDefined.SyncValue(action.Description.Value == "User Defined Command");
 
                         if (item.Value["uri"] != null)
                         {
