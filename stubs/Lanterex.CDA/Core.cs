@@ -1,5 +1,6 @@
 // Stand-in for the maker's Lanterex.CDA device data model: a command sent to the device and its result.
 using System;
+using System.Threading;
 
 namespace Lanterex.CDA.Core
 {
@@ -15,7 +16,10 @@ namespace Lanterex.CDA.Core
 
     public delegate void CommandCompletedHandler(CommandParameterEventArgs e);
 
-    /// <summary>A device command; the stand-in runs the given work at once and reports its result.</summary>
+    /// <summary>
+    /// A device command: it runs the given work and reports its result afterwards, as a device answers
+    /// later, on the caller's synchronization context where it has one.
+    /// </summary>
     public class DeviceCommand
     {
         private readonly Func<bool> _work;
@@ -29,7 +33,16 @@ namespace Lanterex.CDA.Core
 
         public void Execute()
         {
-            Completed?.Invoke(new CommandParameterEventArgs(_work()));
+            var context = SynchronizationContext.Current;
+            SendOrPostCallback complete = state => Completed?.Invoke(new CommandParameterEventArgs(_work()));
+            if (context != null)
+            {
+                context.Post(complete, null);
+            }
+            else
+            {
+                ThreadPool.QueueUserWorkItem(state => complete(state));
+            }
         }
     }
 }

@@ -25,7 +25,7 @@ namespace RENRILIA.Infrastructure.Composition.ConnectionDialog.Options
     /// </summary>
 	[SnippetPropVM(propertyName = "IsDiscoveryStopped", type = "bool")]
 	[SnippetPropVM(propertyName = "IsDiscoveryEnabled", type = "bool")]
-	public class DiscoveryConnectionsVM : ViewModelBase
+	public class DiscoveryConnectionsVM : ViewModelBase, IDiscoveryConnectionsVM
     {
 
         #region Constructors

@@ -20,7 +20,7 @@ namespace RENRILIA.Infrastructure.Composition.ConnectionDialog.Options
         /// <summary>
         /// Turns the process on to listen for devices
         /// </summary>
-        void DiscoverDevices();
+        void DiscoverDevices(bool startAutomatically = true);
 
         /// <summary>
         /// Turns the process off to listen for devices.
