@@ -14,7 +14,8 @@ namespace RENRILIA.Infrastructure.Presenters
         where T : IViewModel
     {
         private T _viewModel;
-        private Window _window;
+        // Held as object so that the paths that show no window touch no WPF type.
+        private object _window;
 
         /// <summary>Raised when the window is about to close; setting Cancel keeps it open.</summary>
         public event EventHandler<CancelEventArgs> OnDialogClosing;
@@ -43,10 +44,7 @@ namespace RENRILIA.Infrastructure.Presenters
                 _viewModel = value;
                 if (_window != null)
                 {
-                    DispatcherHelper.CheckInvokeOnUI(() =>
-                    {
-                        if (_window != null) { _window.DataContext = _viewModel; }
-                    });
+                    DispatcherHelper.CheckInvokeOnUI(SetWindowDataContext);
                 }
                 if (IsDisposing || IsDisposed) { return; }
                 RaisePropertyChanged(() => ViewModel);
@@ -90,7 +88,7 @@ namespace RENRILIA.Infrastructure.Presenters
         {
             DispatcherHelper.CheckInvokeOnUI(() =>
             {
-                var window = _window;
+                var window = _window as Window;
                 if (window == null) { return; }
                 if (dialogResult.HasValue)
                 {
@@ -103,6 +101,12 @@ namespace RENRILIA.Infrastructure.Presenters
             });
         }
 
+        private void SetWindowDataContext()
+        {
+            var window = _window as Window;
+            if (window != null) { window.DataContext = _viewModel; }
+        }
+
         private void Window_Closing(object sender, CancelEventArgs e)
         {
             OnDialogClosing?.Invoke(this, e);
@@ -110,7 +114,10 @@ namespace RENRILIA.Infrastructure.Presenters
 
         protected override void CleanUp()
         {
-            CloseDialog();
+            if (_window != null)
+            {
+                CloseDialog();
+            }
             OnDialogClosing = null;
             _viewModel = default(T);
             base.CleanUp();

@@ -11,7 +11,8 @@ namespace RENRILIA.Infrastructure.Presenters
     public abstract class PresenterBase<T> : ViewModel, IPresenter<T>
         where T : IViewModel
     {
-        private FrameworkElement _view;
+        // Held as object so that the paths that create no view touch no WPF type.
+        private object _view;
         private T _viewModel;
 
         protected abstract FrameworkElement InstantiateView();
@@ -26,7 +27,7 @@ namespace RENRILIA.Infrastructure.Presenters
                 {
                     DispatcherHelper.CheckInvokeOnUI(() => View = InstantiateView());
                 }
-                return _view;
+                return (FrameworkElement)_view;
             }
             set
             {
@@ -35,7 +36,7 @@ namespace RENRILIA.Infrastructure.Presenters
                     _view = value;
                     if (_view != null)
                     {
-                        _view.DataContext = ViewModel;
+                        SetViewDataContext();
                     }
                     if (IsDisposing || IsDisposed) { return; }
                     RaisePropertyChanged(() => View);
@@ -63,14 +64,22 @@ namespace RENRILIA.Infrastructure.Presenters
                 _viewModel = value;
                 if (_view != null)
                 {
-                    DispatcherHelper.CheckInvokeOnUI(() =>
-                    {
-                        if (_view != null) { _view.DataContext = _viewModel; }
-                    });
+                    DispatcherHelper.CheckInvokeOnUI(SetViewDataContext);
                 }
                 if (IsDisposing || IsDisposed) { return; }
                 RaisePropertyChanged(() => ViewModel);
             }
+        }
+
+        private void SetViewDataContext()
+        {
+            var view = _view as FrameworkElement;
+            if (view != null) { view.DataContext = _viewModel; }
+        }
+
+        private void ClearViewDataContext(object view)
+        {
+            DispatcherHelper.CheckBeginInvokeOnUI(() => ((FrameworkElement)view).DataContext = null);
         }
 
         protected override void CleanUp()
@@ -81,7 +90,7 @@ namespace RENRILIA.Infrastructure.Presenters
             _viewModel = default(T);
             if (view != null)
             {
-                DispatcherHelper.CheckBeginInvokeOnUI(() => view.DataContext = null);
+                ClearViewDataContext(view);
             }
         }
     }

@@ -415,6 +415,10 @@ namespace RENRILIA.Infrastructure.CDA.Composition.ControlConfig.ViewModels
                                 {
                                     contactTally.SelectedActionsOn.Moveup(i, actionCollectionVM.SelectedActionUI.ActionInAvailable.ID.Value);
                                 }
+                                else
+                                {
+                                    contactTally.SelectedActions.Moveup(i, actionCollectionVM.SelectedActionUI.ActionInAvailable.ID.Value);
+                                }
                             }
                             else
                             {
@@ -446,6 +450,10 @@ namespace RENRILIA.Infrastructure.CDA.Composition.ControlConfig.ViewModels
                             else if (actionCollectionVM == this.ActionCollectionToggleOn)
                             {
                                 contactTallyTrigger.SelectedActionsOn.Moveup(i, actionCollectionVM.SelectedActionUI.ActionInAvailable.ID.Value);
+                            }
+                            else
+                            {
+                                contactTallyTrigger.SelectedActions.Moveup(i, actionCollectionVM.SelectedActionUI.ActionInAvailable.ID.Value);
                             }
                         }
                         else
@@ -498,6 +506,10 @@ namespace RENRILIA.Infrastructure.CDA.Composition.ControlConfig.ViewModels
                             else if (actionCollectionVM == this.ActionCollectionToggleOn)
                             {
                                 contactTallyTrigger.SelectedActionsOn.Movedown(i, actionCollectionVM.SelectedActionUI.ActionInAvailable.ID.Value);
+                            }
+                            else
+                            {
+                                contactTallyTrigger.SelectedActions.Movedown(i, actionCollectionVM.SelectedActionUI.ActionInAvailable.ID.Value);
                             }
                         }
                         else
