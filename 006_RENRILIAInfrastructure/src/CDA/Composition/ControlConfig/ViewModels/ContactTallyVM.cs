@@ -2,10 +2,8 @@ namespace RENRILIA.Infrastructure.CDA.Composition.ControlConfig.ViewModels
 {
     using Control;
     using Lanterex.CDA.Subsystem;
-    using Lanterex.Windows.Resources.Icons;
     using Lanterex.Windows.Resources.Properties;
-    using Infrastructure.Control.Tools;
-    using Helpers;
+    using RENRILIA.Infrastructure.Helpers;
     using Infrastructure.ViewModels;
     using Infrastructure.ViewModels.ParametersVM;
     using Snippets;
@@ -417,6 +415,10 @@ namespace RENRILIA.Infrastructure.CDA.Composition.ControlConfig.ViewModels
                                 {
                                     contactTally.SelectedActionsOn.Moveup(i, actionCollectionVM.SelectedActionUI.ActionInAvailable.ID.Value);
                                 }
+                                else
+                                {
+                                    contactTally.SelectedActions.Moveup(i, actionCollectionVM.SelectedActionUI.ActionInAvailable.ID.Value);
+                                }
                             }
                             else
                             {
@@ -448,6 +450,10 @@ namespace RENRILIA.Infrastructure.CDA.Composition.ControlConfig.ViewModels
                             else if (actionCollectionVM == this.ActionCollectionToggleOn)
                             {
                                 contactTallyTrigger.SelectedActionsOn.Moveup(i, actionCollectionVM.SelectedActionUI.ActionInAvailable.ID.Value);
+                            }
+                            else
+                            {
+                                contactTallyTrigger.SelectedActions.Moveup(i, actionCollectionVM.SelectedActionUI.ActionInAvailable.ID.Value);
                             }
                         }
                         else
@@ -500,6 +506,10 @@ namespace RENRILIA.Infrastructure.CDA.Composition.ControlConfig.ViewModels
                             else if (actionCollectionVM == this.ActionCollectionToggleOn)
                             {
                                 contactTallyTrigger.SelectedActionsOn.Movedown(i, actionCollectionVM.SelectedActionUI.ActionInAvailable.ID.Value);
+                            }
+                            else
+                            {
+                                contactTallyTrigger.SelectedActions.Movedown(i, actionCollectionVM.SelectedActionUI.ActionInAvailable.ID.Value);
                             }
                         }
                         else
