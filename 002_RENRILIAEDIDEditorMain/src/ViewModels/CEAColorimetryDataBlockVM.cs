@@ -6,7 +6,6 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
     using RENRILIA.EDIDEditor.Main.ViewModels.Helpers;
     using RENRILIA.EDIDEditor.Model;
     using RENRILIA.Infrastructure.Contracts.Resources;
-    using RENRILIA.Infrastructure.DataValidation;
     using RENRILIA.Infrastructure.Resources;
     using RENRILIA.Infrastructure.ViewModels;
 

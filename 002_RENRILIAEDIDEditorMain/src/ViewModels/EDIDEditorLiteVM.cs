@@ -6,7 +6,6 @@ using RENRILIA.EDIDEditor.Facade;
 using RENRILIA.EDIDEditor.Main.Interfaces;
 using RENRILIA.EDIDEditor.Main.Presenters;
 using RENRILIA.EDIDEditor.Model;
-using RENRILIA.Infrastructure.Contracts.Presenters;
 using RENRILIA.Infrastructure.Contracts.Resources;
 using RENRILIA.Infrastructure.Presenters;
 using RENRILIA.Infrastructure.Resources;

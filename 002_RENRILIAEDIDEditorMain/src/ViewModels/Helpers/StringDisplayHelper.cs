@@ -1,6 +1,7 @@
 using RENRILIA.EDIDEditor.Main.Properties;
 using RENRILIA.EDIDEditor.Model;
 using Lanterex.Windows.Resources.Properties;
+using Resources = RENRILIA.EDIDEditor.Main.Properties.Resources;
 using System;
 
 namespace RENRILIA.EDIDEditor.Main.ViewModels.Helpers

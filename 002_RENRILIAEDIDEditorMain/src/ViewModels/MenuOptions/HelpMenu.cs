@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 
 using RENRILIA.EDIDEditor.Main.Properties;
-using RENRILIA.Infrastructure.Common;
 using RENRILIA.Infrastructure.Control;
 using RENRILIA.Infrastructure.Services;
 
