@@ -602,11 +602,10 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
         public void ShowWelcomeWindow()
         {
-            System.Timers.Timer timer = new System.Timers.Timer(500);
-            timer.Elapsed += delegate(object sender, System.Timers.ElapsedEventArgs eventargs)
+            System.Windows.Threading.DispatcherTimer timer = new System.Windows.Threading.DispatcherTimer { Interval = TimeSpan.FromMilliseconds(500) };
+            timer.Tick += delegate(object sender, EventArgs eventargs)
             {
                 timer.Stop();
-                timer.Close();
 
                 var settingsService = ServiceContainer.Instance.GetService<IOpenSaveModuleConfigService>();
                 if (settingsService != null)

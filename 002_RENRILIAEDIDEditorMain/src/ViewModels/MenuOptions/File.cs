@@ -18,6 +18,9 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.MenuOptions
         {
             Header = GetResourceString("Fixed_File");
 
+            // New: registers the "New" command that the editor takes up; not shown in the menu
+            Disposable(new NewMenuItem());
+
             //Open
             _menuItems.Add(Disposable(new OpenMenuItem()));
             _menuItems.Add(Disposable(new OpenRecentMenuItem()));
