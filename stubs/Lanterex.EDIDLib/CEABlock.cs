@@ -7,11 +7,10 @@ namespace Lanterex.EDIDLib
 {
     public interface ICEA861EBlock { ICEA861ESegments Segments { get; } }
 
-    public interface ICEA861ESegments
+    public interface ICEA861ESegments : IEDIDDescriptorSegments
     {
         ICEA861Header CEAHeader { get; }
         ICEA861DisplaySupport CEADisplaySupport { get; }
-        IEDIDDetailedTimingDescriptor[] EDIDDetailedTimingDescriptors { get; }
         ICEAVideoDataBlock[] CEAVideoDataBlock { get; }
         ICEAAudioDataBlock[] CEAAudioDataBlock { get; }
         ICEASpeakerAllocationDataBlock[] CEASpeakerAllocationDataBlock { get; }
@@ -46,6 +45,7 @@ namespace Lanterex.EDIDLib
     {
         private class Header : Cell, ICEA861Header, ICEA861DisplaySupport { public Header(byte[] b, int at) : base(b, at, 4) { } }
         private class Dtd : Cell, IEDIDDetailedTimingDescriptor { public Dtd(byte[] b, int at) : base(b, at, 18) { } }
+        private class Serial : Cell, IEDIDMonitorSerialNumberDescriptor { public Serial(byte[] b, int at) : base(b, at, 18) { } }
 
         private readonly List<CEADataBlock> _all = new List<CEADataBlock>();
 
@@ -63,8 +63,14 @@ namespace Lanterex.EDIDLib
                 at += length + 1;
             }
             var dtds = new List<IEDIDDetailedTimingDescriptor>();
-            for (int at = end; dtdStart >= 4 && at + 18 <= start + 127 && (b[at] != 0 || b[at + 1] != 0); at += 18)
-                dtds.Add(new Dtd(b, at));
+            // 18-byte descriptors up to the checksum: detailed timings, or (pixel clock 0) display descriptors.
+            for (int at = end; dtdStart >= 4 && at + 18 <= start + 127; at += 18)
+            {
+                if (b[at] != 0 || b[at + 1] != 0)
+                    dtds.Add(new Dtd(b, at));
+                else if (b[at + 3] == 0xFF)
+                    EDIDMonitorSerialNumberDescriptor = new Serial(b, at);
+            }
             EDIDDetailedTimingDescriptors = dtds.ToArray();
         }
 
@@ -79,6 +85,7 @@ namespace Lanterex.EDIDLib
         public ICEA861Header CEAHeader { get; }
         public ICEA861DisplaySupport CEADisplaySupport { get; }
         public IEDIDDetailedTimingDescriptor[] EDIDDetailedTimingDescriptors { get; }
+        public IEDIDMonitorSerialNumberDescriptor EDIDMonitorSerialNumberDescriptor { get; }
         public ICEAVideoDataBlock[] CEAVideoDataBlock => Of<ICEAVideoDataBlock>();
         public ICEAAudioDataBlock[] CEAAudioDataBlock => Of<ICEAAudioDataBlock>();
         public ICEASpeakerAllocationDataBlock[] CEASpeakerAllocationDataBlock => Of<ICEASpeakerAllocationDataBlock>();

@@ -135,7 +135,8 @@ namespace Lanterex.EDIDLib
         }
     }
 
-    public enum eSummaryVideoFormat { VGA, DVI, HDMI, DisplayPort, Analog, Digital, SDI, EDID_VIDEO_HDMI, EDID_VIDEO_NONE }
+    // A digital (HDTV) summary format is the library's EDID_VIDEO_HDMI, an analog one its EDID_VIDEO_NONE.
+    public enum eSummaryVideoFormat { VGA, DVI, HDMI, DisplayPort, Analog, Digital, SDI, EDID_VIDEO_HDMI = Digital, EDID_VIDEO_NONE = Analog }
     public enum eSummaryAudioFormat { Unknown, Unsupported, PCM, IEC_60958_SPDIF, NONPCM, EDID_None = Unknown }
 
     public interface IEDIDSummaryInfo

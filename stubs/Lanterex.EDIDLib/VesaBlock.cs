@@ -14,7 +14,14 @@ namespace Lanterex.EDIDLib
         public IEDIDVesaSegments Segments { get; }
     }
 
-    public interface IEDIDVesaSegments
+    /// <summary>The 18-byte descriptors that a base block and a CTA-861 extension both hold.</summary>
+    public interface IEDIDDescriptorSegments
+    {
+        IEDIDDetailedTimingDescriptor[] EDIDDetailedTimingDescriptors { get; }
+        IEDIDMonitorSerialNumberDescriptor EDIDMonitorSerialNumberDescriptor { get; }
+    }
+
+    public interface IEDIDVesaSegments : IEDIDDescriptorSegments
     {
         IEDIDVendorProductID EDIDVendorProductID { get; }
         IEDIDStructureVersion EDIDStructureVersion { get; }
@@ -23,10 +30,8 @@ namespace Lanterex.EDIDLib
         IEDIDColorCharacteristics EDIDColorCharacteristics { get; }
         IEDIDEstablishedTimings EDIDEstablishedTimings { get; }
         IEDIDStandardTimings EDIDStandardTimings { get; }
-        IEDIDDetailedTimingDescriptor[] EDIDDetailedTimingDescriptors { get; }
         IEDIDMonitorNameDescriptor[] EDIDMonitorNameDescriptor { get; }
         IEDIDMonitorRangeLimitsDescriptor[] EDIDMonitorRangeLimitsDescriptors { get; }
-        IEDIDMonitorSerialNumberDescriptor EDIDMonitorSerialNumberDescriptor { get; }
         IEDIDMonitorASCIIStringDescriptor[] EDIDMonitorASCIIStringDescriptors { get; }
         IEDIDMonitorColorPointDescriptor[] EDIDMonitorColorPointDescriptors { get; }
         IEDIDMonitorStandardTimingsDescriptor[] EDIDMonitorStandardTimingsDescriptors { get; }
@@ -322,6 +327,43 @@ namespace Lanterex.EDIDLib
     public enum HorizontalPolarity { Negative, PositiveHigh }
     public enum VerticalPolarity { Negative, PositiveHigh }
     public enum InterlacedMode { NonInterlaced = 0, InterlacedNormalDisplay = 0x80 }
+    /// <summary>Flag values of a detailed timing descriptor's byte 17.</summary>
+    public static class DetailedTimingDescriptorAttribute
+    {
+        public const InterlacedMode INTERLACED_MODE = InterlacedMode.InterlacedNormalDisplay;
+    }
+
+    /// <summary>A detailed timing's totals, blanking and sync offsets in pixels and lines.</summary>
+    public interface IDetailedVideoTiming
+    {
+        int HTotal { get; }
+        int VTotal { get; }
+        int HBlanking { get; }
+        int VBlanking { get; }
+        int HSyncOffset { get; }
+        int VSyncOffset { get; }
+    }
+
+    internal class DetailedVideoTiming : IDetailedVideoTiming
+    {
+        public DetailedVideoTiming(IEDIDDetailedTimingDescriptor d)
+        {
+            HBlanking = d.HorizontalBlanking;
+            VBlanking = d.VerticalBlanking;
+            HTotal = d.HorizontalActive + HBlanking;
+            VTotal = d.VerticalActive + VBlanking;
+            HSyncOffset = d.HorizontalSyncOffset;
+            VSyncOffset = d.VerticalSyncOffset;
+        }
+
+        public int HTotal { get; }
+        public int VTotal { get; }
+        public int HBlanking { get; }
+        public int VBlanking { get; }
+        public int HSyncOffset { get; }
+        public int VSyncOffset { get; }
+    }
+
     public enum StereoMode { NormalDisplay, FieldSequentialRightImage, FieldSequentialLeftImage, TwoWayInterleavedRightImage, TwoWayInterleavedLeftImage, FourWayInterleaved, SideBySideInterleaved }
 
     public interface IEDIDDetailedTimingDescriptor : IEDIDCell
@@ -344,6 +386,7 @@ namespace Lanterex.EDIDLib
         double HFrequency => PixelClock * 1000 / (HorizontalActive + HorizontalBlanking);
         /// <summary>Field rate in Hz.</summary>
         double VerticalFrequency => PixelClock * 1e6 / ((HorizontalActive + HorizontalBlanking) * (VerticalActive + VerticalBlanking));
+        IDetailedVideoTiming VideoTiming => new DetailedVideoTiming(this);
         string RefreshMode => InterlacedMode == InterlacedMode.InterlacedNormalDisplay ? "Interlaced" : "Progressive";
         HorizontalPolarity HorizontalPolarity => (HorizontalPolarity)(this.B(17) >> 1 & 1);
         VerticalPolarity VerticalPolarity => (VerticalPolarity)(this.B(17) >> 2 & 1);

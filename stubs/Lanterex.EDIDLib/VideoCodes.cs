@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 
 namespace Lanterex.EDIDLib
 {
-    internal static class VideoCodes
+    public static class VideoCodes
     {
         // Active pixels, scan (p/i), field rate and picture aspect ratio of each VIC, in VIC order.
         private const string Low =

@@ -1,7 +1,3 @@
-using RENRILIA.EDIDEditor.Facade.Messages.Requests;
-using RENRILIA.EDIDEditor.Facade.Messages.Responses;
-using Lanterex.CDA.Message.Core;
-using Lanterex.CDA.Message.Responses;
 using System;
 using System.Windows;
 using System.Windows.Controls;

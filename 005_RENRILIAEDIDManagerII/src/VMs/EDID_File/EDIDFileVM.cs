@@ -995,7 +995,7 @@ namespace RENRILIA.EDIDManager.II.VMs.EDID_File
             {
                 if (_deviceEDID?.Blocks?.EDIDVesaBlock?.Segments?.EDIDDetailedTimingDescriptors?.Length > 0)
                 {
-                    PixelClock = _deviceEDID.Blocks.EDIDVesaBlock.Segments.EDIDDetailedTimingDescriptors[0].PixelClock;
+                    PixelClock = (float)_deviceEDID.Blocks.EDIDVesaBlock.Segments.EDIDDetailedTimingDescriptors[0].PixelClock;
                 }
             }
             catch (Exception ex)

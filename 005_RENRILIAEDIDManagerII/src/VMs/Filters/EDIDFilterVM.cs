@@ -1,4 +1,3 @@
-using RENRILIA.EDIDEditor.Model.Facade.EDIDLibraryIgnore;
 using RENRILIA.Infrastructure.Control;
 using RENRILIA.EDIDManager.II.Contracts;
 using RENRILIA.EDIDManager.II.Contracts.Filters;

@@ -18,7 +18,7 @@ namespace RENRILIA.EDIDManager.II.Optional_Features.VMs.Assignments.Converter
             if (vidFormat == EDIDVideoFormat.DisplayPortVersion11 || vidFormat == EDIDVideoFormat.DisplayPortVersion12)
             {
                 DetailedVideoFormat outputFormat = (vidFormat == EDIDVideoFormat.DisplayPortVersion11) ?
-                DetailedVideoFormat.HDMIV14_1080p_Res : DetailedVideoFormat.ConvertToHDMIV20_2160p_Res;
+                DetailedVideoFormat.HDMIv14 : DetailedVideoFormat.HDMIv20;
 
                 try
                 {
