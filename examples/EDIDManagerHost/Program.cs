@@ -1,0 +1,35 @@
+// Example host for EDID Manager II (005): the part a device-configuration program plays. It registers the
+// services the manager looks up, creates EDIDManagerVM for a stand-in device and shows EDIDManagerView.
+using System;
+using System.Windows;
+using RENRILIA.EDIDManager.II.Contracts.Services;
+using RENRILIA.EDIDManager.II.Services;
+using RENRILIA.EDIDManager.II.Views;
+using RENRILIA.EDIDManager.II.VMs;
+using RENRILIA.Infrastructure.Services;
+
+namespace EDIDManagerHost
+{
+    public static class Program
+    {
+        [STAThread]
+        public static void Main()
+        {
+            var app = new Application();
+            ServiceContainer.Instance.AddService<IEDIDLibraryService>(new EDIDLibraryService());
+            ServiceContainer.Instance.AddService<IMessageBoxService>(new MessageBoxService());
+            ServiceContainer.Instance.AddService<IDialogService>(new DialogService());
+
+            var device = new StandInDevice();
+            var manager = new EDIDManagerVM(device.Connected, device.Table, device.Inputs, device.Outputs, EDIDLibraryFolders.All);
+            app.Run(new Window
+            {
+                Title = "EDID Manager II",
+                Width = 1200,
+                Height = 800,
+                Content = new EDIDManagerView { DataContext = manager }
+            });
+            manager.Dispose();
+        }
+    }
+}
