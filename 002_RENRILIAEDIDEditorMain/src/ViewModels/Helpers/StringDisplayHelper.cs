@@ -1,7 +1,6 @@
 using RENRILIA.EDIDEditor.Main.Properties;
 using RENRILIA.EDIDEditor.Model;
 using Lanterex.Windows.Resources.Properties;
-using Resources = RENRILIA.EDIDEditor.Main.Properties.Resources;
 using System;
 
 namespace RENRILIA.EDIDEditor.Main.ViewModels.Helpers
