@@ -21,9 +21,10 @@ namespace RENRILIA.EDIDEditor.Shell
             ServiceContainer.Instance.GetService<IMessageEventService>().GetMessageEvent<MessageEvent<string>>().Subscribe(OnMessage);
         }
 
-        /// <summary>Shows the title, status and keyboard shortcuts of the given state.</summary>
+        /// <summary>Shows the title, status and keyboard shortcuts of the given state (read anew when the same state is given again).</summary>
         public void ChangeShellVM(IEAFShellState shellState)
         {
+            DataContext = null;
             DataContext = shellState;
             InputBindings.Clear();
             if (shellState != null && shellState.ShortcutsList != null)

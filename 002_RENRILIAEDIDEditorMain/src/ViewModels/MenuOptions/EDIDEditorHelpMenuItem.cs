@@ -27,7 +27,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.MenuOptions
                 {
                     string result = System.IO.Directory.GetCurrentDirectory();
                     string filePath = String.Format(@"file:///{0}/EDID_Manager_Webhelp/EDID_Manager_Webhelp.htm", result);
-                    System.Diagnostics.Process.Start(filePath);
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(filePath) { UseShellExecute = true });
                 }
                 catch (Exception excep)
                 {
