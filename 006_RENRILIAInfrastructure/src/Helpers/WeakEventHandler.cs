@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace RENRILIA.Infrastructure.Helpers
 {
@@ -15,7 +16,12 @@ namespace RENRILIA.Infrastructure.Helpers
         public static EventHandler<TArgs> MakeWeak<TArgs>(this EventHandler<TArgs> handler, UnregisterCallback<TArgs> unregister)
         {
             if (handler == null) { return null; }
-            if (handler.Target == null || handler.GetInvocationList().Length > 1) { return handler; }
+            // A static handler, several handlers, or a lambda's closure (held by nothing else) stay strong.
+            if (handler.Target == null || handler.GetInvocationList().Length > 1
+                || handler.Target.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false))
+            {
+                return handler;
+            }
             return new WeakHandler<TArgs>(handler, unregister).Handler;
         }
 

@@ -24,7 +24,7 @@ namespace RENRILIA.Tests.RENRILIA.Infrastructure
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void ActionsAddedToATriggerAreMovedAndRemovedInTheDeviceModelToo(bool contactTally)
+        public void ActionsOfATriggerAreAddedMovedRemovedAndCancelledInTheDeviceModelToo(bool contactTally)
         {
             var available = new ActionCollectionVM("CEC");
             available.AvailableActions.Add(new ActionVM(MakeAction(1, "tv-on")));
@@ -48,6 +48,12 @@ namespace RENRILIA.Tests.RENRILIA.Infrastructure
             vm.ActionCollection.SelectedActions[0].ActionMenu.RemoveAction.Execute(null);
             Assert.Equal(new[] { "tv-on" }, DeviceOrder(trigger.SelectedActions));
             Assert.Single(vm.ActionCollection.SelectedActions);
+
+            vm.UpdateSelectedActionsOnDevice();
+            vm.AddActionCommand.Execute(null);
+            vm.CancelSelectedActions();
+            Assert.Equal(new[] { "tv-on" }, DeviceOrder(trigger.SelectedActions));
+            Assert.Same(available.AvailableActions[0], Assert.Single(vm.ActionCollection.SelectedActions).ActionInAvailable);
         }
     }
 }
