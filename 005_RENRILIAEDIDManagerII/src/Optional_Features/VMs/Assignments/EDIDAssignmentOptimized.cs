@@ -79,8 +79,7 @@ namespace RENRILIA.EDIDManager.II.Optional_Features.VMs.Assignments
                 }
                 else
                 {
-                    var messageBoxSvc = GetService<IMessageBoxService>();
-                    messageBoxSvc.Show(ResourceLocator.GetResourceString("MsgBox_EDIDAssignment_NoSlotsMsg"), ResourceLocator.GetResourceString("Fixed_EDIDMinder"), MessageBoxButton.OK, MessageBoxImage.Exclamation, new Lanterex.Windows.Controls.MessageBox.AdvancedMessageBoxSettings());
+                    ShowMessage("MsgBox_EDIDAssignment_NoSlotsMsg");
                 }
             }
 
@@ -114,9 +113,15 @@ namespace RENRILIA.EDIDManager.II.Optional_Features.VMs.Assignments
             {
                 LoggerInstance.WriteDebug(new Exception("The edid format of type " + toAssignEDID?.GetType() + "is not handled by AssignEDIDToInputs in EDIDAssignmentOptimized class."), 1);
 
-                var messageBoxSvc = GetService<IMessageBoxService>();
-                messageBoxSvc.Show(ResourceLocator.GetResourceString("MsgBox_EDIDAssignment_ErroMsg"), ResourceLocator.GetResourceString("Fixed_EDIDMinder"), MessageBoxButton.OK, MessageBoxImage.Exclamation, new Lanterex.Windows.Controls.MessageBox.AdvancedMessageBoxSettings());
+                ShowMessage("MsgBox_EDIDAssignment_ErroMsg");
             }
+        }
+
+        // The message box (a WPF call) stands apart, so that an assignment that shows none runs without WPF.
+        private void ShowMessage(string messageKey)
+        {
+            var messageBoxSvc = GetService<IMessageBoxService>();
+            messageBoxSvc.Show(ResourceLocator.GetResourceString(messageKey), ResourceLocator.GetResourceString("Fixed_EDIDMinder"), MessageBoxButton.OK, MessageBoxImage.Exclamation, new Lanterex.Windows.Controls.MessageBox.AdvancedMessageBoxSettings());
         }
 
         #endregion
