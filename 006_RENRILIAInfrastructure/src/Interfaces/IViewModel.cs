@@ -40,6 +40,8 @@ namespace RENRILIA.Infrastructure.Interfaces
         string Title { get; set; }
 
         IApplicationStatus ApplicationStatus { get; }
+
+        System.Collections.Generic.IEnumerable<System.Windows.Input.InputBinding> ShortcutsList { get; }
     }
 
     /// <summary>
