@@ -180,6 +180,8 @@ namespace RENRILIA.EDIDManager.II.VMs
         {
             ResourceManagerService.Instance.RegisterManager("RENRILIA.EDIDEditor.Main",
                 RENRILIA.EDIDEditor.Main.Properties.Resources.ResourceManager);
+            ResourceManagerService.Instance.RegisterManager("RENRILIA.EDIDManager.II",
+                RENRILIA.EDIDManager.II.Properties.Resources.ResourceManager);
             ServiceContainer.Instance.AddService<IResourceLocator>(
                 RENRILIA.Infrastructure.Resources.ResourceLocatorDefault.Instance);
         }
@@ -357,6 +359,7 @@ namespace RENRILIA.EDIDManager.II.VMs
             try
             {
                 ResourceManagerService.Instance.UnregisterManager("RENRILIA.EDIDEditor.Main");
+                ResourceManagerService.Instance.UnregisterManager("RENRILIA.EDIDManager.II");
                 if (ServiceContainer.Instance.IsServiceAvailable<IResourceLocator>())
                 {
                     ServiceContainer.Instance.RemoveService<IResourceLocator>();
