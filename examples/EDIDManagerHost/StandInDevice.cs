@@ -1,6 +1,6 @@
 // Stand-in for the device a configuration program would host the EDID manager for: an EDID table held by
-// stubs/Lanterex.CDA (three factory slots, four custom slots, two output slots), four inputs and two outputs;
-// a display is connected to output 1. No hardware behind it: values set are kept in memory.
+// stubs/Lanterex.CDA (three factory slots, four custom slots, two output slots and the default output slot, where the
+// device keeps the EDID of the display on output 1), four inputs and two outputs; a display is connected to output 1. No hardware behind it: values set are kept in memory.
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -22,11 +22,11 @@ namespace EDIDManagerHost
 {
     public class StandInDevice
     {
-        public const int LastInputSlot = 6, OutputSlot1 = 7, OutputSlot2 = 8;
+        public const int LastInputSlot = 6, OutputSlot1 = 7, OutputSlot2 = 8, DefaultOutputSlot = 9;
 
         public StandInDevice()
         {
-            var subsystem = new EDIDSubsystem { DefaultEDID = 0, OutputEDIDStart = OutputSlot1, OutputEDIDEnd = OutputSlot2 };
+            var subsystem = new EDIDSubsystem { DefaultEDID = 0, DefaultOutputEDID = DefaultOutputSlot, OutputEDIDStart = OutputSlot1, OutputEDIDEnd = OutputSlot2 };
             var factoryEDIDs = ReadFactoryEDIDs();
             for (int slot = 0; slot < factoryEDIDs.Count; slot++)
                 AddSlot(subsystem, subsystem.FactoryEDIDSlots, slot, FactoryNode(factoryEDIDs[slot]));
@@ -34,6 +34,7 @@ namespace EDIDManagerHost
                 AddSlot(subsystem, subsystem.CustomEDIDSlots, slot, new EDIDTableNode());
             AddSlot(subsystem, subsystem.OutputEDIDSlots, OutputSlot1, new EDIDTableNode(factoryEDIDs[1]));
             AddSlot(subsystem, subsystem.OutputEDIDSlots, OutputSlot2, new EDIDTableNode());
+            subsystem.AllEDIDSlots.Add(DefaultOutputSlot, new EDIDTableNode(factoryEDIDs[1]));
             Subsystem = subsystem;
 
             Connected = new ConditionDelegate(() => IsConnected);

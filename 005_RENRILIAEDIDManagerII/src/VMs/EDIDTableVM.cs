@@ -256,6 +256,15 @@ namespace RENRILIA.EDIDManager.II.VMs
         public int GetSlotForEDIDTableNodeVM(IEDIDTableNodeVM EDIDTableNode)
         {
             int edidTableNumber = -1;
+            // A node of this table is in its own slot (nodes with the same formats and timing are Equal).
+            foreach (var kvp in this.AllEDIDSlots)
+            {
+                if (ReferenceEquals(kvp.Value, EDIDTableNode))
+                {
+                    return kvp.Key;
+                }
+            }
+
             foreach (var kvp in this.AllEDIDSlots)
             {
                 if (kvp.Value.Equals(EDIDTableNode))

@@ -31,11 +31,13 @@ namespace RENRILIA.Tests.EDIDManager.II
             public Manager(StandInDevice d) : base(d.Connected, d.Table, d.Inputs, d.Outputs, EDIDLibraryFolders.All) { }
             public AvailableLibraryVM Available;
             public FavoriteLibraryVM Favorites;
+            public MatchOutputVM MatchOutput;
 
             protected override void InitializePresenters()
             {
                 Available = (AvailableLibraryVM)GetAvailableLibraryVMInstance();
                 Favorites = (FavoriteLibraryVM)GetFavoriteLibraryVMInstance();
+                MatchOutput = (MatchOutputVM)GetMatchOutputVMInstance();
             }
         }
 
@@ -141,6 +143,16 @@ namespace RENRILIA.Tests.EDIDManager.II
             Assert.Equal(slot, inputs[1].EDIDContent.EDIDParameter.EDIDSelection.Value);
             Assert.Equal(edid.EDIDBuffer, _f.Device.Subsystem.AllEDIDSlots[slot].EDIDData.Value);
             Assert.Equal(1920, inputs[0].EDIDContent.EDIDParameter.EDID.HorizontalResolution);
+        }
+
+        [Fact]
+        public void MatchOutputGivesTheSelectedInputsTheConnectedDisplaysEDID()
+        {
+            var input = _f.Device.Inputs[2].EDIDContent;
+            input.Flags.IsSelected = true;
+            _f.VM.MatchOutput.MatchOutputCommand.Execute(null);
+            Assert.Equal(StandInDevice.DefaultOutputSlot, input.EDIDParameter.EDIDSelection.Value);
+            Assert.Equal("1080p @60Hz", input.EDIDParameter.EDID.TimingsToString);
         }
 
         [Fact]
