@@ -146,6 +146,25 @@ namespace RENRILIA.Tests.EDIDManager.II
         }
 
         [Fact]
+        public void SavesTheConnectedOutputsEDIDToTheDownloadsLibrary()
+        {
+            IEDIDFileVM saved = null;
+            _f.Device.Outputs[0].EDIDContent.EDIDParameter.EDID.SaveEDID((ok, file) => saved = ok ? file : null);
+            Assert.NotNull(saved);
+            try
+            {
+                Assert.Equal(Path.GetFullPath(EdidManagerGlobal.Paths.DownloadsFolder), Path.GetFullPath(Path.GetDirectoryName(saved.FilePath)));
+                Assert.Equal(_f.Device.Subsystem.AllEDIDSlots[StandInDevice.OutputSlot1].EDIDData.Value, File.ReadAllBytes(saved.FilePath));
+                var library = ServiceContainer.Instance.GetService<IEDIDLibraryService>();
+                WaitFor(() => library.GetLibraryEDIDs(EDIDLibraryFolders.Downloads).Any(e => e.FilePath.EndsWith(Path.GetFileName(saved.FilePath))));
+            }
+            finally
+            {
+                File.Delete(saved.FilePath);
+            }
+        }
+
+        [Fact]
         public void MatchOutputGivesTheSelectedInputsTheConnectedDisplaysEDID()
         {
             var input = _f.Device.Inputs[2].EDIDContent;
