@@ -165,6 +165,16 @@ namespace RENRILIA.Tests.EDIDManager.II
         }
 
         [Fact]
+        public void CommonTimingsAreThoseOfTheSelectedConnectedOutputs()
+        {
+            var common = new CommonTimingsVM(_f.VM.EDIDData, _f.VM.EDIDFilterVM);
+            _f.VM.EDIDData.OutputSelectionChangedCommand.Execute(_f.Device.Outputs.ToList());
+            Assert.Equal(new[] { _f.Device.Outputs[0] }, _f.VM.EDIDData.SelectedOutputs);
+            Assert.Contains(common.CommonTimings, t => t.TimingsToString == "1080p @60Hz");
+            common.Dispose();
+        }
+
+        [Fact]
         public void MatchOutputGivesTheSelectedInputsTheConnectedDisplaysEDID()
         {
             var input = _f.Device.Inputs[2].EDIDContent;
