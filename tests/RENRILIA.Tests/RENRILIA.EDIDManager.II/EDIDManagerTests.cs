@@ -32,12 +32,14 @@ namespace RENRILIA.Tests.EDIDManager.II
             public AvailableLibraryVM Available;
             public FavoriteLibraryVM Favorites;
             public MatchOutputVM MatchOutput;
+            public InputsBoxVM InputsBox;
 
             protected override void InitializePresenters()
             {
                 Available = (AvailableLibraryVM)GetAvailableLibraryVMInstance();
                 Favorites = (FavoriteLibraryVM)GetFavoriteLibraryVMInstance();
                 MatchOutput = (MatchOutputVM)GetMatchOutputVMInstance();
+                InputsBox = (InputsBoxVM)GetInputsBoxVMInstance();
             }
         }
 
@@ -175,6 +177,15 @@ namespace RENRILIA.Tests.EDIDManager.II
         }
 
         [Fact]
+        public void AssignAllGivesEveryInputTheSelectedLibraryEDID()
+        {
+            WaitFor(() => Available.Length >= 3);
+            _f.VM.EDIDData.SelectedEDIDFile = Available.First(e => e.FilePath.Contains("2160p30"));
+            _f.VM.InputsBox.AssignAllCommand.Execute(null);
+            Assert.All(_f.Device.Inputs, i => Assert.Equal("4K @30Hz", i.EDIDContent.EDIDParameter.EDID.TimingsToString));
+        }
+
+        [Fact]
         public void MatchOutputGivesTheSelectedInputsTheConnectedDisplaysEDID()
         {
             var input = _f.Device.Inputs[2].EDIDContent;
@@ -188,6 +199,7 @@ namespace RENRILIA.Tests.EDIDManager.II
         public void AnInputThatTakesOnlyHDMIFindsItsDVIEDIDInvalid()
         {
             var content = _f.Device.Inputs[3].EDIDContent;
+            content.EDIDParameter.EDIDSelection.Value = 0;
             Assert.True(content.EDIDParameter.Validator.VideoFormatValidity.ConditionMet);
             content.UpdateConnector(new ConnectorVM(null, new[] { EDIDVideoFormat.HDMIv14, EDIDVideoFormat.HDMIv20 }), new List<IEDIDTiming>());
             Assert.False(content.EDIDParameter.Validator.VideoFormatValidity.ConditionMet);
