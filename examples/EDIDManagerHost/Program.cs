@@ -2,10 +2,12 @@
 // services the manager looks up, creates EDIDManagerVM for a stand-in device and shows EDIDManagerView.
 using System;
 using System.Windows;
+using RENRILIA.EDIDManager.II.Contracts;
 using RENRILIA.EDIDManager.II.Contracts.Services;
 using RENRILIA.EDIDManager.II.Services;
 using RENRILIA.EDIDManager.II.Views;
 using RENRILIA.EDIDManager.II.VMs;
+using RENRILIA.EDIDManager.II.VMs.Flags;
 using RENRILIA.Infrastructure.Services;
 
 namespace EDIDManagerHost
@@ -21,7 +23,7 @@ namespace EDIDManagerHost
             ServiceContainer.Instance.AddService<IDialogService>(new DialogService());
 
             var device = new StandInDevice();
-            var manager = new EDIDManagerVM(device.Connected, device.Table, device.Inputs, device.Outputs, EDIDLibraryFolders.All);
+            var manager = new HostEDIDManagerVM(device);
             app.Run(new Window
             {
                 Title = "EDID Manager II",
@@ -30,6 +32,21 @@ namespace EDIDManagerHost
                 Content = new EDIDManagerView { DataContext = manager }
             });
             manager.Dispose();
+        }
+    }
+
+    /// <summary>The manager with the report and editor tabs of the selected EDID shown (a host's choice).</summary>
+    public class HostEDIDManagerVM : EDIDManagerVM
+    {
+        public HostEDIDManagerVM(StandInDevice device)
+            : base(device.Connected, device.Table, device.Inputs, device.Outputs, EDIDLibraryFolders.All)
+        {
+        }
+
+        protected override IEDIDEditorTabsVM GetEDIDEditorTabsInstance()
+        {
+            return Disposable(new EDIDEditorTabsVM(EDIDData, GetMatchOutputPresenter(), GetInputsBoxPresenter(),
+                new EDIDEditorTabsViewFlags(true, true)));
         }
     }
 }
