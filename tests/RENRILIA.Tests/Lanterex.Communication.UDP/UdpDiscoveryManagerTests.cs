@@ -8,6 +8,7 @@ using Xunit;
 
 namespace RENRILIA.Tests.Lanterex.Communication.UDP
 {
+    [Collection("UDP discovery")]
     public class UdpDiscoveryManagerTests
     {
         // App.config's Lanterex.Communication.UDP.BroadcastTarget points the discovery at this test device.

@@ -54,6 +54,10 @@ namespace RENRILIA.Infrastructure.Composition.ConnectionDialog.Options
         /// </summary>
         private void InitializeServices()
         {
+            if (!ServiceContainer.Instance.IsServiceAvailable<IDeviceDiscoveryService>())
+            {
+                ServiceContainer.Instance.AddService<IDeviceDiscoveryService>(new DeviceDiscoveryService());
+            }
             this.DiscoveryService = ServiceContainer.Instance.GetService<IDeviceDiscoveryService>();
         }
         #endregion
