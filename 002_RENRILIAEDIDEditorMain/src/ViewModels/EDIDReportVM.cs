@@ -132,7 +132,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             if (_edidContentDTO.UnsupportedExtensionBlocks.Count > 0)
             {
                 this.AddReportRows(lastProcessedBlockNumber);
-                lastProcessedBlockNumber = _edidContentDTO.UnsupportedExtensionBlocks.Count;
+                lastProcessedBlockNumber += _edidContentDTO.UnsupportedExtensionBlocks.Count;
             }
             if (_edidContentDTO.VESABlock.ExtensionBlock != lastProcessedBlockNumber)
             {
