@@ -3,6 +3,7 @@ using MigraDoc.DocumentObjectModel;
 using MigraDoc.DocumentObjectModel.IO;
 using MigraDoc.DocumentObjectModel.Tables;
 using MigraDoc.Rendering;
+using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 
 namespace RENRILIA.EDIDEditor.Main.ViewModels
@@ -87,11 +88,16 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
         public static void SavePDFFile(Document pdfDocument, string pathToFile)
         {
+            if (GlobalFontSettings.FallbackFontResolver == null)
+            {
+                GlobalFontSettings.UseWindowsFontsUnderWindows = true;
+                GlobalFontSettings.FallbackFontResolver = new PDFFontResolver();
+            }
             DdlWriter.WriteToString(pdfDocument);
             var renderer = new PdfDocumentRenderer(true) { Document = pdfDocument };
             renderer.RenderDocument();
             renderer.PdfDocument.Save(pathToFile);
-            Process.Start(pathToFile);
+            Process.Start(new ProcessStartInfo(pathToFile) { UseShellExecute = true });
         }
 
         #endregion Public Static Methods
