@@ -412,6 +412,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
         private void SetProductName(string value)
         {
+            _productNameModel = value;
             if (_monitorDescriptor != null)
             {
                 _monitorDescriptor.MonitorName = value;
@@ -444,6 +445,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
         private void SetProductIdCode(string value)
         {
+            _productIdCodeModel = value;
             _edidContentDTO.VESABlock.VendorProductInformation.ProductCode = value;
         }
 
@@ -460,6 +462,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
         private void SetYuv422(bool value)
         {
+            _yuv422Model = value;
             //refer CQ11068, DP1.1, 1.2 and 1.3 dont have a CEA extension
             if (IsDP11Or12Or14)
             {
@@ -492,6 +495,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
         private void SetYuv444(bool value)
         {
+            _yuv444Model = value;
             //refer CQ11068, DP1.1, 1.2 and 1.3 dont have a CEA extension
             if (IsDP11Or12Or14)
             {
