@@ -191,7 +191,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         private void ApplyChangesTo420CapabilityMapDataBlock()
         {
             bool isNew = false;
-            if (EditableCETimings.CompatSvdsOrigIsDirty)
+            if (EditableCETimings.CompatSvdsOrigIsDirty || (EditableCETimings.ShortVideoDescriptorsOrigIsDirty && EditableCETimings.CompatSvdsOrig.Any()))
             {
                 if (EditableCETimings.CompatSvdsOrig.Count() != 0)
                 {
@@ -631,10 +631,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             {
                 return;
             }
-            if (IsNativeChecked && SelectedCETimingPreset.VideoIdentificationCode <= 64)
-            {
-                SelectedCETimingPreset.Native = 1;
-            }
+            SelectedCETimingPreset.Native = IsNativeChecked && SelectedCETimingPreset.VideoIdentificationCode <= 64 ? 1 : 0;
 
             EditableCETimings.AddPresetToList(SelectedCETimingPreset);
             SelectedCETimingPreset = null;

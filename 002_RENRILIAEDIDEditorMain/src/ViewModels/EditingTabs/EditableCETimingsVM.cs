@@ -63,7 +63,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.EditingTabs
 
         public void ReorderCompatibleSVDs()
         {
-            if (CompatSvdsOrigIsDirty)
+            if (CompatSvdsOrigIsDirty || ShortVideoDescriptorsOrigIsDirty)
             {
                 _compatSvds.Clear();
                 foreach (int vic in _compatVICSvds.DirtyableCollection)
