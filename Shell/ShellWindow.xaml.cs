@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
@@ -27,9 +28,12 @@ namespace RENRILIA.EDIDEditor.Shell
             DataContext = null;
             DataContext = shellState;
             InputBindings.Clear();
-            if (shellState != null && shellState.ShortcutsList != null)
+            // Read by name, as the window's bindings read Title and ApplicationStatus: the module's state holds ShortcutsList.
+            PropertyDescriptor shortcutsList = shellState != null ? TypeDescriptor.GetProperties(shellState)["ShortcutsList"] : null;
+            IEnumerable<InputBinding> shortcuts = shortcutsList != null ? shortcutsList.GetValue(shellState) as IEnumerable<InputBinding> : null;
+            if (shortcuts != null)
             {
-                foreach (InputBinding shortcut in shellState.ShortcutsList)
+                foreach (InputBinding shortcut in shortcuts)
                     InputBindings.Add(shortcut);
             }
         }
