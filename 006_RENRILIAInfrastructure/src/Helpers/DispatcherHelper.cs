@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows;
 
 namespace RENRILIA.Infrastructure.Helpers
@@ -19,12 +21,28 @@ namespace RENRILIA.Infrastructure.Helpers
         public static void CheckBeginInvokeOnUI(Action action, bool wait)
         {
             if (action == null) { return; }
-            var dispatcher = Application.Current?.Dispatcher;
-            if (dispatcher == null || dispatcher.CheckAccess())
+            // Where WPF isn't loaded no application runs (as in the tests): the work runs at once.
+            if (!IsWpfLoaded() || !QueueOnDispatcher(action, wait))
             {
                 action();
             }
-            else if (wait)
+        }
+
+        private static bool IsWpfLoaded()
+        {
+            return AppDomain.CurrentDomain.GetAssemblies().Any(a => a.GetName().Name == "PresentationFramework");
+        }
+
+        /// <summary>Hands the work to the application's dispatcher; false where there is none or the caller is on its thread.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static bool QueueOnDispatcher(Action action, bool wait)
+        {
+            var dispatcher = Application.Current?.Dispatcher;
+            if (dispatcher == null || dispatcher.CheckAccess())
+            {
+                return false;
+            }
+            if (wait)
             {
                 dispatcher.Invoke(action);
             }
@@ -32,6 +50,7 @@ namespace RENRILIA.Infrastructure.Helpers
             {
                 dispatcher.BeginInvoke(action);
             }
+            return true;
         }
 
         public static void CheckInvokeOnUI(Action action)
