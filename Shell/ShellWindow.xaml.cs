@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
@@ -28,12 +27,9 @@ namespace RENRILIA.EDIDEditor.Shell
             DataContext = null;
             DataContext = shellState;
             InputBindings.Clear();
-            // Read by name, as the window's bindings read Title and ApplicationStatus: the module's state holds ShortcutsList.
-            PropertyDescriptor shortcutsList = shellState != null ? TypeDescriptor.GetProperties(shellState)["ShortcutsList"] : null;
-            IEnumerable<InputBinding> shortcuts = shortcutsList != null ? shortcutsList.GetValue(shellState) as IEnumerable<InputBinding> : null;
-            if (shortcuts != null)
+            if (shellState != null && shellState.ShortcutsList != null)
             {
-                foreach (InputBinding shortcut in shortcuts)
+                foreach (InputBinding shortcut in shellState.ShortcutsList)
                     InputBindings.Add(shortcut);
             }
         }
