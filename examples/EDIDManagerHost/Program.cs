@@ -2,6 +2,7 @@
 // services the manager looks up, creates EDIDManagerVM for a stand-in device and shows EDIDManagerView.
 using System;
 using System.Windows;
+using Lanterex.Windows.Resources.Properties;
 using RENRILIA.EDIDManager.II.Contracts;
 using RENRILIA.EDIDManager.II.Contracts.Services;
 using RENRILIA.EDIDManager.II.Services;
@@ -18,10 +19,7 @@ namespace EDIDManagerHost
         public static void Main()
         {
             var app = new Application();
-            ServiceContainer.Instance.AddService<IEDIDLibraryService>(new EDIDLibraryService());
-            ServiceContainer.Instance.AddService<IMessageBoxService>(new MessageBoxService());
-            ServiceContainer.Instance.AddService<IDialogService>(new DialogService());
-
+            RegisterServices();
             var device = new StandInDevice();
             var manager = new HostEDIDManagerVM(device);
             app.Run(new Window
@@ -32,6 +30,17 @@ namespace EDIDManagerHost
                 Content = new EDIDManagerView { DataContext = manager }
             });
             manager.Dispose();
+        }
+
+        /// <summary>The services the manager looks up. The library's EDIDs read their texts from the editor's strings
+        /// (which the manager registers as well), so these are registered before the library is read.</summary>
+        public static void RegisterServices()
+        {
+            ResourceManagerService.Instance.RegisterManager("RENRILIA.EDIDEditor.Main",
+                RENRILIA.EDIDEditor.Main.Properties.Resources.ResourceManager);
+            ServiceContainer.Instance.AddService<IEDIDLibraryService>(new EDIDLibraryService());
+            ServiceContainer.Instance.AddService<IMessageBoxService>(new MessageBoxService());
+            ServiceContainer.Instance.AddService<IDialogService>(new DialogService());
         }
     }
 

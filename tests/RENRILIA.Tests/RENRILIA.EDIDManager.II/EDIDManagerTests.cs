@@ -45,9 +45,7 @@ namespace RENRILIA.Tests.EDIDManager.II
 
         public EDIDManagerFixture()
         {
-            ServiceContainer.Instance.AddService<IEDIDLibraryService>(new EDIDLibraryService());
-            ServiceContainer.Instance.AddService<IMessageBoxService>(new MessageBoxService());
-            ServiceContainer.Instance.AddService<IDialogService>(new DialogService());
+            Program.RegisterServices();
             Device = new StandInDevice();
             VM = new Manager(Device);
         }
@@ -114,6 +112,8 @@ namespace RENRILIA.Tests.EDIDManager.II
         public void FilterShowsOnlyTheChosenResolution()
         {
             WaitFor(() => Available.Length >= 3);
+            WaitFor(() => _f.VM.EDIDFilterVM.Columns[3].Items.Count() > 2);
+            Assert.DoesNotContain(_f.VM.EDIDFilterVM.Columns[3].Items, i => i.Value.StartsWith("Fixed_"));
             var resolution = _f.VM.EDIDFilterVM.Columns[0];
             resolution.SelectedItem = resolution.Items.First(i => i.Value.StartsWith("4K"));
             try
