@@ -99,6 +99,7 @@ namespace RENRILIA.EDIDManager.II.VMs
             int outputEDIDStart = -1,
             int outputEDIDEnd = -1)
         {
+            _mLibraryScope = libraryScope;
             AllEDIDSlots = allSlots
                 ?? new SortedList<int, IEDIDTableNodeVM>();
 

@@ -178,12 +178,13 @@ namespace RENRILIA.EDIDManager.II.VMs.IO
                 if (!EDIDParameter.EDID.IsSupported)
                     messageText += "\n\n" + ResourceLocator.GetResourceString("MsgBox_IncompatibleWithProductMsg");
 
-                if (messageBoxService.Show(messageText, caption, MessageBoxButton.YesNoCancel,
-                        System.Windows.MessageBoxImage.Warning, msgBoxSettings) == MessageBoxResult.Yes)
+                var answer = messageBoxService.Show(messageText, caption, MessageBoxButton.YesNoCancel,
+                        System.Windows.MessageBoxImage.Warning, msgBoxSettings);
+                if (answer == MessageBoxResult.Yes)
                 {
                     EDIDParameter.EDID.SaveEDID(OnSaveCompleted);
                 }
-                else
+                else if (answer == MessageBoxResult.No)
                 {
                     GetService<IEDIDLibraryService>().TriggerOnSearchAndBringEDIDIntoViewEvent(EDIDParameter.EDID.EDIDFile);
                 }
