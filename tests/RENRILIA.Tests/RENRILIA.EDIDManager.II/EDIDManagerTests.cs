@@ -196,7 +196,7 @@ namespace RENRILIA.Tests.EDIDManager.II
         }
 
         [Fact]
-        public void AnInputThatTakesOnlyHDMIFindsItsDVIEDIDInvalid()
+        public void AnInputFindsItsEDIDInvalidForAFormatOrTimingItsConnectorTakesNot()
         {
             var content = _f.Device.Inputs[3].EDIDContent;
             content.EDIDParameter.EDIDSelection.Value = 0;
@@ -205,6 +205,10 @@ namespace RENRILIA.Tests.EDIDManager.II
             Assert.False(content.EDIDParameter.Validator.VideoFormatValidity.ConditionMet);
             Assert.Equal(MismatchTypes.Video,
                 content.EDIDParameter.Validator.Validate(_f.Device.Table.AllEDIDSlots[0]).MismatchType);
+
+            content.UpdateConnector(new ConnectorVM(), new List<IEDIDTiming> { _f.Device.Table.AllEDIDSlots[0] });
+            Assert.True(content.EDIDParameter.Validator.VideoFormatValidity.ConditionMet);
+            Assert.False(content.EDIDParameter.Validator.TimingValidity.ConditionMet);
         }
     }
 }
