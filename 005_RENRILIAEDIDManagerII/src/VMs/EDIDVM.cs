@@ -17,8 +17,6 @@ namespace RENRILIA.EDIDManager.II.VMs
     public class EDIDVM : ViewModelBase, IEDIDVM
     {
         #region Fields
-        private readonly eSummaryAudioFormat _audioFormat;
-        private readonly eSummaryVideoFormat _videoFormat;
         private IMenuItem _menu;
         private bool _isSelected;
         private bool _isSupported = true;
@@ -46,8 +44,6 @@ namespace RENRILIA.EDIDManager.II.VMs
             IsInterlaced = isInterlaced;
             IsHDTVResolution = isHDTV;
             IsYUV420Supported = isYUV420Supported;
-            _audioFormat = audioFormat;
-            _videoFormat = videoFormat;
 
             double[] rates = RefreshRates.ToArray();
             Resolution = isHDTV
