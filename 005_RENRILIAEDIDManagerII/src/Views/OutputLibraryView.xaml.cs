@@ -14,15 +14,15 @@ namespace RENRILIA.EDIDManager.II.Views
             InitializeComponent();
         }
 
-        /// <summary>
-        ///     Handles <see cref="FrameworkElement.ContextMenuOpeningEvent" /> event on ConnectedList control.
-        /// </summary>
         // The outputs selected (several at once) go to the repository, whose common timings follow them.
         private void ListViewConnectedEDID_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             (DataContext as RENRILIA.EDIDManager.II.Contracts.IEDIDOutputLibraryVM)?.EDIDData?.OutputSelectionChangedCommand?.Execute(ListViewConnectedEDID.SelectedItems);
         }
 
+        /// <summary>
+        ///     Handles <see cref="FrameworkElement.ContextMenuOpeningEvent" /> event on ConnectedList control.
+        /// </summary>
         private void ConnectedList_ContextMenuOpening(object sender, ContextMenuEventArgs e)
         {
             e.Handled = !ShowContextMenu(e);
