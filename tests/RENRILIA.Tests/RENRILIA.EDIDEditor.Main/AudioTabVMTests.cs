@@ -11,15 +11,10 @@ namespace RENRILIA.Tests.EDIDEditor.Main
 {
     public class AudioTabVMTests
     {
-        private class CurrentTab : ICurrentTabService
-        {
-            public int IndexOfCurrentTab { get; set; }
-        }
-
         [Fact]
         public void AddPresetRemoveDescriptorApply_WritesTheAudioDataBlock()
         {
-            ServiceContainer.Instance.AddService<ICurrentTabService>(new CurrentTab());
+            ServiceContainer.Instance.AddService<ICurrentTabService>(new CurrentTabVM());
             var operations = new EDIDFileOperations();
             var dto = operations.OpenEDIDBuffer(TestEdid.WithCea());
             int applied = 0;
