@@ -1,11 +1,8 @@
 // Stand-in for the maker's Lanterex.Windows.Resources library: the localization namespace that
-// control libraries import; an indexer that gives views the shared string of a key.
-using Lanterex.Windows.Resources.Properties;
-
+// control libraries import (nothing here reads a member of it yet).
 namespace Lanterex.Windows.Resources.Localization
 {
     public class LocalizedStrings
     {
-        public string this[string key] => ResourceManagerService.Instance.GetResourceString(key);
     }
 }
