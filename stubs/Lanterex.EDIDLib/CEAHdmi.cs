@@ -18,12 +18,11 @@ namespace Lanterex.EDIDLib
     public enum ILatencyPresent { NotPresent, Present }
     public enum ImageSizeHdmi { NoInformation, AspectRatioOnly, SizeInCentimetres, SizeIn5Centimetres }
     public enum MultiPresent3D { None, StructureAll, StructureAllAndMask, Reserved }
-    /// <summary>HDMI 3D_Structure values (the second names alias the first).</summary>
+    /// <summary>HDMI 3D_Structure values.</summary>
     public enum Structure3D
     {
         FramePacking = 0, FieldAlternative = 1, LineAlternative = 2, SideBySideFull = 3, LDepth = 4, LDepthGraphics = 5, TopAndBottom = 6,
-        Reserved = 7, SideBySideHalf = 8,
-        Frame = FramePacking, Interlaced = FieldAlternative, L_Depth = LDepth, L_DepthGfxGfxDepth = LDepthGraphics, SideBySide = SideBySideHalf
+        Reserved = 7, SideBySideHalf = 8
     }
 
     public interface ICEAHdmiVSDBVideoDescriptor { int VIC { get; } int HActive { get; } int VActive { get; } double VFrequency { get; } double MinVFrequency { get; } string Description { get; } }
