@@ -1,4 +1,3 @@
-using Lanterex.Windows.Resources.Localization;
 using System;
 using System.Windows;
 using System.Windows.Input;
