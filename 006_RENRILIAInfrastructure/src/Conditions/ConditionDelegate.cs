@@ -52,11 +52,6 @@ namespace RENRILIA.Infrastructure.Conditions
             Conditions.Add(condition);
         }
 
-        public void RemoveCondition(ConditionDelegate condition)
-        {
-            Conditions.Remove(condition);
-        }
-
         public void Clear()
         {
             Conditions.Clear();
