@@ -329,9 +329,5 @@ namespace Lanterex.CDA.Subsystem
             AvailableActions[category].Add(action);
             IDActions[action.ID.Value] = action;
         }
-
-        public void RaiseCECListUpdated() => CECListUpdated?.Invoke(this, EventArgs.Empty);
-
-        public void RaiseCECMapUpdated() => CECMapUpdated?.Invoke(this, EventArgs.Empty);
     }
 }
