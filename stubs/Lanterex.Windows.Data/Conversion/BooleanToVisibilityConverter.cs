@@ -1,5 +1,5 @@
 // Stand-in for the maker's Lanterex.Windows.Data library: its converters' namespace, which views
-// and view models import; true shows the element, false collapses it (Invert swaps the two).
+// and view models import; true shows the element, false collapses it.
 using System;
 using System.Globalization;
 using System.Windows;
@@ -9,16 +9,14 @@ namespace Lanterex.Windows.Data.Conversion
 {
     public class BooleanToVisibilityConverter : IValueConverter
     {
-        public bool Invert { get; set; }
-
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return (value is bool && (bool)value) != Invert ? Visibility.Visible : Visibility.Collapsed;
+            return value is bool && (bool)value ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return (value is Visibility && (Visibility)value == Visibility.Visible) != Invert;
+            return value is Visibility && (Visibility)value == Visibility.Visible;
         }
     }
 }
