@@ -19,12 +19,6 @@ namespace RENRILIA.Infrastructure.Toolkit.Messaging
                 _registrations.Add(new Registration(recipient, typeof(TMessage), action));
         }
 
-        public void Unregister(object recipient)
-        {
-            lock (_registrations)
-                _registrations.RemoveAll(r => !r.Recipient.IsAlive || ReferenceEquals(r.Recipient.Target, recipient));
-        }
-
         public void Send<TMessage>(TMessage message)
         {
             List<Registration> registrations;
