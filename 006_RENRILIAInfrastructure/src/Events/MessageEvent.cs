@@ -15,12 +15,6 @@ namespace RENRILIA.Infrastructure.Events
                 _subscribers.Add(action);
         }
 
-        public void Unsubscribe(Action<T> action)
-        {
-            lock (_subscribers)
-                _subscribers.Remove(action);
-        }
-
         public void Publish(T payload)
         {
             Action<T>[] subscribers;
