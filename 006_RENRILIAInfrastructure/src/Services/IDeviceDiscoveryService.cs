@@ -4,7 +4,7 @@ using RENRILIA.Infrastructure.EventArguments;
 
 namespace RENRILIA.Infrastructure.Services
 {
-    /// <summary>Finds devices on the network; the device program that shows the connection dialog adds it.</summary>
+    /// <summary>Finds devices on the network; the discovery option adds DeviceDiscoveryService where the program added none.</summary>
     public interface IDeviceDiscoveryService
     {
         event EventHandler<DeviceDiscoveredEventArgs> OnDeviceDiscovered;
