@@ -28,8 +28,6 @@ namespace RENRILIA.Infrastructure.Interfaces
     public interface IApplicationStatus : INotifyPropertyChanged
     {
         string StatusText { get; set; }
-
-        bool IsBusy { get; set; }
     }
 
     /// <summary>

@@ -8,7 +8,6 @@ namespace RENRILIA.Infrastructure.ViewModels
     public class ApplicationStatusVM : ViewModelBase, IApplicationStatus
     {
         private string _statusText = string.Empty;
-        private bool _isBusy;
 
         public static ApplicationStatusVM Instance { get; } = new ApplicationStatusVM();
 
@@ -25,19 +24,6 @@ namespace RENRILIA.Infrastructure.ViewModels
                 {
                     _statusText = value;
                     RaisePropertyChanged(() => StatusText);
-                }
-            }
-        }
-
-        public bool IsBusy
-        {
-            get { return _isBusy; }
-            set
-            {
-                if (_isBusy != value)
-                {
-                    _isBusy = value;
-                    RaisePropertyChanged(() => IsBusy);
                 }
             }
         }
