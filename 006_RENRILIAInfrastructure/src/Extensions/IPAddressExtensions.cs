@@ -1,5 +1,4 @@
 using System.Net;
-using System.Net.Sockets;
 
 namespace RENRILIA.Infrastructure.Extensions
 {
@@ -18,7 +17,7 @@ namespace RENRILIA.Infrastructure.Extensions
                 if (!byte.TryParse(parts[i], out bytes[i])) { return false; }
             }
             address = new IPAddress(bytes);
-            return address.AddressFamily == AddressFamily.InterNetwork;
+            return true;
         }
     }
 }
