@@ -103,7 +103,6 @@ namespace RENRILIA.Infrastructure.Services
     public class OpenSaveModuleConfigService : IOpenSaveModuleConfigService
     {
         private readonly string _filePath;
-        private bool _loading;
 
         public OpenSaveModuleConfigService(string moduleName, string fileName = null)
         {
@@ -135,7 +134,6 @@ namespace RENRILIA.Infrastructure.Services
             {
                 return;
             }
-            _loading = true;
             foreach (var section in root.Elements("Section"))
                 foreach (var group in section.Elements("Group"))
                     foreach (var property in group.Elements("Property"))
@@ -143,12 +141,10 @@ namespace RENRILIA.Infrastructure.Services
                         Sections[(string)section.Attribute("Name")].Groups[(string)group.Attribute("Name")]
                             .Properties[(string)property.Attribute("Name")].StoredValue = property.Value;
                     }
-            _loading = false;
         }
 
         private void Save()
         {
-            if (_loading) { return; }
             var root = new XElement("Settings",
                 Sections.Entries.Select(section => new XElement("Section", new XAttribute("Name", section.Key),
                     section.Value.Groups.Entries.Select(group => new XElement("Group", new XAttribute("Name", group.Key),
