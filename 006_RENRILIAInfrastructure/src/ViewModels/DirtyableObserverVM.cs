@@ -45,13 +45,8 @@ namespace RENRILIA.Infrastructure.ViewModels
         /// <summary>Forgets all items, saved state included.</summary>
         public void RemoveAll()
         {
-            foreach (var item in _items)
-            {
-                Unobserve(item);
-            }
-            _items.Clear();
             _savedItems.Clear();
-            RaiseDirtyChanged();
+            DirtyRemoveAll();
         }
 
         public void DirtyAdd(T item)
@@ -78,11 +73,12 @@ namespace RENRILIA.Infrastructure.ViewModels
 
         public void DirtyRemoveAll()
         {
-            foreach (var item in _items)
+            var removed = _items.ToList();
+            _items.Clear();
+            foreach (var item in removed)
             {
                 Unobserve(item);
             }
-            _items.Clear();
             RaiseDirtyChanged();
         }
 
@@ -119,9 +115,9 @@ namespace RENRILIA.Infrastructure.ViewModels
 
         protected override void CleanUp()
         {
-            foreach (var item in _items)
+            foreach (var dirtyable in _items.OfType<IDirtyable>())
             {
-                Unobserve(item);
+                dirtyable.PropertyChanged -= Item_PropertyChanged;
             }
             base.CleanUp();
         }
