@@ -3,7 +3,6 @@ using RENRILIA.Infrastructure.Resources;
 using RENRILIA.Infrastructure.ViewModels;
 using RENRILIA.Infrastructure.ViewModels.ParametersVM;
 using RENRILIA.EDIDEditor.Model;
-using Lanterex.Windows.Data.Conversion;
 using Lanterex.Windows.Data.Validation.Rules;
 
 namespace RENRILIA.EDIDEditor.Main.ViewModels
