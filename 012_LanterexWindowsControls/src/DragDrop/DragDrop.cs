@@ -13,6 +13,7 @@ namespace Lanterex.Windows.Controls.DragDrop
     using System.Windows.Documents;
     using System.Windows.Input;
     using System.Windows.Media;
+    using Lanterex.Windows.Controls.Core.Utilities;
 
     public static class DragDrop
     {
@@ -225,7 +226,7 @@ namespace Lanterex.Windows.Controls.DragDrop
         /// </summary>
         private static void GetItemAt(UIElement element, DependencyObject hit, out object item, out IEnumerable collection, out UIElement container)
         {
-            var itemsControl = element as ItemsControl ?? FindAncestor<ItemsControl>(VisualTreeHelper.GetParent(element));
+            var itemsControl = element as ItemsControl ?? VisualTreeHelpers.FindAncestor<ItemsControl>(VisualTreeHelper.GetParent(element));
             collection = itemsControl == null ? null : (itemsControl.ItemsSource ?? itemsControl.Items);
             item = null;
             container = element;
@@ -245,13 +246,6 @@ namespace Lanterex.Windows.Controls.DragDrop
             var frameworkElement = element as FrameworkElement;
             if (frameworkElement != null)
                 item = frameworkElement.DataContext;
-        }
-
-        private static T FindAncestor<T>(DependencyObject current) where T : DependencyObject
-        {
-            while (current != null && !(current is T))
-                current = VisualTreeHelper.GetParent(current);
-            return (T)current;
         }
     }
 }
