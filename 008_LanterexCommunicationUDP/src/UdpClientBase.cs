@@ -41,7 +41,6 @@ namespace Lanterex.Communication.UDP
 		protected UdpClientBase(UdpServiceType serviceType, Int64 interval = UdpClientBase.DEFAULT_UDP_BROADCAST_INTERVAL)
 		{
 			BroadcastInterval = interval;
-			ServiceType = serviceType;
 			BroadcastPort = UdpDiscoveryManager.GetUdpServiceContext(serviceType)[serviceType].Item1;
 
 			this.InstructionFilter = EventInstructionFilter.None;
@@ -802,7 +801,7 @@ namespace Lanterex.Communication.UDP
 		{
 			Command command = new Command(context.Response, context.EndPoint);
 			if (OnPacketReceive(command))
-				ProcessFilters(new UdpResponse(command, ServiceType));
+				ProcessFilters(new UdpResponse(command));
 		}
 
 		protected abstract byte[] GetBroadcastRequest();
@@ -832,8 +831,6 @@ namespace Lanterex.Communication.UDP
 
 		// MultiNIC specific
 		protected EventInstructionFilter InstructionFilter { get; set; }
-
-		protected UdpServiceType ServiceType { get; private set; }
 
 		protected CancellationTokenSource B_cts { get; set; }
 		protected CancellationTokenSource R_cts { get; set; }

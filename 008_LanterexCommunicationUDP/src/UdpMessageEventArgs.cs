@@ -6,20 +6,18 @@ using Lanterex.Communication.UDP.SIS.Serial;
 namespace Lanterex.Communication.UDP
 {
     /// <summary>
-    /// A device's reply to a discovery broadcast: its Name=Value pairs, where it came from and the service that heard it.
+    /// A device's reply to a discovery broadcast: its Name=Value pairs and where it came from.
     /// </summary>
     public class UdpResponse
     {
-        public UdpResponse(Command command, UdpServiceType source)
+        public UdpResponse(Command command)
         {
             Values = command.Values;
             EndPoint = command.EndPoint;
-            Source = source;
         }
 
         public IDictionary<string, string> Values { get; private set; }
         public IPEndPoint EndPoint { get; private set; }
-        public UdpServiceType Source { get; private set; }
     }
 
     public class UdpMessageEventArgs : EventArgs
@@ -37,9 +35,6 @@ namespace Lanterex.Communication.UDP
         public string PartNumber { get { return Get("PartNumber"); } }
         public string HostName { get { return Get("HostName"); } }
         public string ModelName { get { return Get("ModelName"); } }
-        public string MacAddress { get { return Get("MacAddress"); } }
-        public string Firmware { get { return Get("Firmware"); } }
-        public UdpServiceType Source { get { return _response.Source; } }
 
         private string Get(string name)
         {
