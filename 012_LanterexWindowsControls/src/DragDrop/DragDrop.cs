@@ -119,10 +119,10 @@ namespace Lanterex.Windows.Controls.DragDrop
                 Math.Abs(delta.Y) < SystemParameters.MinimumVerticalDragDistance)
                 return;
 
-            var data = new DataObject(DataFormat, _dragInfo.Data ?? _dragInfo.SourceItem);
+            var data = new DataObject(DataFormat, _dragInfo.SourceItem);
             try
             {
-                System.Windows.DragDrop.DoDragDrop(source, data, _dragInfo.Effects);
+                System.Windows.DragDrop.DoDragDrop(source, data, DragDropEffects.Copy | DragDropEffects.Move | DragDropEffects.Link);
             }
             finally
             {
@@ -139,7 +139,7 @@ namespace Lanterex.Windows.Controls.DragDrop
             UIElement container;
             GetItemAt(target, e.OriginalSource as DependencyObject, out item, out collection, out container);
             var data = e.Data.GetDataPresent(DataFormat) ? e.Data.GetData(DataFormat) : e.Data;
-            return new DropInfo(data, _dragInfo, target, container, item, collection);
+            return new DropInfo(data, _dragInfo, container, item, collection);
         }
 
         private static IDropTarget GetHandler(object sender)

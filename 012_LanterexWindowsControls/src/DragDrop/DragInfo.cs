@@ -1,6 +1,6 @@
 /*
  * What a drag started from an element marked DragDrop.IsDragSource carries: the item under the
- * mouse, the collection it belongs to, the element it left from and the data handed to the drop.
+ * mouse (the data handed to the drop), the collection it belongs to and the element it left from.
  */
 namespace Lanterex.Windows.Controls.DragDrop
 {
@@ -15,8 +15,6 @@ namespace Lanterex.Windows.Controls.DragDrop
             SourceCollection = sourceCollection;
             VisualSource = visualSource;
             DragStartPosition = dragStartPosition;
-            Data = sourceItem;
-            Effects = DragDropEffects.Copy | DragDropEffects.Move | DragDropEffects.Link;
         }
 
         public object SourceItem { get; private set; }
@@ -26,10 +24,5 @@ namespace Lanterex.Windows.Controls.DragDrop
         public UIElement VisualSource { get; private set; }
 
         public Point DragStartPosition { get; private set; }
-
-        public object Data { get; set; }
-
-        /// <summary>The effects the source allows.</summary>
-        public DragDropEffects Effects { get; set; }
     }
 }

@@ -11,12 +11,11 @@ namespace Lanterex.Windows.Controls.DragDrop
 
     public class DropInfo
     {
-        public DropInfo(object data, DragInfo dragInfo, UIElement visualTarget, UIElement visualTargetItem,
+        public DropInfo(object data, DragInfo dragInfo, UIElement visualTargetItem,
             object targetItem, IEnumerable targetCollection)
         {
             Data = data;
             DragInfo = dragInfo;
-            VisualTarget = visualTarget;
             VisualTargetItem = visualTargetItem;
             TargetItem = targetItem;
             TargetCollection = targetCollection;
@@ -26,8 +25,6 @@ namespace Lanterex.Windows.Controls.DragDrop
 
         /// <summary>The drag's source; null when the data comes from another program.</summary>
         public DragInfo DragInfo { get; private set; }
-
-        public UIElement VisualTarget { get; private set; }
 
         /// <summary>The element that shows the target item (an item container, or the target itself).</summary>
         public UIElement VisualTargetItem { get; private set; }
