@@ -13,6 +13,7 @@ namespace Lanterex.Windows.Controls.DragDrop
     using System.Windows.Documents;
     using System.Windows.Input;
     using System.Windows.Media;
+    using Lanterex.Windows.Controls.Core.Utilities;
 
     public static class DragDrop
     {
@@ -118,10 +119,10 @@ namespace Lanterex.Windows.Controls.DragDrop
                 Math.Abs(delta.Y) < SystemParameters.MinimumVerticalDragDistance)
                 return;
 
-            var data = new DataObject(DataFormat, _dragInfo.Data ?? _dragInfo.SourceItem);
+            var data = new DataObject(DataFormat, _dragInfo.SourceItem);
             try
             {
-                System.Windows.DragDrop.DoDragDrop(source, data, _dragInfo.Effects);
+                System.Windows.DragDrop.DoDragDrop(source, data, DragDropEffects.Copy | DragDropEffects.Move | DragDropEffects.Link);
             }
             finally
             {
@@ -138,7 +139,7 @@ namespace Lanterex.Windows.Controls.DragDrop
             UIElement container;
             GetItemAt(target, e.OriginalSource as DependencyObject, out item, out collection, out container);
             var data = e.Data.GetDataPresent(DataFormat) ? e.Data.GetData(DataFormat) : e.Data;
-            return new DropInfo(data, _dragInfo, target, container, item, collection);
+            return new DropInfo(data, _dragInfo, container, item, collection);
         }
 
         private static IDropTarget GetHandler(object sender)
@@ -225,7 +226,7 @@ namespace Lanterex.Windows.Controls.DragDrop
         /// </summary>
         private static void GetItemAt(UIElement element, DependencyObject hit, out object item, out IEnumerable collection, out UIElement container)
         {
-            var itemsControl = element as ItemsControl ?? FindAncestor<ItemsControl>(VisualTreeHelper.GetParent(element));
+            var itemsControl = element as ItemsControl ?? VisualTreeHelpers.FindAncestor<ItemsControl>(VisualTreeHelper.GetParent(element));
             collection = itemsControl == null ? null : (itemsControl.ItemsSource ?? itemsControl.Items);
             item = null;
             container = element;
@@ -245,13 +246,6 @@ namespace Lanterex.Windows.Controls.DragDrop
             var frameworkElement = element as FrameworkElement;
             if (frameworkElement != null)
                 item = frameworkElement.DataContext;
-        }
-
-        private static T FindAncestor<T>(DependencyObject current) where T : DependencyObject
-        {
-            while (current != null && !(current is T))
-                current = VisualTreeHelper.GetParent(current);
-            return (T)current;
         }
     }
 }
