@@ -627,6 +627,14 @@ namespace RENRILIA.EDIDManager.II.VMs.EDID_File
             get { return _mEDIDBuffer; }
         }
 
+        private IEDIDContentDTO _contentDTO;
+
+        /// <summary>The model of the EDID, built once for the readings that need it.</summary>
+        private IEDIDContentDTO ContentDTO
+        {
+            get { return _contentDTO ?? (_contentDTO = new EDIDContentDTOBuilder(_deviceEDID).Build()); }
+        }
+
         #region Constructor(s)
         public EDIDFileVM(IEDID edid)
         {
@@ -790,7 +798,7 @@ namespace RENRILIA.EDIDManager.II.VMs.EDID_File
 
         private ColorBitDepth GetHDMIColorBitDepthValues()
         {
-            IEDIDContentDTO eDIDContentDTO = new EDIDContentDTOBuilder(_deviceEDID).Build();
+            IEDIDContentDTO eDIDContentDTO = ContentDTO;
             foreach (ICEADataBlock cEADataBlock in eDIDContentDTO.CEABlock.DataBlocks)
             {
                 if (cEADataBlock is ICEAHDMIVendorSpecificDataBlock cEAHDMIVendorSpecificDataBlock)
@@ -1181,7 +1189,7 @@ namespace RENRILIA.EDIDManager.II.VMs.EDID_File
         {
             try
             {
-                VideoFormatInterpreter videoFormatInterpreter = new VideoFormatInterpreter(new EDIDContentDTOBuilder(_deviceEDID).Build());
+                VideoFormatInterpreter videoFormatInterpreter = new VideoFormatInterpreter(ContentDTO);
                 eSummaryVideoFormat sumVideoFormat = _deviceEDID.SummaryInfo.VideoFormat;
                 _mVideoFormat = (EDIDVideoFormat)Enum.Parse(typeof(EDIDVideoFormat), videoFormatInterpreter.InterpretVideoFormat(sumVideoFormat).ToString());
             }
@@ -1501,6 +1509,7 @@ namespace RENRILIA.EDIDManager.II.VMs.EDID_File
             base.CleanUp();
 
             _deviceEDID = null;
+            _contentDTO = null;
             _mEstablishedTimings.Clear();
             _mEstablishedTimings = null;
         }
