@@ -1,6 +1,7 @@
 // Stand-in for the device a configuration program would host the EDID manager for: an EDID table held by
 // stubs/Lanterex.CDA (three factory slots, four custom slots, two output slots and the default output slot, where the
-// device keeps the EDID of the display on output 1), four inputs and two outputs; a display is connected to output 1. No hardware behind it: values set are kept in memory.
+// device keeps the EDID of the display on output 1), four inputs and two outputs; a display is connected to each output
+// (output 2's has another EDID, so that the common timings of both can be seen). No hardware behind it: values set are kept in memory.
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -33,7 +34,7 @@ namespace EDIDManagerHost
             for (int slot = factoryEDIDs.Count; slot <= LastInputSlot; slot++)
                 AddSlot(subsystem, subsystem.CustomEDIDSlots, slot, new EDIDTableNode());
             AddSlot(subsystem, subsystem.OutputEDIDSlots, OutputSlot1, new EDIDTableNode(factoryEDIDs[1]));
-            AddSlot(subsystem, subsystem.OutputEDIDSlots, OutputSlot2, new EDIDTableNode());
+            AddSlot(subsystem, subsystem.OutputEDIDSlots, OutputSlot2, new EDIDTableNode(factoryEDIDs[2]));
             subsystem.AllEDIDSlots.Add(DefaultOutputSlot, new EDIDTableNode(factoryEDIDs[1]));
             Subsystem = subsystem;
 
@@ -44,7 +45,7 @@ namespace EDIDManagerHost
             Outputs = new System.Collections.ObjectModel.ObservableCollection<IEDIDOutputVM>
             {
                 new DeviceOutputVM(Table, "Output 1", OutputSlot1, true),
-                new DeviceOutputVM(Table, "Output 2", OutputSlot2, false)
+                new DeviceOutputVM(Table, "Output 2", OutputSlot2, true)
             };
         }
 

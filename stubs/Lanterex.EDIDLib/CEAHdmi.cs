@@ -1,5 +1,6 @@
 // Stand-in for the maker's EDID library (Lanterex.EDIDLib): the HDMI vendor-specific data block (OUI 00-0C-03),
 // the HDMI Forum VSDB (OUI C4-5D-D8) and the InfoFrame data block, from the public HDMI 1.4/2.x and CTA-861 layouts.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -127,7 +128,7 @@ namespace Lanterex.EDIDLib
                 HActive = h[vic];
                 VActive = 2160;
                 VFrequency = rate[vic];
-                MinVFrequency = vic == 2 ? 25 : rate[vic] * 1000 / 1001.0;
+                MinVFrequency = vic == 2 ? 25 : Math.Round(rate[vic] * 1000 / 1001.0, 2);
             }
             Description = vic >= 1 && vic <= 4 ? $"{HActive}x{VActive}p @ {VFrequency}Hz" : $"HDMI VIC {vic}";
         }

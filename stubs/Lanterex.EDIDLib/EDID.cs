@@ -2,6 +2,7 @@
 // Written from the callers in this project and the public EDID 1.3/1.4 and CTA-861 byte layouts.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 
@@ -137,7 +138,16 @@ namespace Lanterex.EDIDLib
 
     // A digital (HDTV) summary format is the library's EDID_VIDEO_HDMI, an analog one its EDID_VIDEO_NONE.
     public enum eSummaryVideoFormat { VGA, DVI, HDMI, DisplayPort, Analog, Digital, SDI, EDID_VIDEO_HDMI = Digital, EDID_VIDEO_NONE = Analog }
-    public enum eSummaryAudioFormat { Unknown, Unsupported, PCM, IEC_60958_SPDIF, NONPCM, EDID_None = Unknown }
+    // The descriptions are the names EDID Manager shows ("None" is shown in the user's language).
+    public enum eSummaryAudioFormat
+    {
+        [Description("None")] Unknown,
+        [Description("None")] Unsupported,
+        [Description("2Ch")] PCM,
+        [Description("SPDIF")] IEC_60958_SPDIF,
+        [Description("Multi")] NONPCM,
+        [Description("None")] EDID_None = Unknown
+    }
 
     public interface IEDIDSummaryInfo
     {
@@ -151,7 +161,8 @@ namespace Lanterex.EDIDLib
     internal class SummaryAudioFormat : ISummaryAudioFormat
     {
         public eSummaryAudioFormat AudioFormatType { get; set; }
-        public override string ToString() => AudioFormatType.ToString();
+        public override string ToString() =>
+            ((DescriptionAttribute)Attribute.GetCustomAttribute(typeof(eSummaryAudioFormat).GetField(AudioFormatType.ToString()), typeof(DescriptionAttribute))).Description;
     }
 
     /// <summary>Classifies the EDID: analog is VGA; an HDMI VSDB (or an EDID 1.4 HDMI interface) is HDMI;

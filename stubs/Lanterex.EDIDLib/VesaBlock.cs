@@ -1,5 +1,6 @@
 // Stand-in for the maker's EDID library (Lanterex.EDIDLib): the 128-byte EDID base block
 // (vendor/product, basic display parameters, chromaticity, established and standard timings, the four descriptors).
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -385,7 +386,7 @@ namespace Lanterex.EDIDLib
         /// <summary>Line rate in kHz.</summary>
         double HFrequency => PixelClock * 1000 / (HorizontalActive + HorizontalBlanking);
         /// <summary>Field rate in Hz.</summary>
-        double VerticalFrequency => PixelClock * 1e6 / ((HorizontalActive + HorizontalBlanking) * (VerticalActive + VerticalBlanking));
+        double VerticalFrequency => Math.Round(PixelClock * 1e6 / ((HorizontalActive + HorizontalBlanking) * (VerticalActive + VerticalBlanking)), 2);
         IDetailedVideoTiming VideoTiming => new DetailedVideoTiming(this);
         string RefreshMode => InterlacedMode == InterlacedMode.InterlacedNormalDisplay ? "Interlaced" : "Progressive";
         HorizontalPolarity HorizontalPolarity => (HorizontalPolarity)(this.B(17) >> 1 & 1);

@@ -1,4 +1,5 @@
 // Stand-in for the maker's EDID library (Lanterex.EDIDLib): the CTA-861 video identification codes (VIC 1-127, 193-219).
+using System;
 using System.Text.RegularExpressions;
 
 namespace Lanterex.EDIDLib
@@ -45,7 +46,7 @@ namespace Lanterex.EDIDLib
             int rate = int.Parse(m.Groups[4].Value);
             bool ntsc = rate % 6 == 0 && rate != 72;
             return new SummaryTimings(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value), rate, m.Groups[3].Value == "i",
-                ntsc ? rate * 1000 / 1001.0 : rate, m.Groups[5].Value);
+                ntsc ? Math.Round(rate * 1000 / 1001.0, 2) : rate, m.Groups[5].Value);
         }
 
         public static string Describe(ISummaryTimings t) =>

@@ -119,7 +119,6 @@ namespace RENRILIA.Infrastructure.Presenters
                 CloseDialog();
             }
             OnDialogClosing = null;
-            _viewModel = default(T);
             base.CleanUp();
         }
     }

@@ -22,8 +22,7 @@ namespace Lanterex.Configuration.Services.Services
             var modelAssetsCommService = CommServiceContainer.Instance.GetService<global::Lanterex.Communication.Services.Contracts.IModelAssetsCommService>();
             var proSession = MappingServiceHelper.CreateSession(deviceAsset, (global::Lanterex.Pro.Communication.Contracts.IPLinkPro.SessionChannelFlag) 1, (NetworkInterfacesEnum)deviceAsset.ConnectedNICInterfaceNumber, true);
             
-            modelAssetsCommService.GetModelAssets(proSession, timeout);
-            return "";
+            return modelAssetsCommService.GetModelAssets(proSession, timeout);
         }
 
         public IControllerAsset GetLiveSettings(IIPLinkProSession proSession, IControllerAsset controllerAsset, int timeout = 15000)

@@ -10,7 +10,7 @@ namespace Lanterex.Windows.Controls.Graphs
 
     [TemplatePart(Name = "PART_FrequencyLine", Type = typeof(Line))]
     [TemplatePart(Name = "PART_LevelLine", Type = typeof(Line))]
-    [TemplatePart(Name = "ZeroValueLine", Type = typeof(Line))]
+    [TemplatePart(Name = "PART_0ValueLine", Type = typeof(Line))]
     [TemplatePart(Name = "PART_GrabberLeftLine", Type = typeof(Line))]
     [TemplatePart(Name = "PART_GrabberRightLine", Type = typeof(Line))]
     [TemplatePart(Name = "PART_CompositeCurve", Type = typeof(Polyline))]

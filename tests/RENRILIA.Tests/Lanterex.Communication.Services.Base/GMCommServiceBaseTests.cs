@@ -10,7 +10,7 @@ namespace RENRILIA.Tests.Lanterex.Communication.Services.Base
         [Fact]
         public void GetReturnsTheDevicesReplyAndNullOnTimeOut()
         {
-            var session = new IPLinkProSession("127.0.0.1");
+            var session = new IPLinkProSession("127.0.0.2");
             session.Values["/device/name"] = "Controller";
             var service = new GMCommServiceBase();
 
@@ -24,7 +24,7 @@ namespace RENRILIA.Tests.Lanterex.Communication.Services.Base
         [Fact]
         public void SetChangesTheDevicesValue()
         {
-            var session = new IPLinkProSession("127.0.0.1");
+            var session = new IPLinkProSession("127.0.0.2");
             var service = new GMCommServiceBase();
 
             service.SetGMCommand(session, new GMCommand("set", "/device/name", "Renamed"), 2000);

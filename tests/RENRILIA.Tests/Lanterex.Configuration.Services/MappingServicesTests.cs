@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Lanterex.Configuration.Contracts.Enumeration;
 using Lanterex.Configuration.Core.Assets.Controllers;
 using Lanterex.Configuration.Services.Services;
 using Lanterex.Pro.Communication.Contracts.IPLinkPro;
@@ -9,7 +10,7 @@ namespace RENRILIA.Tests.Lanterex.Configuration.Services
 {
     public class MappingServicesTests
     {
-        private readonly IPLinkProSession _device = new IPLinkProSession("127.0.0.1");
+        private readonly IPLinkProSession _device = new IPLinkProSession("127.0.0.3");
 
         [Fact]
         public void MapNICFillsTheAssetOfANICWithAnAddress()
@@ -52,6 +53,17 @@ namespace RENRILIA.Tests.Lanterex.Configuration.Services
             Assert.Equal("controller-1", controller.Hostname);
             Assert.Equal(2, controller.ConnectedNICInterfaceNumber);
             Assert.Equal("127.0.0.1", controller.LiveSettings.DNSIPAddress);
+        }
+
+        [Fact]
+        public void GetModelAssetsReturnsTheAnswerOfTheControllersDevice()
+        {
+            _device.Values["/device/modelassets"] = "{\"Model\":\"Controller\"}";
+            var controller = new ControllerAsset();
+            controller.IPAddresses.Add(new IPAddressAsset { NetworkInterface = NetworkInterfacesEnum.Lan1, Address = "127.0.0.3" });
+            controller.LoginCredentials.Add(new LoginCredentialAsset { Name = "admin" });
+
+            Assert.Equal("{\"Model\":\"Controller\"}", new ModelAssetsMappingService().GetModelAssets(controller, 300));
         }
     }
 }

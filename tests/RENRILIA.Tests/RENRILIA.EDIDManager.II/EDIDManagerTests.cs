@@ -171,8 +171,9 @@ namespace RENRILIA.Tests.EDIDManager.II
         {
             var common = new CommonTimingsVM(_f.VM.EDIDData, _f.VM.EDIDFilterVM);
             _f.VM.EDIDData.OutputSelectionChangedCommand.Execute(_f.Device.Outputs.ToList());
-            Assert.Equal(new[] { _f.Device.Outputs[0] }, _f.VM.EDIDData.SelectedOutputs);
+            Assert.Equal(_f.Device.Outputs, _f.VM.EDIDData.SelectedOutputs);
             Assert.Contains(common.CommonTimings, t => t.TimingsToString == "1080p @60Hz");
+            Assert.DoesNotContain(common.CommonTimings, t => t.TimingsToString == "4K @30Hz");
             common.Dispose();
         }
 
@@ -183,6 +184,7 @@ namespace RENRILIA.Tests.EDIDManager.II
             _f.VM.EDIDData.SelectedEDIDFile = Available.First(e => e.FilePath.Contains("2160p30"));
             _f.VM.InputsBox.AssignAllCommand.Execute(null);
             Assert.All(_f.Device.Inputs, i => Assert.Equal("4K @30Hz", i.EDIDContent.EDIDParameter.EDID.TimingsToString));
+            Assert.All(_f.Device.Inputs, i => Assert.Equal("2Ch", i.EDIDContent.EDIDParameter.EDID.AudioFormatToString));
         }
 
         [Fact]

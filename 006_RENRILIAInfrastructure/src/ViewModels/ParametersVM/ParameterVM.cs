@@ -132,6 +132,11 @@ namespace RENRILIA.Infrastructure.ViewModels.ParametersVM
             RaisePropertyChanged(nameof(IsSavable));
         }
 
+        public override string ToString()
+        {
+            return FormattedValue;
+        }
+
         private void KeepSavedValue(T value)
         {
             if (_hasSavedValue) { return; }

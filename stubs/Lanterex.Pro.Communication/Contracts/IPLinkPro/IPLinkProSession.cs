@@ -1,5 +1,5 @@
 // Stand-in for the maker's IPLink Pro controller session: a plain device that answers global-messaging commands
-// from the values it holds (URI to value). It connects only to this machine (a loopback address).
+// from the values it holds (URI to value), one device per host. It connects only to this machine (a loopback address).
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -10,18 +10,28 @@ namespace Lanterex.Pro.Communication.Contracts.IPLinkPro
 {
     public class IPLinkProSession : IIPLinkProSession
     {
+        // The values of each host's device, reached by every session to that host.
+        private static readonly Dictionary<string, IDictionary<string, object>> Devices = new Dictionary<string, IDictionary<string, object>>(StringComparer.OrdinalIgnoreCase);
         private readonly List<IGMCommand> _pending = new List<IGMCommand>();
         private bool _connected;
 
         public IPLinkProSession(string host)
         {
             Host = host;
-            Values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+            lock (Devices)
+            {
+                IDictionary<string, object> values;
+                if (!Devices.TryGetValue(host, out values))
+                {
+                    Devices[host] = values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+                }
+                Values = values;
+            }
         }
 
         public string Host { get; private set; }
 
-        /// <summary>The device's values by URI.</summary>
+        /// <summary>The values of the host's device by URI.</summary>
         public IDictionary<string, object> Values { get; private set; }
 
         public event GMCommandEventHandler GMCommandSent;
