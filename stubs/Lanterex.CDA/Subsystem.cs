@@ -329,5 +329,11 @@ namespace Lanterex.CDA.Subsystem
             AvailableActions[category].Add(action);
             IDActions[action.ID.Value] = action;
         }
+
+        /// <summary>The CEC list has been read: its triggers and available actions are there to show.</summary>
+        public void RaiseCECListUpdated() => CECListUpdated?.Invoke(this, EventArgs.Empty);
+
+        /// <summary>The CEC map has been read: the triggers hold the actions the device runs.</summary>
+        public void RaiseCECMapUpdated() => CECMapUpdated?.Invoke(this, EventArgs.Empty);
     }
 }

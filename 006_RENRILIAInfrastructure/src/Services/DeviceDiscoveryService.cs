@@ -1,16 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
 using System.Net;
 using Lanterex.Communication.UDP;
 using RENRILIA.Infrastructure.DevicePart;
 using RENRILIA.Infrastructure.EventArguments;
+using RENRILIA.Infrastructure.Helpers;
 using RENRILIA.Infrastructure.ViewModels;
 
 namespace RENRILIA.Infrastructure.Services
 {
     /// <summary>
     /// Finds devices over UDP discovery on all the machine's networks (the services whose ports the discovery
-    /// option checks) and reports each reply as a device with the Ethernet settings of its address.
+    /// option checks) and reports each reply as a device with the Ethernet settings of its address. It keeps the
+    /// devices found since discovery last started, each once, unless a handler cleared AddToCollection.
     /// </summary>
     public class DeviceDiscoveryService : IDeviceDiscoveryService
     {
@@ -20,12 +24,29 @@ namespace RENRILIA.Infrastructure.Services
         public DeviceDiscoveryService()
         {
             _manager.UdpMessageReceived += (s, e) =>
-                OnDeviceDiscovered?.Invoke(this, new DeviceDiscoveredEventArgs(
+            {
+                var found = new DeviceDiscoveredEventArgs(
                     new DeviceMetadata(e.ModelName, e.HostName, e.PartNumber),
-                    new EthernetSettings { DnsPoint = new DnsEndPoint(e.IpAddress, EthernetSettings.DefaultPort) }));
+                    new EthernetSettings { DnsPoint = new DnsEndPoint(e.IpAddress, EthernetSettings.DefaultPort) });
+                OnDeviceDiscovered?.Invoke(this, found);
+                if (found.AddToCollection)
+                {
+                    // A device answers each broadcast: it is listed once, by its address.
+                    DispatcherHelper.CheckBeginInvokeOnUI(() =>
+                    {
+                        if (!DiscoveredDevices.Any(d => ((EthernetSettings)d.Item2).Hostname.Value == e.IpAddress))
+                        {
+                            DiscoveredDevices.Add(Tuple.Create(found.Device, found.ConnectionSettings));
+                        }
+                    });
+                }
+            };
         }
 
         public event EventHandler<DeviceDiscoveredEventArgs> OnDeviceDiscovered;
+
+        public ObservableCollection<Tuple<IDeviceMetadata, IConnectionSettings>> DiscoveredDevices { get; } =
+            new ObservableCollection<Tuple<IDeviceMetadata, IConnectionSettings>>();
 
         public bool IsBroadcasting => _manager.IsBroadcasting;
 
@@ -36,6 +57,7 @@ namespace RENRILIA.Infrastructure.Services
 
         public void StartDiscovery(bool startAutomatically)
         {
+            DispatcherHelper.CheckBeginInvokeOnUI(DiscoveredDevices.Clear);
             _manager.Connect(UdpDiscoveryManager.Network.GetAllNetworkInterfaces());
             if (startAutomatically)
             {

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using RENRILIA.Infrastructure.DevicePart;
 using RENRILIA.Infrastructure.EventArguments;
+using RENRILIA.Infrastructure.ViewModels;
 
 namespace RENRILIA.Infrastructure.Services
 {
@@ -10,6 +13,9 @@ namespace RENRILIA.Infrastructure.Services
         event EventHandler<DeviceDiscoveredEventArgs> OnDeviceDiscovered;
 
         bool IsBroadcasting { get; }
+
+        /// <summary>The devices found, as the discovery list shows them.</summary>
+        ObservableCollection<Tuple<IDeviceMetadata, IConnectionSettings>> DiscoveredDevices { get; }
 
         /// <summary>Only devices with these part numbers are reported.</summary>
         void DiscoveryFilter(IEnumerable<string> partNumbers);

@@ -102,6 +102,10 @@ namespace RENRILIA.Infrastructure.Composition.ConnectionDialog.Options
             {
                 e.Handled = true;
             }
+            else
+            {
+                ((IDiscoveryConnectionsVM)DataContext).ConnectToDevice.Execute(null);
+            }
         }
         private class IPAddressComparer : IComparer
         {
