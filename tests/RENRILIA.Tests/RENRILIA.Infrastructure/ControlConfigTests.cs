@@ -1,6 +1,10 @@
+using System;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
+using ControlConfigHost;
 using Lanterex.CDA.Subsystem;
+using RENRILIA.Infrastructure.CDA.Composition.ControlConfig.Presenters;
 using RENRILIA.Infrastructure.CDA.Composition.ControlConfig.ViewModels;
 using Xunit;
 using Action = Lanterex.CDA.Subsystem.Action;
@@ -54,6 +58,44 @@ namespace RENRILIA.Tests.RENRILIA.Infrastructure
             vm.CancelSelectedActions();
             Assert.Equal(new[] { "tv-on" }, DeviceOrder(trigger.SelectedActions));
             Assert.Same(available.AvailableActions[0], Assert.Single(vm.ActionCollection.SelectedActions).ActionInAvailable);
+        }
+
+        private static string[] Shown(ConfiguredActionCollectionVM collection) =>
+            collection.SelectedActions.Select(a => a.Description.Value).ToArray();
+
+        [Fact]
+        public void TheExampleDevicesCECListAndMapFillControlConfigOnceReadAndAnActionAddedOnAToggleMovesInTheModel()
+        {
+            // The example's Device/*.json, named as CECJsonParser looks for them: the folder + "\CEClist.json".
+            var folder = Path.Combine(Path.GetTempPath(), "renrilia-host-" + Guid.NewGuid().ToString("N"), "Device");
+            Directory.CreateDirectory(folder);
+            try
+            {
+                foreach (var name in new[] { "CEClist.json", "CECmap.json" })
+                    File.Copy(Path.Combine(AppContext.BaseDirectory, "Device", name), folder + "\\" + name);
+                var device = new HostDevice();
+                var vm = (ControlConfigVM)new ControlConfigPresenter(device.CECCommunication, device.CECPulledFromDevice, device.CECList, device).ViewModel;
+
+                Assert.True(device.ReadCEC(folder));
+                Assert.Equal(new[] { "Contact 1", "Contact 2", "Video Present", "Video Not Present" }, vm.Triggers.Select(t => t.Description.Value));
+                var contact = (ContactTallyVM)vm.Triggers[0];
+                Assert.Equal(new[] { "TV On" }, Shown(contact.ActionCollectionToggleOn));
+                Assert.Equal(new[] { "TV Standby" }, Shown(contact.ActionCollectionToggleOff));
+                Assert.Equal(new[] { "TV to input 2" }, Shown(vm.Triggers[1].ActionCollection));
+                Assert.Equal(new[] { "TV On", "Wait" }, Shown(vm.Triggers[2].ActionCollection));
+
+                var cec = vm.AvailableActions.Single(c => c.Category == "CEC");
+                cec.SelectedAvailableActionUI = cec.AvailableActions.Single(a => a.ID.Value == "volume-mute");
+                contact.AddActionOnCommand.Execute(null);
+                contact.MoveUpOnCommand.Execute(null);
+                Assert.Equal(new[] { "Volume Mute", "TV On" }, Shown(contact.ActionCollectionToggleOn));
+                Assert.Equal(new[] { "volume-mute", "tv-on" },
+                    ((ContactTally)device.CECList.Triggers["ct1"]).SelectedActionsOn.SelectedActions.Select(a => a.ID.Value));
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(folder), true);
+            }
         }
     }
 }
