@@ -150,12 +150,12 @@ namespace RENRILIA.EDIDEditor.Facade
             if (edidData.Length == 0)
             {
                 throw new EDIDReadWriteException(
-                    string.Format(ResourceManagerService.Instance.GetResourceString("Fixed_NoDataErrorMessage")));
+                    string.Format(ResourceManagerService.Instance.GetResourceString("Fixed_NoDataErrorMessage"), string.Empty));
             }
             if (!IsValidEDIDFile())
             {
                 throw new EDIDReadWriteException(
-                    string.Format(ResourceManagerService.Instance.GetResourceString("Fixed_InvalidEDIDFile")));
+                    string.Format(ResourceManagerService.Instance.GetResourceString("Fixed_InvalidEDIDFile"), string.Empty));
             }
         }
 
