@@ -186,7 +186,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         reportRow.Add(new RowWith2ColumnsIndentedVM(this.ResourceLocator.GetResourceString("Fixed_VRRMax"), this.VRRMax));
       }
 
-      if (payloadLength == 13)
+      if (payloadLength >= 13)
       {
         reportRow.Add(new RowWith1ColumnVM(this.ResourceLocator.GetResourceString("Fixed_DSCDeepColor")));
         reportRow.Add(new RowWith2ColumnsLevel2IndentVM(this.ResourceLocator.GetResourceString("Fixed_DSC10Bpc"), this.DSC10Bpc));
