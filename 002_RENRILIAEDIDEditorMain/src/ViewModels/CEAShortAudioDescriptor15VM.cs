@@ -66,7 +66,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 			case 13:
 				return "LPCM 3D Audio";
 			default:
-				return "CTX";
+				return Resources.Fixed_Reserved;
 			}
 		}
 
