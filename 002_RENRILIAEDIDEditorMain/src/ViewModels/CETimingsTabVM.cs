@@ -147,14 +147,13 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                         }
                     }
 
-                    int remainder = svdCount % MAX_SVDS_IN_VDB;
-                    if (remainder != 0 && svdCount >= (MAX_SVDS_IN_VDB * vdbCounter))
+                    while (svdCounter < svdCount)
                     {
                         ICEAVideoDataBlock block = new CEAVideoDataBlock();
                         block.BlockTypeTag = VDB_BLOCK_TYPE_TAG_CODE;
                         block.ExtendedTag = VDB_EXTENDED_TAG_CODE;
 
-                        for (int remainderDex = 0; remainderDex < remainder; remainderDex++)
+                        for (int remainderDex = 0; remainderDex < MAX_SVDS_IN_VDB && svdCounter < svdCount; remainderDex++)
                         {
                             block.ShortVideoDescriptors.Add(EditableCETimings.ShortVideoDescriptorsOrig.ElementAt(svdCounter));
                             svdCounter++;
