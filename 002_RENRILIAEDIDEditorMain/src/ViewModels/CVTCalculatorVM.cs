@@ -188,15 +188,15 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
             ClearData();
             _vSyncRnd = 10;
-            if (InputHActive == CELL_GRAN_RND * Math.Floor(InputVActive * (4f / 3)) / CELL_GRAN_RND)
+            if (InputHActive == CELL_GRAN_RND * Math.Floor(InputVActive * (4f / 3) / CELL_GRAN_RND))
                 _vSyncRnd = 4;
-            if (InputHActive == CELL_GRAN_RND * Math.Floor(InputVActive * (16f / 9)) / CELL_GRAN_RND)
+            if (InputHActive == CELL_GRAN_RND * Math.Floor(InputVActive * (16f / 9) / CELL_GRAN_RND))
                 _vSyncRnd = 5;
-            if (InputHActive == CELL_GRAN_RND * Math.Floor(InputVActive * (16f / 10)) / CELL_GRAN_RND)
+            if (InputHActive == CELL_GRAN_RND * Math.Floor(InputVActive * (16f / 10) / CELL_GRAN_RND))
                 _vSyncRnd = 6;
-            if (InputHActive == CELL_GRAN_RND * Math.Floor(InputVActive * (5f / 4)) / CELL_GRAN_RND)
+            if (InputHActive == CELL_GRAN_RND * Math.Floor(InputVActive * (5f / 4) / CELL_GRAN_RND))
                 _vSyncRnd = 7;
-            if (InputHActive == CELL_GRAN_RND * Math.Floor(InputVActive * (5f / 3)) / CELL_GRAN_RND)
+            if (InputHActive == CELL_GRAN_RND * Math.Floor(InputVActive * (5f / 3) / CELL_GRAN_RND))
                 _vSyncRnd = 7;
             if (ReducedBlanking && VersionTwoRegion)
                 _vSyncRnd = 8;
@@ -212,7 +212,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 _vBackPorch = vSyncBp - _vSyncRnd;
                 _totalVLines = _vLinesRnd + vSyncBp + interlaceLines + MIN_V_PORCH_RND;
                 float idealDutyCycle = (float)(Math.Round(C_PRIME - M_PRIME * hPeriod_Est / 1000, 3));
-                float hSync = (float)(Math.Round(hPixels * 20 / 80 / (2 * CELL_GRAN_RND) * (2 * CELL_GRAN_RND), 0));
+                float hSync = (float)(Math.Floor(hPixels * 20 / 80 / (2 * CELL_GRAN_RND)) * (2 * CELL_GRAN_RND));
                 int hBlankNormal = (int)Math.Floor((hPixels * idealDutyCycle / (100 - idealDutyCycle)) / (2 * CELL_GRAN_RND)) * (int)(2 * CELL_GRAN_RND);
                 _hBlank = (int)((idealDutyCycle < 20) ? hSync : hBlankNormal);
                 _totalPixels = hPixels + _hBlank;
@@ -404,7 +404,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                     _curCvtCalculatorVersion = value;
                     VersionOneRegion = _curCvtCalculatorVersion == CVTVersion.One;
                     VersionTwoRegion = !_cVTOneRegion;
-                    if (VersionOneRegion)
+                    if (VersionOneRegion && ReducedBlanking)
                     {
 						if (EditableParameters?.DetailedTimingDescriptors?.Count != 0)
 						{
