@@ -184,7 +184,8 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
         private bool IsNewDetailedTimingPossible(out DTDLocation dtdLocation)
         {
-            if (_edidContentDTO.VESABlock.Descriptors.Any(x => x is IDummyDescriptor))
+            if (_edidContentDTO.VESABlock.Descriptors.Count(x => x is IDetailedTimingDescriptor) < 2
+                && _edidContentDTO.VESABlock.Descriptors.Any(x => x is IDummyDescriptor))
             {
                 dtdLocation = DTDLocation.VESA;
                 return true;
