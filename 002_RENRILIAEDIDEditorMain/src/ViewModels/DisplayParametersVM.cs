@@ -153,6 +153,10 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
         private string CreateLocalizedStringForPowerManagement()
         {
+            if (string.IsNullOrEmpty(_displayParameters.PowerManagement))
+            {
+                return PowerManagement;
+            }
             var result = new StringBuilder();
             var splitPowerManagementString = PowerManagement.Split(',');
             foreach (var subString in splitPowerManagementString)
