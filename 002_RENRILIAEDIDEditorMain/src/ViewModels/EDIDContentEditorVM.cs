@@ -126,9 +126,17 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                             this.UpdateDestinationTabIndex((e.NewOptionItem as ICommandContentItem).Header);
                             ((sender as ICommandContentGroup).SelectedOption.Presenter.ViewModel as IEdidEditorTabsCommon).ApplyChanges(null);
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
                             e.Cancel = true;
+                            this.UpdateDestinationTabIndex(currentTab.Header);
+                            Infrastructure.Services.ServiceContainer.Instance.GetService<Infrastructure.Services.IMessageBoxService>()
+                                .Show(ex.Message,
+                                this.ResourceLocator.GetResourceString("Fixed_ApplyChanges"),
+                                System.Windows.MessageBoxButton.OK,
+                                System.Windows.MessageBoxImage.Error,
+                                System.Windows.MessageBoxResult.OK,
+                                languageConfigSettings);
                         }
                     }
                     else if (result == System.Windows.MessageBoxResult.No)
