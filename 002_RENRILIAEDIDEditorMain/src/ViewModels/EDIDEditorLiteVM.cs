@@ -273,6 +273,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
             MessageBoxService.Show(stringBuilder.ToString(), ResourceLocator.GetResourceString("Title_EDIDConversionError"));
             EDIDContent = EDIDFileOperations.RecoverFromException(EDIDFileName);
+            OnEDIDReadWriteException();
         }
 
         protected virtual void OnVideoFormatConvertion() { }
