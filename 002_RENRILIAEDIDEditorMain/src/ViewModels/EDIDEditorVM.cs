@@ -259,7 +259,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             {
                 var mostRecentProjects = ServiceContainer.Instance.GetService<IMostRecentProjectsXmlService>();
 
-                if (mostRecentProjects != null)
+                if (mostRecentProjects != null && File.Exists(fileName))
                 {
                     AddOpenedEDIDFileToRecentList(fileName, mostRecentProjects);
                 }
@@ -288,6 +288,10 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                         sb.Append(ex.InnerException.Message);
                     MessageBoxService.Show(sb.ToString(), ResourceLocator.GetResourceString("Title_EDIDReadError"));
                     RefreshEDIDContentDependentVMs();
+                }
+                catch (ArgumentException ex)
+                {
+                    MessageBoxService.Show(ex.Message, ResourceLocator.GetResourceString("Title_EDIDReadError"));
                 }
             }
         }
