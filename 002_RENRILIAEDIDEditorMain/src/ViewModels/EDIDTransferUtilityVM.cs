@@ -385,21 +385,24 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         private void DiscardLanterexDevice()
         {
             //Disable the controls
-            if (_lanterexDevice != null)
+            lock (this)
             {
-                _lanterexDevice.Disconnect();
-                _lanterexDevice.Dispose();
-                _lanterexDevice = null;
+                if (_lanterexDevice != null)
+                {
+                    _lanterexDevice.Disconnect();
+                    _lanterexDevice.Dispose();
+                    _lanterexDevice = null;
 
-                _pollEvent.Reset();
-                RadioRegion = true;
-                UsbRegion = _connectionType != ConnectionType.Usb ? false : true;
-                TcpRegion = !_usbRegion;
-                FileTransferRegion = false;
+                    _pollEvent.Reset();
+                    RadioRegion = true;
+                    UsbRegion = _connectionType != ConnectionType.Usb ? false : true;
+                    TcpRegion = !_usbRegion;
+                    FileTransferRegion = false;
 
-                _connectDisconnectCommand.Header = ResourceLocator.GetResourceString("Fixed_Connect");
-                _isConnected = false;
-                NotificationString = string.Empty;
+                    _connectDisconnectCommand.Header = ResourceLocator.GetResourceString("Fixed_Connect");
+                    _isConnected = false;
+                    NotificationString = string.Empty;
+                }
             }
         }
 
@@ -486,6 +489,8 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             }
 
             _isDisposed = true;
+            _establishConnectionEvent.Set();
+            _pollEvent.Set();
 
             // Raise Event for the View to call the Close() method. 
             if (OnCloseDialogRequest != null)
@@ -749,6 +754,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             while (!_isDisposed)
             {
                 _establishConnectionEvent.WaitOne();
+                if (_isDisposed) break;
 
                 LanterexDevice.DeviceState connectionState = LanterexDevice.DeviceState.Error;
 
@@ -805,6 +811,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                             || connectionState == LanterexDevice.DeviceState.AwaitingUserChallenge
                             || connectionState == LanterexDevice.DeviceState.AwaitingPasswordChallenge)
                         {
+                            DiscardLanterexDevice();
                             NotificationString = ResourceLocator.GetResourceString("Fixed_PasswordWarning");
                         }
                         else //Disconnected or timedOut
@@ -844,6 +851,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         private bool ResolveDeviceSupport()
         {
             bool retVal = false;
+            _fileTransferMethod = FileTrasferMethod.LinuxFileTransfer;
 
             //Cases
             //Product is a heritage, it supports EDID anytime
