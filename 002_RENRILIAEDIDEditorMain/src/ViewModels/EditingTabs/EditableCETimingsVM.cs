@@ -324,7 +324,10 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.EditingTabs
                 {
                     foreach (IShortVideoDescriptor svd in _shortVideoDescriptorsHdmiVsdb.DirtyableCollection)
                     {
-                        _shortVideoDescriptors.DirtyAdd(CreateNewPreset(FindSupportedPreset(_HdmiVsdbVicToVic[svd.VideoIdentificationCode])));
+                        if (FindSelectedPreset(_HdmiVsdbVicToVic[svd.VideoIdentificationCode]) == _shortVideoDescriptors.DirtyableCollection.Count())
+                        {
+                            _shortVideoDescriptors.DirtyAdd(CreateNewPreset(FindSupportedPreset(_HdmiVsdbVicToVic[svd.VideoIdentificationCode])));
+                        }
                     }
                 }
             }
