@@ -25,7 +25,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels.MenuOptions
             {
                 try
                 {
-                    string result = System.IO.Directory.GetCurrentDirectory();
+                    string result = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');
                     string filePath = String.Format(@"file:///{0}/EDID_Manager_Webhelp/EDID_Manager_Webhelp.htm", result);
                     System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(filePath) { UseShellExecute = true });
                 }
