@@ -88,6 +88,16 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
+                if (_monitorRangeLimitsDescriptor == null)
+                {
+                    string notApplicable = ResourceLocator.GetResourceString("Fixed_NotApplicable");
+                    return _scanRange ?? (_scanRange = new Dictionary<Orientation, string>
+                                                {
+                                                    { Orientation.Horizontal, notApplicable },
+                                                    { Orientation.Vertical, notApplicable }
+                                                });
+                }
+
                 return _scanRange ?? (_scanRange = new Dictionary<Orientation, string>
                                                 {
                                                     {
