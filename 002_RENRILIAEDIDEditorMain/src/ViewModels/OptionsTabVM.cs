@@ -147,7 +147,8 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             if (IsDP11Or12Or14)
             {
-                var bitDepth = (_edidContentDTO.VESABlock.DisplayParameters as IEDIDv14DisplayParameters).ColorBitDepth;
+                var vesaV14DisplayParameters = _edidContentDTO.VESABlock.DisplayParameters as IEDIDv14DisplayParameters;
+                var bitDepth = vesaV14DisplayParameters != null ? vesaV14DisplayParameters.ColorBitDepth : null;
                 switch (bitDepth)
                 {
                     case _tenBitString:
@@ -606,6 +607,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
             else
             {
                 var hdmiVSDB = FindCEAHDMIVendorSpecificDataBlock();
+                if (hdmiVSDB == null) { return; }
                 if (checkStatus)
                 {
                     //check which checkbox has changed and update the color bit depth here(these are checkboxes for hdmi1.4, for 20 and 21 we have combo)
