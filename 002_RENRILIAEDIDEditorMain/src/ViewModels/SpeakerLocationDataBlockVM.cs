@@ -81,7 +81,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 reportRows.Add(new RowWith2ColumnsLevel2IndentVM(ResourceLocator.GetResourceString("Fixed_SpeakerID"), speakerLocationDescriptor.SpeakerID));
                 reportRows.Add(new RowWith2ColumnsLevel2IndentVM(ResourceLocator.GetResourceString("Fixed_Active"), speakerLocationDescriptor.Active));
                 reportRows.Add(new RowWith2ColumnsLevel2IndentVM(ResourceLocator.GetResourceString("Fixed_CoordinatesPresent"), speakerLocationDescriptor.COORD));
-                if (speakerLocationDescriptor.COORD.Equals("Yes"))
+                if (speakerLocationDescriptor.COORD.Equals(ResourceLocator.GetResourceString("Fixed_Yes")))
                 {
                     reportRows.Add(new RowWith2ColumnsLevel3IndentVM("X:", speakerLocationDescriptor.Coord_X));
                     reportRows.Add(new RowWith2ColumnsLevel3IndentVM("Y:", speakerLocationDescriptor.Coord_Y));
@@ -105,7 +105,8 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 speakerLocationDescriptor.ChannelIndex = sld.ChannelIndex.ToString();
                 speakerLocationDescriptor.Active = sld.Active ? ResourceLocator.GetResourceString("Fixed_Yes") : ResourceLocator.GetResourceString("Fixed_No");
                 speakerLocationDescriptor.COORD = sld.COORD ? ResourceLocator.GetResourceString("Fixed_Yes") : ResourceLocator.GetResourceString("Fixed_No");
-                speakerLocationDescriptor.SpeakerID = SpeakerIDMap[sld.SpeakerID];
+                string speakerIDText;
+                speakerLocationDescriptor.SpeakerID = SpeakerIDMap.TryGetValue(sld.SpeakerID, out speakerIDText) ? speakerIDText : SpeakerIDMap[28];
 
                 if (sld.COORD)
                 {
