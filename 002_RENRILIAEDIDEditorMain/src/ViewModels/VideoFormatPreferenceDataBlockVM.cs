@@ -142,7 +142,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 {
                     ktDTD = ConstructDTDString(this._edidContentDTO.VESABlock.Descriptors[1] as IDetailedTimingDescriptor, k);
                 }
-                else if (this._edidContentDTO.CEABlock != null && this._edidContentDTO.CEABlock.DetailedTimingDescriptors != null)
+                else if (this._edidContentDTO.CEABlock != null && this._edidContentDTO.CEABlock.DetailedTimingDescriptors != null && this._edidContentDTO.CEABlock.DetailedTimingDescriptors.Count > 0)
                 {
                     ktDTD = ConstructDTDString(this._edidContentDTO.CEABlock.DetailedTimingDescriptors[0], k);
                 }
@@ -158,7 +158,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 if (CheckIfSecondDTDIsPresentInVesaBlock())
                     ceaDTDPosition = ceaDTDPosition - 1;
 
-                if (this._edidContentDTO.CEABlock != null && this._edidContentDTO.CEABlock.DetailedTimingDescriptors != null)
+                if (this._edidContentDTO.CEABlock != null && this._edidContentDTO.CEABlock.DetailedTimingDescriptors != null && ceaDTDPosition - 1 < this._edidContentDTO.CEABlock.DetailedTimingDescriptors.Count)
                 {
                     ktDTD = ConstructDTDString(this._edidContentDTO.CEABlock.DetailedTimingDescriptors[ceaDTDPosition - 1], k);
                 }
