@@ -69,6 +69,10 @@ namespace RENRILIA.EDIDEditor.Model
                     }
                 }
                 
+               if (!cea.ShortVideoDescriptorIndexes.Any())
+               {
+                   continue;
+               }
                cea.PayloadLength = (cea.ShortVideoDescriptorIndexes.Max() / 8) + 2;
                _edidContentDTO.CEABlock.DataBlocks.Add(cea);
             }
