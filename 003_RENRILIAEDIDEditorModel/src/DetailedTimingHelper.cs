@@ -42,7 +42,7 @@ namespace RENRILIA.EDIDEditor.Model
             }
 
             int horTotal = detailedTimingDescriptor.ActiveTime[Orientation.Horizontal] + detailedTimingDescriptor.BlankingTime[Orientation.Horizontal];
-            double hFreq = detailedTimingDescriptor.PixelClock * 1000d / horTotal;
+            double hFreq = horTotal != 0 ? detailedTimingDescriptor.PixelClock * 1000d / horTotal : 0;
 
             int verTotal = detailedTimingDescriptor.ActiveTime[Orientation.Vertical] + detailedTimingDescriptor.BlankingTime[Orientation.Vertical];
             double vFreq = 0;
