@@ -60,6 +60,11 @@ namespace RENRILIA.EDIDEditor.Model
 
     private void BuildMaxImageSize()
     {
+      if (_edidVESASegments == null)
+      {
+        return;
+      }
+
       IEDIDDisplayFeatures edidVESADisplayFeatures = (IEDIDDisplayFeatures)_edidVESASegments.EDIDDisplayAnalogFeatures ?? _edidVESASegments.EDIDDisplayDigitalFeatures;
 
       _edidContentDTO.VESABlock.DisplayParameters.MaxImageSize.Clear();
