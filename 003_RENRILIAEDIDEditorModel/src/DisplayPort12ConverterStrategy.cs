@@ -172,6 +172,14 @@ namespace RENRILIA.EDIDEditor.Model
             {
                 capabilityMapDataBlock.ShortVideoDescriptorIndexes.Remove(indexToBeRemoved);
             }
+
+            var shiftedIndexes = capabilityMapDataBlock.ShortVideoDescriptorIndexes
+                .Select(x => x > indexToBeRemoved ? x - 1 : x).ToList();
+            capabilityMapDataBlock.ShortVideoDescriptorIndexes.Clear();
+            foreach (var shiftedIndex in shiftedIndexes)
+            {
+                capabilityMapDataBlock.ShortVideoDescriptorIndexes.Add(shiftedIndex);
+            }
         }
 
         private void RemoveYCbCrVideoDataBlockVICs(ICEAYCbCr420VideoDataBlock yCbCr420VideoDataBlock)
