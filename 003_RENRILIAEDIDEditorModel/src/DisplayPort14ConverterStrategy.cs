@@ -123,7 +123,7 @@ namespace RENRILIA.EDIDEditor.Model
             }
 
             return (shortVideoDescriptor.VideoIdentificationCode >= 1 && shortVideoDescriptor.VideoIdentificationCode <= 107) ||
-                   (shortVideoDescriptor.VideoIdentificationCode >= 108 && !(shortVideoDescriptor.VideoIdentificationCode < 219));
+                   (shortVideoDescriptor.VideoIdentificationCode >= 108 && shortVideoDescriptor.VideoIdentificationCode <= 219);
         }
 
         public override IEnumerable<ICEADataBlock> GetDataBlocksWithVICs(IList<ICEADataBlock> dataBlocks)
@@ -170,6 +170,13 @@ namespace RENRILIA.EDIDEditor.Model
             if (capabilityMapDataBlock.ShortVideoDescriptorIndexes.Contains(indexToBeRemoved))
             {
                 capabilityMapDataBlock.ShortVideoDescriptorIndexes.Remove(indexToBeRemoved);
+            }
+
+            var laterIndexes = capabilityMapDataBlock.ShortVideoDescriptorIndexes.Where(x => x > indexToBeRemoved).OrderBy(x => x).ToList();
+            foreach (var laterIndex in laterIndexes)
+            {
+                capabilityMapDataBlock.ShortVideoDescriptorIndexes.Remove(laterIndex);
+                capabilityMapDataBlock.ShortVideoDescriptorIndexes.Add(laterIndex - 1);
             }
         }
 
