@@ -295,6 +295,10 @@ namespace RENRILIA.EDIDEditor.Model
                             { // This is the default size for the hdmi vsdb
                                 hdmiVsdb.PayloadLength += 3; // add eotf
                             }
+                            else if (!hdmiVsdb.IsHdmiVideoPresent)
+                            { // The flags byte exists; add the 3D flags and VIC length header bytes
+                                hdmiVsdb.PayloadLength += 2;
+                            }
                             hdmiVsdb.PayloadLength += numberOfNewSupportedVics;
                             // Set HDMI Video Present Flag
                             hdmiVsdb.IsHdmiVideoPresent = true;
