@@ -218,7 +218,7 @@ namespace RENRILIA.EDIDEditor.Model
                 {
                     capabilityMapDataBlock.ShortVideoDescriptorIndexes.Add(allSupportedSvds.IndexOf(svd));
                 }
-                capabilityMapDataBlock.PayloadLength = capabilityMapDataBlock.ShortVideoDescriptorIndexes.Max() / 8 + 2;
+                capabilityMapDataBlock.PayloadLength = capabilityMapDataBlock.ShortVideoDescriptorIndexes.DefaultIfEmpty(0).Max() / 8 + 2;
             }
 
         }
