@@ -186,7 +186,7 @@ namespace RENRILIA.EDIDEditor.Model
                 {
                     capabilityMapDataBlock.ShortVideoDescriptorIndexes.Add(allSupportedSvds.IndexOf(svd));
                 }
-                capabilityMapDataBlock.PayloadLength = capabilityMapDataBlock.ShortVideoDescriptorIndexes.Max() / 8 + 2;
+                capabilityMapDataBlock.PayloadLength = capabilityMapDataBlock.ShortVideoDescriptorIndexes.DefaultIfEmpty().Max() / 8 + 2;
             }
 
         }
