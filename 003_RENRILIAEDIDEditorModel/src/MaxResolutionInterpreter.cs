@@ -110,7 +110,7 @@ namespace RENRILIA.EDIDEditor.Model
         /// <returns></returns>
         private IList<Resolution> GetEstablishedTimings()
         {
-            IList<Resolution> resolutionList = null;
+            IList<Resolution> resolutionList = new List<Resolution>();
             if (this._vesaBlock.Segments.EDIDEstablishedTimings != null && this._vesaBlock.Segments.EDIDEstablishedTimings.SupportedTimings != null)
             {
                 resolutionList = new List<Resolution>();
