@@ -171,6 +171,7 @@ namespace RENRILIA.EDIDEditor.Model
                 }
                 if (ceaDataBlockServices.HDRDynamicMetaDataBlock != null)
                 {
+                    isCEABlock = true;
                     foreach (var hdrDynamicMetaDataBlockSegments in ceaDataBlockServices.HDRDynamicMetaDataBlock.First().HDRDynamicMetaDataBlockSegments)
                     {
                         if (hdrDynamicMetaDataBlockSegments.Type == 1 && (!strInternalHDRSupport.Contains("Dolby Vision")))
@@ -183,7 +184,10 @@ namespace RENRILIA.EDIDEditor.Model
                         }
                         else if (hdrDynamicMetaDataBlockSegments.Type == 4)
                         {
-                            strInternalHDRSupport.Add("HDR10+");
+                            if (!strInternalHDRSupport.Contains("HDR10+"))
+                            {
+                                strInternalHDRSupport.Add("HDR10+");
+                            }
                         }
                     }
                 }
