@@ -167,6 +167,8 @@ namespace RENRILIA.EDIDEditor.Service
                         break;
 
                         case 9:
+                        default:
+                        _offsetHelper.MoveNext();
                         break;
                         
                         case 10:
