@@ -101,7 +101,7 @@ namespace RENRILIA.EDIDEditor.Service
 
 		private bool CanDTDFit()
 		{
-			return (OffsetHelper.CurrentOffset + 18) < 255;
+			return (OffsetHelper.CurrentOffset + 18) <= 255;
 		}
 
 		private IOffsetHelper OffsetHelper
