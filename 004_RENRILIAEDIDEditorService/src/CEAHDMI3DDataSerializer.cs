@@ -195,7 +195,7 @@ namespace RENRILIA.EDIDEditor.Service
 
 		private void Serialize3DMultiPresentData()
 		{
-			if (_hdmiVSDB.HDMI3DSupportedVideoData.Count == 0)
+			if (_hdmiVSDB.HDMI3DSupportedVideoData.Count == 0 && _hdmiVSDB.MultiPresent3D != 1 && _hdmiVSDB.MultiPresent3D != 2)
 			{
 				return;
 			}
@@ -295,7 +295,10 @@ namespace RENRILIA.EDIDEditor.Service
 			foreach (ICEAHDMI3DSupportedVideo video in _hdmiVSDB.HDMI2DVICOrderData)
 			{
 				if (VideoDataBlock == null || VideoDataBlock.ShortVideoDescriptors.Count == 0)
+				{
+					nonExistentSVDs.Add(video);
 					continue;
+				}
 
 				int vdIndex = VideoDataBlock.ShortVideoDescriptors.IndexOf(video.VideoDescriptor);
 
