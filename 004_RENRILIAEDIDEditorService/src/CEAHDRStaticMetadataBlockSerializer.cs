@@ -114,7 +114,7 @@ namespace RENRILIA.EDIDEditor.Service
         private byte GetMinCodedValue(double minLuminanceValue)
         {
             double maxLuminanceValue = _hdrStaticMetadataBlock.LuminanceValues[Luminance.Max];
-            return (byte)(Math.Sqrt(100.0d * minLuminanceValue / maxLuminanceValue) * 255.0d);
+            return (byte)Math.Round(Math.Sqrt(100.0d * minLuminanceValue / maxLuminanceValue) * 255.0d);
         }
     }
 }
