@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Xml.Linq;
 using RENRILIA.EDIDEditor.Model;
@@ -131,7 +132,7 @@ namespace RENRILIA.EDIDEditor.Service
         static CEAShortVideoDescriptorPreset CreateCETimingPreset(XElement preset)
         {
             var displayTiming = preset.Element(DisplayTextTag).Value;
-            var minVerticalFrequency = double.Parse(preset.Element(MinVerticalFrequencyTag).Value);
+            var minVerticalFrequency = double.Parse(preset.Element(MinVerticalFrequencyTag).Value, CultureInfo.InvariantCulture);
             var horizontal = int.Parse(preset.Element(ResolutionTag).Element(HorizontalTag).Value);
             var vertical = int.Parse(preset.Element(ResolutionTag).Element(VerticalTag).Value);
             var frequency = int.Parse(preset.Element(ResolutionTag).Element(FrequencyTag).Value);
@@ -177,7 +178,7 @@ namespace RENRILIA.EDIDEditor.Service
         static CEAYUV420Preset CreateCETimingY420Preset(XElement preset)
         {
             var displayTiming = preset.Element(DisplayTextTag).Value;
-            var minVerticalFrequency = double.Parse(preset.Element(MinVerticalFrequencyTag).Value);
+            var minVerticalFrequency = double.Parse(preset.Element(MinVerticalFrequencyTag).Value, CultureInfo.InvariantCulture);
             var horizontal = int.Parse(preset.Element(ResolutionTag).Element(HorizontalTag).Value);
             var vertical = int.Parse(preset.Element(ResolutionTag).Element(VerticalTag).Value);
             var frequency = int.Parse(preset.Element(ResolutionTag).Element(FrequencyTag).Value);
