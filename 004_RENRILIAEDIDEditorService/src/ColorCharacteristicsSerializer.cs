@@ -90,7 +90,7 @@ namespace RENRILIA.EDIDEditor.Service
       int x1        = 0;
       int x0        = 0;
       EDIDEncoder.EncodeColor(chromaValue, out hightBits, out x1, out x0);
-      var lowBits = _serializedData[lowBitsIndex];
+      var lowBits = (byte)(_serializedData[lowBitsIndex] & ~((1 << x1Offset) | (1 << x0Offset)));
       if (x1 > 0)
       {
         lowBits = (byte)(lowBits | (int)Math.Pow(2, x1Offset));
