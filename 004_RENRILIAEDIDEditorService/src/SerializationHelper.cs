@@ -17,7 +17,7 @@ namespace RENRILIA.EDIDEditor.Service
       }
 
       var monitorDescription = EDIDConverter.ASCIIStringToBytes(dataToSerialize);
-      for (int i = 0; i < monitorDescription.Length; i++)
+      for (int i = 0; i < Math.Min(monitorDescription.Length, lengthLimit); i++)
       {
         serializedData[beginOffset + i] = monitorDescription[i];
       }
