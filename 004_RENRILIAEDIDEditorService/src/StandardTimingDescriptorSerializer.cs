@@ -24,6 +24,8 @@ namespace RENRILIA.EDIDEditor.Service
             _serializedData[descriptorAddress + 4] = 0x00;
 
             SerializationHelper.ClearBufferContent(_serializedData, descriptorAddress + 5, descriptorAddress + 18);
+            for (int i = descriptorAddress + 5; i < descriptorAddress + 17; i++)
+                _serializedData[i] = 0x01;
 
             StandardTimingSerializer standardTimingSerializer = new StandardTimingSerializer(
                 _standardTimingDescriptor.StandardTimings, descriptorAddress + 5, _serializedData);
