@@ -40,9 +40,9 @@ namespace RENRILIA.EDIDEditor.Service
                     }
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
-                throw new EDIDReadWriteException("Error getting standard timing presets.");
+                throw new EDIDReadWriteException("Error getting standard timing presets.", e);
             }
 
             return result;
