@@ -74,8 +74,8 @@ namespace RENRILIA.EDIDManager.II.Classes
                 {EDIDMgrResolution.Res576i, new EDIDResolution(720, 576, true, true, false)},
                 {EDIDMgrResolution.Res480p, new EDIDResolution(720, 480, false, true, false)},
                 {EDIDMgrResolution.Res480i, new EDIDResolution(720, 480, true, true, false)},
-                {EDIDMgrResolution.Res288p, new EDIDResolution(480, 272, true, true, false)},
-                {EDIDMgrResolution.Res240p, new EDIDResolution(426, 240, true, true, false)},
+                {EDIDMgrResolution.Res288p, new EDIDResolution(480, 272, false, true, false)},
+                {EDIDMgrResolution.Res240p, new EDIDResolution(426, 240, false, true, false)},
                 {EDIDMgrResolution.NA, new EDIDResolution(0, 0, false, false, false)}
             };
         }
