@@ -51,7 +51,7 @@ namespace RENRILIA.EDIDManager.II.Comparer
             {
                 if (edidTiming.TimingsToString != null)
                 {
-                    return edidTiming.GetHashCode();
+                    return edidTiming.TimingsToString.GetHashCode();
                 }
                 else
                 {
