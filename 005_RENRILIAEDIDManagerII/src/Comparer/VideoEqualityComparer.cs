@@ -9,7 +9,7 @@ namespace RENRILIA.EDIDManager.II.Comparer
     {
         public bool Equals(BaseEDIDFileVM edid1, BaseEDIDFileVM edid2)
         {
-            if (edid1.VideoFormatToString.Equals(edid2.VideoFormatToString) || edid1.VideoFormatToString.Equals(string.Empty))
+            if (edid1.VideoFormatToString.Equals(edid2.VideoFormatToString))
             {
                 return true;
             }
