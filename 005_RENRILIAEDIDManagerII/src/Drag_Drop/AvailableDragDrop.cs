@@ -52,8 +52,7 @@ namespace RENRILIA.EDIDManager.II.Drag_Drop
 
                 // Verifies correct object type
                 if (!(dropinfo.DragInfo.SourceItem is IEDIDFileVM) &&
-                    !(dropinfo.DragInfo.SourceItem is IEDIDOutputVM) &&
-                    !(dropinfo.DragInfo.SourceItem is IEDIDInputVM) ||
+                    !(dropinfo.DragInfo.SourceItem is IEDIDOutputVM) ||
                     !(dropinfo.TargetCollection is IOrderedEnumerable<IEDIDVM>))
                 {
                     return;
