@@ -92,7 +92,7 @@ namespace RENRILIA.EDIDManager.II.Helpers
 				string[] splitTimings = timingString.Split('x', ' ', '@');
 				int horizontalResolution = splitTimings.Length != 0 ? Convert.ToInt32(splitTimings[0]) : 0;
 				int verticalResolution = splitTimings.Length > 1 ? Convert.ToInt32(splitTimings[1]) : 0;
-				string refreshString = splitTimings.Length > 2 ? splitTimings[3] : "0.0";
+				string refreshString = splitTimings.Length > 3 ? splitTimings[3] : splitTimings.Length > 2 ? splitTimings[2] : "0.0";
 				double refreshRate = refreshString != "NAHz" ? Convert.ToDouble(refreshString.Remove(refreshString.Length - 2), new CultureInfo("en-US")) : 0.0;
 				var refreshRates = new List<double> { refreshRate };
 
