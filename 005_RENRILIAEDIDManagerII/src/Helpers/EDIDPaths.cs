@@ -32,8 +32,14 @@ namespace RENRILIA.EDIDManager.II.Helpers
 				File.WriteAllBytes(tempPath, contents);
 				var zip = new ReadOnlyEdidZipArchive();
 				zip.Open(tempPath);
-				zip.ExtractFiles(EdidManagerGlobal.Paths.EDIDLibrary);
-				zip.Close();
+				try
+				{
+					zip.ExtractFiles(EdidManagerGlobal.Paths.EDIDLibrary);
+				}
+				finally
+				{
+					zip.Close();
+				}
 			}
 			catch (Exception e)
 			{
@@ -68,7 +74,7 @@ namespace RENRILIA.EDIDManager.II.Helpers
 							{
 								var outputFilePath = Path.Combine(EdidManagerGlobal.Paths.LanterexFactoryDefaultFolder, Path.GetFileName(filePath));
 
-								if (!fileList.Contains(outputFilePath))
+								if (!fileList.Contains(outputFilePath) && !File.Exists(outputFilePath))
 								{
 									File.Copy(filePath, outputFilePath);
 									fileList.Add(outputFilePath);
@@ -79,7 +85,7 @@ namespace RENRILIA.EDIDManager.II.Helpers
 				}
 				catch (Exception e)
 				{
-
+					MessageBox.Show(e.Message);
 				}
 			}, false);
 		}
