@@ -325,9 +325,9 @@ namespace RENRILIA.EDIDManager.II.Helpers
                     string path = CreateCommonPath("Contoso\\EDID Library\\Contoso Factory Default EDID files");
                     var dirInfo = new DirectoryInfo(path);
 
-                    if (dirInfo.Attributes != FileAttributes.ReadOnly)
+                    if ((dirInfo.Attributes & FileAttributes.ReadOnly) != FileAttributes.ReadOnly)
                     {
-                        dirInfo.Attributes = FileAttributes.ReadOnly;
+                        dirInfo.Attributes |= FileAttributes.ReadOnly;
                     }
 
                     return path;
