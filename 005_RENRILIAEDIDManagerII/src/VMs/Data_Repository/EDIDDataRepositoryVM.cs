@@ -476,16 +476,20 @@ namespace RENRILIA.EDIDManager.II.VMs.Data_Repository
         /// </summary>
         public void UpdateInputCollection(ObservableCollection<IEDIDInputVM> inputsCollection)
         {
+            ObservableCollection<IEDIDInputVM> oldInputs;
             lock (((System.Collections.ICollection)this._InputCollection).SyncRoot)
             {
                 inputsCollection = inputsCollection ?? new ObservableCollection<IEDIDInputVM>();
+                oldInputs = this._InputCollection;
+                oldInputs.CollectionChanged -= this.InputCollection_CollectionChanged;
                 this._InputCollection = inputsCollection;
+                this._InputCollection.CollectionChanged += this.InputCollection_CollectionChanged;
             }
 
             this.OnInputsCollectionChanged?.Invoke(this, 
                 new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, 
                 inputsCollection, 
-                this._InputCollection));
+                oldInputs));
 
             this.RaiseInputCollection();            
         }
@@ -495,16 +499,20 @@ namespace RENRILIA.EDIDManager.II.VMs.Data_Repository
         /// </summary>
         public void UpdateOutputCollection(ObservableCollection<IEDIDOutputVM> outputsCollection)
         {
+            ObservableCollection<IEDIDOutputVM> oldOutputs;
             lock (((System.Collections.ICollection)this._OutputCollection).SyncRoot)
             {
                 outputsCollection = outputsCollection ?? new ObservableCollection<IEDIDOutputVM>();
+                oldOutputs = this._OutputCollection;
+                oldOutputs.CollectionChanged -= this.OutputCollection_CollectionChanged;
                 this._OutputCollection = outputsCollection;
+                this._OutputCollection.CollectionChanged += this.OutputCollection_CollectionChanged;
             }
 
             this.OnOutputsCollectionChanged?.Invoke(this, 
                 new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, 
                 outputsCollection, 
-                this._OutputCollection));
+                oldOutputs));
 
 
             this.RaisePropertyChanged(() => this.OutputCollection);
