@@ -106,7 +106,10 @@ namespace RENRILIA.EDIDManager.II.VMs
                         bool blockLoading = !EDIDVMFactory.ContainsValidEDIDHeader(edidFile.EDIDBuffer);
 
                         if (blockLoading)
+                        {
+                            DispatcherHelper.CheckBeginInvokeOnUI(() => { IsEDIDOpened = false; }, true);
                             return;
+                        }
 
                         DispatcherHelper.CheckBeginInvokeOnUI(
                         () =>
