@@ -285,7 +285,7 @@ namespace RENRILIA.EDIDManager.II.VMs
                 if (_EdidScreener == value) return;  // not changed
 
                 _EdidScreener = value;
-                IsSupported = _EdidScreener != null && _EdidScreener.Allow(this);
+                IsSupported = _EdidScreener == null || _EdidScreener.Allow(this);
 
                 RaisePropertyChanged(() => EdidScreener);
             }
