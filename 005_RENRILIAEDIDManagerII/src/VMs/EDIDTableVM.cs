@@ -241,6 +241,7 @@ namespace RENRILIA.EDIDManager.II.VMs
             }
 
             this.AllEDIDSlots.Clear();
+            this.FactoryEDIDSlots.Clear();
             this.CustomEDIDSlots.Clear();
             this.OutputEDIDSlots.Clear();
         }
@@ -321,7 +322,7 @@ namespace RENRILIA.EDIDManager.II.VMs
             }
             else
             {
-                return this.AllEDIDSlots.Where(kvp => (object.Equals(kvp.Value.ResolutionEnum, resolutionEnum) && object.Equals(kvp.Value.RefreshRateEnum, refreshRateEnum))).FirstOrDefault();
+                return this.AllEDIDSlots.Where(kvp => (object.Equals(kvp.Value.ResolutionEnum, resolutionEnum) && object.Equals(kvp.Value.RefreshRateEnum, refreshRateEnum))).DefaultIfEmpty(new KeyValuePair<int, IEDIDTableNodeVM>(-1, null)).First();
             }
         }
         
