@@ -9,7 +9,7 @@ namespace RENRILIA.EDIDManager.II.VMs.Filters.Equality_Comparers
         {
             if (string.IsNullOrEmpty(item1?.Value) || string.IsNullOrEmpty(item2?.Value))
             {
-                return false;
+                return string.IsNullOrEmpty(item1?.Value) && string.IsNullOrEmpty(item2?.Value);
             }
             return item1.Value.Equals(item2.Value);
         }
