@@ -100,7 +100,7 @@ namespace RENRILIA.EDIDManager.II.VMs.Filters.Sort_Comparers
                         {
                             return 1;
                         }
-                        return -1;
+                        return 1;
                     }
                     return 0;
                 }
