@@ -96,6 +96,7 @@ namespace RENRILIA.EDIDManager.II.VMs.Flags
             this.CheckBoxVisibility = checkBoxVisibility;
 
             this.SourceVisibility = sourceVisibility;
+            SourceDisplayIndex = sourceDisplayIndex;
             this.SourceHeader = (sourceHeader == string.Empty) ? Lanterex.Windows.Resources.Properties.ResourceManagerService.Instance.GetResourceString("Fixed_Source") : sourceHeader;
 
             this.ConnectorVisibility = connectorVisibility;
