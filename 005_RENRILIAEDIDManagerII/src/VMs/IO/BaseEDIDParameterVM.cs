@@ -108,6 +108,7 @@ namespace RENRILIA.EDIDManager.II.VMs.IO
         protected BaseEDIDParameterVM(object owner, IEDIDTable EDIDTable, IntParameterVM edidSelection, IConnectorVM connector, List<IEDIDTiming> unsupportedTimings)
       : this(EDIDTable, edidSelection, null as IEDIDValidator)
         {
+            Owner = owner;
             _Validator = Disposable(new EDIDValidator(this, connector, unsupportedTimings));
         }
         #endregion
