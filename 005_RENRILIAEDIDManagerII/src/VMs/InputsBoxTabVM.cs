@@ -128,6 +128,16 @@ namespace RENRILIA.EDIDManager.II.VMs
 
         private void TabCollection_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (e.OldItems != null)
+            {
+                foreach (IEDIDInputVM oldInput in e.OldItems)
+                {
+                    if (oldInput?.EDIDContent?.Flags != null)
+                        oldInput.EDIDContent.Flags.OnSelected -= this.Inputs_Flags_OnSelected;
+                    if (oldInput?.EDIDContent?.EDIDParameter != null)
+                        oldInput.EDIDContent.EDIDParameter.OnEDIDValueChanged -= this.EDIDParameter_OnEDIDValueChanged;
+                }
+            }
             foreach (IEDIDInputVM input in this.InputsCollection.ToList())
             {
                 if (input?.EDIDContent?.Flags != null)
@@ -162,7 +172,7 @@ namespace RENRILIA.EDIDManager.II.VMs
         protected virtual void UpdateAssignAllCheckBox()
         {
             this.IsViewModelSetting = true;
-            this.AreAllInputsSelected = this.InputsCollection.All(tabItem => tabItem.EDIDContent.Flags.IsSelected || !tabItem.EDIDContent.Flags.IsEDIDSupported);
+            this.AreAllInputsSelected = this.InputsCollection.All(tabItem => tabItem.EDIDContent.Flags.IsSelected || !tabItem.EDIDContent.Flags.IsEDIDSupported || !tabItem.EDIDContent.Flags.IsEnabled);
             this.IsViewModelSetting = false;
         }
 
