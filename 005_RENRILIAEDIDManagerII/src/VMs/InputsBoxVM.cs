@@ -240,7 +240,7 @@ namespace RENRILIA.EDIDManager.II.VMs
         protected virtual void UpdateAssignAllCheckBox()
         {
             this.IsViewModelSetting = true;
-            this.AreAllInputsSelected = this.EDIDData.InputCollection.ToList().All(input => (!input.EDIDContent.Flags.IsEDIDSupported || input.EDIDContent.Flags.IsSelected) && (input.EDIDContent.SubInputs == null || ((input.EDIDContent.SubInputs != null && input.EDIDContent.SubInputs.All(subInput => (!subInput.EDIDContent.Flags.IsEDIDSupported || subInput.EDIDContent.Flags.IsSelected))) )));
+            this.AreAllInputsSelected = this.EDIDData.InputCollection.ToList().All(input => (!input.EDIDContent.Flags.IsEDIDSupported || !input.EDIDContent.Flags.IsEnabled || input.EDIDContent.Flags.IsSelected) && (input.EDIDContent.SubInputs == null || ((input.EDIDContent.SubInputs != null && input.EDIDContent.SubInputs.All(subInput => (!subInput.EDIDContent.Flags.IsEDIDSupported || !subInput.EDIDContent.Flags.IsEnabled || subInput.EDIDContent.Flags.IsSelected))) )));
             this.IsViewModelSetting = false;
         }
 
@@ -313,6 +313,18 @@ namespace RENRILIA.EDIDManager.II.VMs
                     if (input.EDIDContent?.EDIDParameter != null)
                     {
                         input.EDIDContent.EDIDParameter.EDID.PropertyChanged -= this.EDID_isInLibraryUpdated;
+                    }
+                    if (input?.EDIDContent?.SubInputs != null)
+                    {
+                        foreach (IEDIDInputVM item in input.EDIDContent.SubInputs.ToList())
+                        {
+                            if (item?.EDIDContent != null)
+                            {
+                                item.EDIDContent.Flags.OnSelected -= this.Inputs_Flags_OnSelected;
+                                item.EDIDContent.EDIDParameter.OnEDIDValueChanged -= this.EDIDParameter_OnEDIDValueChanged;
+                                item.EDIDContent.EDIDParameter.EDID.PropertyChanged -= this.EDID_isInLibraryUpdated;
+                            }
+                        }
                     }
                 }
             }
