@@ -204,6 +204,7 @@ namespace RENRILIA.EDIDManager.II.VMs.Menus
             catch(Exception e)
             {
                 Console.WriteLine(e);
+                throw;
             }
         }
 
