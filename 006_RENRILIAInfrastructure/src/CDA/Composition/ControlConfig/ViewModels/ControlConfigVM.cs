@@ -845,7 +845,7 @@ namespace RENRILIA.Infrastructure.CDA.Composition.ControlConfig.ViewModels
 
                 if (tvm is ContactTallyVM)
                 {
-                    ctvm = Disposable(new ContactTallyVM(t as Lanterex.CDA.Subsystem.ContactTally));
+                    ctvm = tvm as ContactTallyVM;
                     ctvm.NoneModeChanged += ContactTallyVM_NoneModeChanged;                  
                     ContactTallies.Add(ctvm);
                 }
