@@ -482,6 +482,8 @@ namespace RENRILIA.Infrastructure.CDA.Composition.ControlConfig.ViewModels
         /// </summary>
         private void UnsubscribeFromEvents()
         {
+            ActionCollection.MoveRowUpAction -= ActionCollection_MoveRowUpAction;
+            ActionCollection.MoveRowDownAction -= ActionCollection_MoveRowDownAction;
             ActionCollection.RemoveSelectionAction -= ActionCollection_RemoveSelectionAction;
         }
 
