@@ -18,7 +18,7 @@ namespace RENRILIA.Infrastructure.Composition.ConnectionDialog
             get { return _selectedOption; }
             set
             {
-                if (!ConnectionSettingsOptions.Contains(value))
+                if (value != null && !ConnectionSettingsOptions.Contains(value))
                 {
                     throw new InvalidOperationException(
                         $"The value assigned to SelectedOption is not in the list of ConnectionSettingsOptions");
