@@ -41,6 +41,10 @@ namespace RENRILIA.Infrastructure.Composition.ConnectionDialog.Options
             InitializeProperties();
             InitializeCommands();
             InitializeServices();
+            if (supportedPartNumbers != null)
+            {
+                SetDiscoveryFilter(supportedPartNumbers);
+            }
         }
 
         public void InitializeProperties()
@@ -97,6 +101,9 @@ namespace RENRILIA.Infrastructure.Composition.ConnectionDialog.Options
 		#endregion
 
 		#region Methods
+        private readonly object _discoveryStartLock = new object();
+        private Timer _discoveryStartTimer;
+
         /// <summary>
         /// This method sets the filter in the discovery service.  When the filter is set,
         /// only devices that contain the passed in partnumbers will appear.
@@ -118,15 +125,26 @@ namespace RENRILIA.Infrastructure.Composition.ConnectionDialog.Options
             RaisePropertyChanged(() => PortInUseCheck);
 
             var timer = new Timer(300); // milliseconds to wait after Wizard has opened, in order to avoid exception inside Timer
+            lock (_discoveryStartLock)
+            {
+                _discoveryStartTimer = timer;
+            }
 
             timer.Elapsed += new ElapsedEventHandler((s, ee) =>
             {
                 timer.Stop();
                 timer.Close();
 
-                // Attach the handler
-                this.DiscoveryService.OnDeviceDiscovered += discoverService_OnDeviceDiscovered;
-                this.DiscoveryService.StartDiscovery(startAutomatically);
+                lock (_discoveryStartLock)
+                {
+                    if (_discoveryStartTimer != timer)
+                        return;
+                    _discoveryStartTimer = null;
+
+                    // Attach the handler
+                    this.DiscoveryService.OnDeviceDiscovered += discoverService_OnDeviceDiscovered;
+                    this.DiscoveryService.StartDiscovery(startAutomatically);
+                }
             });
 
             timer.Start();
@@ -145,6 +163,16 @@ namespace RENRILIA.Infrastructure.Composition.ConnectionDialog.Options
         /// </summary>
         public void StopDiscoverDevices()
         {
+            lock (_discoveryStartLock)
+            {
+                if (_discoveryStartTimer != null)
+                {
+                    _discoveryStartTimer.Stop();
+                    _discoveryStartTimer.Close();
+                    _discoveryStartTimer = null;
+                }
+            }
+
             // Detach the handler
             this.DiscoveryService.OnDeviceDiscovered -= discoverService_OnDeviceDiscovered;
             this.DiscoveryService.StopDiscovery();
