@@ -163,6 +163,7 @@ namespace Lanterex.Communication.Services.Base.Services
         private void OnCommandError(object source, IStatusEventArgs e)
         {
             _errorStr = "CommandError: " + e.Error;
+            SignalWait();
         }
 
         /// <summary>
@@ -171,6 +172,7 @@ namespace Lanterex.Communication.Services.Base.Services
         private void OnConnectionError(object source, IStatusEventArgs e)
         {
             _errorStr = "ConnectionError: " + e.Error;
+            SignalWait();
         }
 
         /// <summary>
@@ -179,6 +181,7 @@ namespace Lanterex.Communication.Services.Base.Services
         private void OnPasswordError(object source, IStatusEventArgs e)
         {
             _errorStr = "PasswordError: " + e.Error;
+            SignalWait();
         }
 
         private void OnCommandSent(IIPLinkProSession sender, IGMCommand dataReceived)
@@ -205,7 +208,23 @@ namespace Lanterex.Communication.Services.Base.Services
         {
             if (_gmCommandReceived)
             {
-                _waitEvent.Set();
+                SignalWait();
+            }
+        }
+
+        private void SignalWait()
+        {
+            var waitEvent = _waitEvent;
+            if (waitEvent == null)
+            {
+                return;
+            }
+            try
+            {
+                waitEvent.Set();
+            }
+            catch (ObjectDisposedException)
+            {
             }
         }
         #endregion
