@@ -296,7 +296,7 @@ namespace Lanterex.Communication.UDP
                     Clients.ForEach(c => c.Connect());
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { Disconnect(); throw; }
         }
         [Obsolete("This method is deprecated. Please use the Connect method with IEnumerable<IUnicastNetworkInformation> parameter instead.", true)]
         public void Connect(IUnicastNetworkInformation nic, List<IUnicastNetworkInformation> nics)
