@@ -71,6 +71,8 @@ namespace Lanterex.ExtensibleFeatureFlags
         {
             var processorType = _featureToProcessorMap[featureId].Key;
             var featureProcessorArguments = _featureToProcessorMap[featureId].Value;
+            if (featureProcessorArguments != null)
+                return ObjectFactory.Create<IFeatureProcessor>(processorType, featureProcessorArguments);
             if (!_knownProcessors.ContainsKey(processorType))
                 _knownProcessors[processorType] = ObjectFactory.Create<IFeatureProcessor>(processorType,
                                                        featureProcessorArguments);
