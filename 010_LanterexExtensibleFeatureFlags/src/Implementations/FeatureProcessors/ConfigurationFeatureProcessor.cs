@@ -16,7 +16,8 @@ namespace Lanterex.ExtensibleFeatureFlags.Implementations.FeatureProcessors
             if (!ContainsKey(ConfigurationManager.AppSettings, key))
                 return false;
 
-            return bool.Parse(ConfigurationManager.AppSettings[key]);
+            bool isEnabled;
+            return bool.TryParse(ConfigurationManager.AppSettings[key], out isEnabled) && isEnabled;
         }
 
         private bool ContainsKey(NameValueCollection appSettings, string target) =>
