@@ -56,6 +56,7 @@ namespace Lanterex.GlobalMessaging.Base.Data
             {
                 var version = this.Version.ToString();
                 var versionSplitArray = version.Split('.');
+                string tempVersion = version;
                 if (versionSplitArray.Length == 3)
                 {
                     if (Convert.ToInt32(versionSplitArray[1])<10)
@@ -67,22 +68,22 @@ namespace Lanterex.GlobalMessaging.Base.Data
                     else if (Convert.ToInt32(versionSplitArray[2]) < 1000)
                         versionSplitArray[2] = "0" + versionSplitArray[2];
 
-                    string tempVersion = string.Format(FORMAT, versionSplitArray[0],versionSplitArray[1],versionSplitArray[2]);
-
-                    if (!string.IsNullOrEmpty(this.VersionTag))
-                    {
-                        result = string.Format("{0}-{1}", tempVersion, this.VersionTag);
-                    }
-                    else
-                    {
-                        result = tempVersion;
-                    }
-                    if (this.IsRunning)
-                    {
-                        result = result + ASTERISK;
-                    }
-                    result = result + this.MiscInfo;
+                    tempVersion = string.Format(FORMAT, versionSplitArray[0],versionSplitArray[1],versionSplitArray[2]);
                 }
+
+                if (!string.IsNullOrEmpty(this.VersionTag))
+                {
+                    result = string.Format("{0}-{1}", tempVersion, this.VersionTag);
+                }
+                else
+                {
+                    result = tempVersion;
+                }
+                if (this.IsRunning)
+                {
+                    result = result + ASTERISK;
+                }
+                result = result + this.MiscInfo;
             }
             else
             {
