@@ -73,7 +73,11 @@ namespace Lanterex.GlobalMessaging.Base.Utility
                 subString = input.Substring(input.LastIndexOf('-') + 1, lengthOfDateSubstring - 1);
             
             CultureInfo cultureInfo = new CultureInfo("en-US", true);
-            lanterexVersion.InstalledDateTime = DateTime.ParseExact(subString, "ddd, dd MMM yyyy HH:mm", cultureInfo);
+            DateTime installedDateTime;
+            if (DateTime.TryParseExact(subString, "ddd, dd MMM yyyy HH:mm", cultureInfo, DateTimeStyles.None, out installedDateTime))
+            {
+                lanterexVersion.InstalledDateTime = installedDateTime;
+            }
             }
 
             return lanterexVersion;
