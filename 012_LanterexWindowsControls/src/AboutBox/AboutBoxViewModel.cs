@@ -323,7 +323,7 @@ namespace Lanterex.Windows.Controls.AboutBox
                 // Joins the localized label and the entry assembly's version cut to VersionCount
                 // components, for example "Version 2.0.1" with the default of 3.
                 return string.Format("{0} {1}", Controls.Properties.Resources.Fixed_Version
-                                                , System.Reflection.Assembly.GetEntryAssembly().GetName().Version.ToString(this.VersionCount));
+                                                , (System.Reflection.Assembly.GetEntryAssembly() ?? System.Reflection.Assembly.GetExecutingAssembly()).GetName().Version.ToString(this.VersionCount));
             }
         }
 
@@ -393,6 +393,7 @@ namespace Lanterex.Windows.Controls.AboutBox
                 if(value != this._okButtonText)
                 {
                     this._okButtonText = value;
+                    this.RaisePropertyChanged("OKButtonText");
                 }
             }
 
