@@ -20,6 +20,7 @@ namespace Lanterex.Windows.Controls
         Style = labelStyle,
         Text = label
       };
+      AddVisualChild(_textBlock);
     }
 
     protected override Size MeasureOverride(Size constraint)
