@@ -62,7 +62,10 @@ namespace Lanterex.Windows.Controls
         Task.Run(() =>
         {
           Thread.Sleep(250);
-          Application.Current.Dispatcher.Invoke(ResetAlertBanner);
+          Application.Current.Dispatcher.Invoke(() =>
+          {
+            if (!_isActive) ResetAlertBanner();
+          });
         });
       }
     }
