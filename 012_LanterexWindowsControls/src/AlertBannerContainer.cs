@@ -29,7 +29,7 @@ namespace Lanterex.Windows.Controls
       new PropertyMetadata(string.Empty, OnContainerIdChanged));
     public string Id
     {
-      get => GetValue(IdProperty).ToString();
+      get => GetValue(IdProperty)?.ToString();
       set => SetValue(IdProperty, value);
     }
 
@@ -45,8 +45,8 @@ namespace Lanterex.Windows.Controls
     private static void OnContainerIdChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
       var alertBannerContainer = (AlertBannerContainer)d;
-      var id = e.NewValue.ToString();
-      alertBannerContainer.AlertBanner = GetAlertBanner(id);
+      var id = e.NewValue?.ToString();
+      alertBannerContainer.AlertBanner = id == null ? null : GetAlertBanner(id);
     }
 
     /// <summary>
