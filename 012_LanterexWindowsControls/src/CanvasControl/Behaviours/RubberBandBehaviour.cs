@@ -38,8 +38,8 @@ namespace Lanterex.Windows.Controls.CanvasControl.Behaviours
             _dragHelper = new DragHelper<ListBox>(_canvasConfigurator, ValidateTarget);
             _dragHelper.CanvasDragStarted += DragStarted;
             _dragHelper.CanvasDragCancelled += DragCancelled;
-            EventManager.RegisterClassHandler(typeof (ScrollContentPresenter), UIElement.MouseUpEvent,
-                                              new MouseButtonEventHandler(MouseUp), true);
+            AssociatedObject.AddHandler(UIElement.MouseUpEvent,
+                                        new MouseButtonEventHandler(MouseUp), true);
         }
 
         protected override void OnDetaching()
@@ -47,6 +47,7 @@ namespace Lanterex.Windows.Controls.CanvasControl.Behaviours
             _dragHelper.OnDetachDragHelper();
             _dragHelper.CanvasDragStarted -= DragStarted;
             _dragHelper.CanvasDragCancelled -= DragCancelled;
+            AssociatedObject.RemoveHandler(UIElement.MouseUpEvent, new MouseButtonEventHandler(MouseUp));
             base.OnDetaching();
         }
 
