@@ -422,7 +422,7 @@ namespace Lanterex.Windows.Controls.CanvasControl
         /// Takes the smaller of the horizontal and vertical ratios of available space, less 40
         /// pixels, to the needed size, so the whole grid fits both ways. Example: bound 1000×600,
         /// needed 1920×1080 gives 960/1920 = 0.5 and 560/1080 ≈ 0.519, so 0.5 is returned. A bound
-        /// under 40 pixels in either direction yields a negative scale.
+        /// under 40 pixels in either direction yields a scale of zero.
         /// </summary>
         private double GetAppliedScaleToUse(double currentAppliedScale, Size sizeInPixelsOfBound, Size sizeInPixelsNeeded)
         {
@@ -435,7 +435,7 @@ namespace Lanterex.Windows.Controls.CanvasControl
             var widthFactor = (sizeInPixelsOfBound.Height - 40) / (sizeInPixelsNeeded.Height);
 
             var bestScaleFactor = Math.Min(heightFactor, widthFactor);
-            return bestScaleFactor;
+            return Math.Max(0.0, bestScaleFactor);
         }
 
         /// <summary>
