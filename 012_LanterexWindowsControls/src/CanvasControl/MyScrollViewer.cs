@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -12,8 +13,8 @@ namespace Lanterex.Windows.Controls.CanvasControl
     public class MyScrollViewer : ScrollViewer
     {
         #region local properties
-        private static readonly Dictionary<int, ScrollViewerHelper> _scrollViewerByDataContext
-            = new Dictionary<int, ScrollViewerHelper>();
+        private static readonly ConditionalWeakTable<object, ScrollViewerHelper> _scrollViewerByDataContext
+            = new ConditionalWeakTable<object, ScrollViewerHelper>();
 
         private bool _oneOff;
         private object _currentDataContext;
@@ -45,18 +46,18 @@ namespace Lanterex.Windows.Controls.CanvasControl
             var me = sender as MyScrollViewer;
 
             // preload otherwise layout updated gets called a lot
-            // store the hash code of the data context so we know we are done with this one :)
+            // store the data context so we know we are done with this one :)
             _currentDataContext = me.DataContext;
             if (_currentDataContext == null)
             {
                 return;
             }
 
-            if (!_scrollViewerByDataContext.ContainsKey(_currentDataContext.GetHashCode()))
+            if (!_scrollViewerByDataContext.TryGetValue(_currentDataContext, out _))
             {
                 var scrollViewerHelper = new ScrollViewerHelper();
 
-                _scrollViewerByDataContext[_currentDataContext.GetHashCode()] = scrollViewerHelper;
+                _scrollViewerByDataContext.AddOrUpdate(_currentDataContext, scrollViewerHelper);
 
                 scrollViewerHelper.scrollableSize = new Point(me.ScrollableWidth, me.ScrollableHeight);
                 scrollViewerHelper.scrollbarPositions = new Point(me.HorizontalOffset, me.VerticalOffset);
@@ -84,22 +85,22 @@ namespace Lanterex.Windows.Controls.CanvasControl
                 return;
             }
 
-            // store this hashcode
-            var hashcode = DataContext.GetHashCode();
+            // store this data context
+            var hashcode = DataContext;
             ScrollViewerHelper scrollViewerHelper = null;
 
             // figure out if we have data already for it and add
-            if (!_scrollViewerByDataContext.ContainsKey(hashcode))
+            if (!_scrollViewerByDataContext.TryGetValue(hashcode, out _))
             {
                 // nothing here yet so make a new instance and store the co-ordinates
                 scrollViewerHelper = new ScrollViewerHelper();
 
-                _scrollViewerByDataContext[hashcode] = scrollViewerHelper;
+                _scrollViewerByDataContext.AddOrUpdate(hashcode, scrollViewerHelper);
             }
             else
             {
                 // looks like we already know about this one so lets fish out the instance and use that
-                scrollViewerHelper = _scrollViewerByDataContext[hashcode];
+                scrollViewerHelper = _scrollViewerByDataContext.GetOrCreateValue(hashcode);
 
                 // figure out if we already have corrected positions in this instance, as the layoutupdated event is fired off
                 // more than once and this messes up the positions
@@ -190,9 +191,9 @@ namespace Lanterex.Windows.Controls.CanvasControl
                 return;
             }
 
-            // get the hashcode of the object to retrieve the scroll viewer helper
-            var hashcode = dataContext.GetHashCode();
-            if (!_scrollViewerByDataContext.ContainsKey(hashcode))
+            // use the object itself to retrieve the scroll viewer helper
+            var hashcode = dataContext;
+            if (!_scrollViewerByDataContext.TryGetValue(hashcode, out _))
             {
                 return;
             }
@@ -201,7 +202,7 @@ namespace Lanterex.Windows.Controls.CanvasControl
             IsSwitching = true;
 
             // fetch the stored positions for this data context
-            var scrollViewerHelper = _scrollViewerByDataContext[hashcode];
+            var scrollViewerHelper = _scrollViewerByDataContext.GetOrCreateValue(hashcode);
 
             // on data context changed, the scrollviewer actuals are not updated
             if (scrollViewer == null)
