@@ -70,7 +70,7 @@ namespace Lanterex.Windows.Controls
         /// into Text.
         /// </summary>
         public static readonly DependencyProperty ColorStringProperty = DependencyProperty.Register(
-            "ColorString", typeof(string), typeof(ColorTextBox), new PropertyMetadata("#FFFFFFFF", onColorStringPropertyChanged));
+            "ColorString", typeof(string), typeof(ColorTextBox), new PropertyMetadata("#FF000000", onColorStringPropertyChanged));
 
         public string ColorString
         {
@@ -232,8 +232,8 @@ namespace Lanterex.Windows.Controls
             // SelectedColor unchanged.
             if (values.Length == 3)
             {
-                // Color.FromRgb always gives alpha 255, whatever ShowAlphaOptions says.
-                var newColor = Color.FromRgb(GetRgbByte(values[0]), GetRgbByte(values[1]), GetRgbByte(values[2]));
+                // The RGB form carries no alpha, so the current alpha is kept when alpha options are shown, else 255.
+                var newColor = Color.FromArgb(ShowAlphaOptions ? SelectedColor.A : (byte)255, GetRgbByte(values[0]), GetRgbByte(values[1]), GetRgbByte(values[2]));
                 // Set the display hex flag to false, so the color string gets updated with the correct format.
                 SetCurrentValue(DisplayHexOverRgbProperty, false);
                 UpdateSelectedColor(newColor);
