@@ -224,6 +224,7 @@ namespace Lanterex.Windows.Controls
             base.OnItemsChanged(e);
             ProcessSubscriptions(e.OldItems, e.NewItems);
             IsAllChecked = InternalItems.All(i => i.IsChecked);
+            SetText();
         }
 
         /// <summary>
@@ -348,11 +349,11 @@ namespace Lanterex.Windows.Controls
         {
             get
             {
-                if (ItemsSource == null)
+                if (Items == null)
                 {
                     return new List<IComboCheckBoxItem>(0);
                 }
-                IEnumerator enumerator = ItemsSource.GetEnumerator();
+                IEnumerator enumerator = ((IEnumerable)Items).GetEnumerator();
                 var tmp = new List<IComboCheckBoxItem>();
                 while (enumerator.MoveNext())
                 {
