@@ -212,11 +212,12 @@ namespace Lanterex.Windows.Controls
                         else
                         {
                             CheckAllBox.IsChecked = false;
-                            selectedboxCount = 0;
+                            selectedboxCount = count;
                         }
                     }
                 }
             }
+            NotavailableCount = c;
         }
 
         protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
@@ -233,6 +234,7 @@ namespace Lanterex.Windows.Controls
                     if (cb.Name == ItemCheckboxName)
                     {
                         ItemCheckBox = cb;
+                        ItemCheckBox_PreviewMouseLeftButtonDown(cb, e);
                     }
                 }
             }
