@@ -62,7 +62,7 @@ namespace Lanterex.Windows.Controls
                 // sort by the original index
                 if (_originalIndex >= 0)
                 {
-                    return _originalIndex < d._originalIndex ? -1 : 1;
+                    return _originalIndex.CompareTo(d._originalIndex);
                 }
                 else
                 {
