@@ -11,6 +11,7 @@ namespace Lanterex.Windows.Controls
 
         public static readonly DependencyProperty ValueStringProperty = DependencyProperty.Register("ValueString", typeof(String), typeof(DoubleUpDownControl), new FrameworkPropertyMetadata(string.Empty, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
         private System.Timers.Timer LoadTimer;
+        private bool TextBoxHooked;
 
         #endregion
 
@@ -44,7 +45,8 @@ namespace Lanterex.Windows.Controls
         {
             LoadTimer = new System.Timers.Timer(200);
             LoadTimer.Elapsed += LoadTimer_Elapsed;
-            LoadTimer.Start();
+            Loaded += (s, p) => { if (!TextBoxHooked) LoadTimer.Start(); };
+            Unloaded += (s, p) => { if (!TextBoxHooked) LoadTimer.Stop(); };
         }
 
         #endregion
@@ -53,12 +55,16 @@ namespace Lanterex.Windows.Controls
 
         private void LoadTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            if (TextBox != null)
+            Dispatcher.BeginInvoke(new Action(() =>
             {
-                LoadTimer.Stop();
-                TextBox.TextChanged += (s, p) => { ValueString = TextBox.Text; };
-                LoadTimer.Dispose();
-            }
+                if (!TextBoxHooked && TextBox != null)
+                {
+                    TextBoxHooked = true;
+                    LoadTimer.Stop();
+                    TextBox.TextChanged += (s, p) => { ValueString = TextBox.Text; };
+                    LoadTimer.Dispose();
+                }
+            }));
         }
 
         #endregion
