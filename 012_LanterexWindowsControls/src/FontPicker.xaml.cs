@@ -112,6 +112,9 @@ namespace Lanterex.Windows.Controls {
         }
 
         private void OnSelectedFontStyleChanged() {
+            if (SelectedFontFamily == null) {
+                return;
+            }
             var item = SelectTypefaceListItem(new Typeface(SelectedFontFamily, SelectedFontStyle, SelectedFontWeight, SelectedFontStretch));
             if (item != null) {
                 if (item != TypeFaceListBox.SelectedItem) {
