@@ -518,7 +518,7 @@ namespace Lanterex.Windows.Controls.Graphs.CurveCalculator
             retValue = retValue/2;
             if (retValue >= 1)
             {
-                retValue = ((double)(retValue * 10)/10);
+                retValue = Math.Round(retValue, 1);
             }
             return retValue;
         }
