@@ -119,19 +119,20 @@ namespace Lanterex.Windows.Controls.Graphs.CurveCalculator
             // options will determine what variable we'll have to use to calculate the gain at fc later on.
             // By default, we'll use wps.
 
+            //Compute poles of our lowpass analog prototype
+            Complex[] analogPrototypePoles = CalculateBesselPoles();
+
+            double fc; // cutoff aligned with the Bessel cutoff table
             if (m_type == eFilterType.LowPassBessel)
             {
-                m_freq = (sampleRate / Math.PI) * Math.Atan(Math.Tan(Math.PI * m_freq / sampleRate) / FilterBessel.BesselParams.CutoffTable[order - 1]);
+                fc = (sampleRate / Math.PI) * Math.Atan(Math.Tan(Math.PI * m_freq / sampleRate) / FilterBessel.BesselParams.CutoffTable[order - 1]);
             }
             else
             {
-                m_freq = (sampleRate / Math.PI) * Math.Atan(Math.Tan(Math.PI * m_freq / sampleRate) * FilterBessel.BesselParams.CutoffTable[order - 1]);
+                fc = (sampleRate / Math.PI) * Math.Atan(Math.Tan(Math.PI * m_freq / sampleRate) * FilterBessel.BesselParams.CutoffTable[order - 1]);
             }
 
-            wps = Math.Tan(Math.PI * Freq / sampleRate);
-
-            //Compute poles of our lowpass analog prototype
-            Complex[] analogPrototypePoles = CalculateBesselPoles();
+            wps = Math.Tan(Math.PI * fc / sampleRate);
             if (m_type == eFilterType.LowPassBessel)
             {
                 for (int i = 0; i < order; i++)
