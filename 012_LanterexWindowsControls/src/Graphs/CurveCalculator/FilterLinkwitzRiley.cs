@@ -504,7 +504,7 @@ namespace Lanterex.Windows.Controls.Graphs.CurveCalculator
 			{
                 // Rejects negative values and values of 200 or more, leaving the stored Q
                 // unchanged; every accepted value recomputes the coefficients.
-                if (value < 0 || value >= 200.0f)
+                if (value < 0.1 || value >= 200.0f)
 				{
 					throw new ArgumentOutOfRangeException("Q value of filter must be within the range of 0.1 to 200.");
 				}
@@ -598,9 +598,9 @@ namespace Lanterex.Windows.Controls.Graphs.CurveCalculator
 			:base(freq, gain, Q)
 		{
 			// linearGain = 10^(|Gain|/20) is at least 1; −12 dB gives ≈ 3.98. The base constructor
-			// has already run the overridden calcCoeffs while linearGain was still 0, so the
-			// coefficients in place are the undivided ones until Gain or Q is next assigned. The
-			// inherited Gain setter does not refresh linearGain.
+			// has already run the overridden calcCoeffs, which refreshes linearGain itself, so the
+			// coefficients in place already use it, and every later Gain or Q assignment
+			// refreshes it again.
 			linearGain = Math.Pow(10, (Math.Abs(Gain) / 20));
             // Overwrites the Parametric type that the base constructor set.
             m_type = eFilterType.Notch;
@@ -621,12 +621,13 @@ namespace Lanterex.Windows.Controls.Graphs.CurveCalculator
 			// centre ratio a1/b1 stays Vo while the s-terms shrink, which narrows the band as if Q
 			// were multiplied by linearGain: −12 dB with Q 2 acts like Q ≈ 7.96.
 			double W2 = wo * wo;
+			linearGain = Math.Pow(10, (Math.Abs(m_gain) / 20));
 
 			if (m_gain > 0)
 			{
 				a2 = 1.0f;
-				// linearGain is 0 only while the base constructor runs this override, before the
-				// Notch constructor body assigns it; that first pass uses the Parametric formulas.
+				// linearGain is refreshed at the top of this method and is at least 1, so the
+				// divided formulas are used on every pass.
 				if (linearGain != 0)
 				{
 					a1 = (Vo * wo / m_Q) / linearGain;
@@ -770,6 +771,7 @@ namespace Lanterex.Windows.Controls.Graphs.CurveCalculator
             // Q and frequency values.
             m_pLow = new Parametric(30, gain, 5.0f);
             m_pHigh = new Parametric(9000, gain, 1.8);
+            m_ec = ec;
             SetFiltersUp();
 
             // The list copies the two filters' values as they are now; later SetFiltersUp calls
