@@ -49,6 +49,8 @@ namespace Lanterex.Windows.Controls.Graphs.CurveCalculator
                 if (order != value)
                 {
                     order = value;
+                    m_nSections = (order + 1) / 2;
+                    m_coeffSize = 3 * m_nSections;
 
                     a = new double[3 * ((order + 1) / 2)];
                     b = new double[3 * ((order + 1) / 2)];
