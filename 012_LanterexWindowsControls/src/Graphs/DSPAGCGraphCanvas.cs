@@ -6,7 +6,7 @@
  * and the mapped curve, in that order. Later changes to the target, threshold, maximum gain and
  * window values redraw only the lines, and a new Curve only refills CurveShow; both do nothing
  * until Trans exists. Mouse handlers on the template canvas show a drag line when a press lands
- * within 6 pixels of a window edge. While the left button is held, they write the value of the
+ * within 6 pixels of a window edge. While that drag is held, they write the value of the
  * nearer edge into WindowTopCanvas or WindowBottomCanvas.
  */
 using Lanterex.Windows.Controls.Graphs.CanvasTransformer;
@@ -61,6 +61,8 @@ namespace Lanterex.Windows.Controls.Graphs
             }
         }
         #endregion
+
+        private bool _windowDragActive;
 
         #region canvas lines grids
        
@@ -447,13 +449,13 @@ namespace Lanterex.Windows.Controls.Graphs
         /// OUTPUT:The maximum output value of target volume level in DSP
         /// </summary>
         public static readonly DependencyProperty TargetMaxProperty = DependencyProperty.Register("TargetMax", typeof(double), typeof(DSPAGCGraphCanvas),
-                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => d.CoerceValue(TargetValueProperty)));
 
         /// <summary>
         /// OUTPUT:The minimum output value of target volume level in DSP
         /// </summary>
         public static readonly DependencyProperty TargetMinProperty = DependencyProperty.Register("TargetMin", typeof(double), typeof(DSPAGCGraphCanvas),
-                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => d.CoerceValue(TargetValueProperty)));
 
         /// <summary>
         /// OUTPUT:The maximum output value of target volume level in DSP
@@ -497,9 +499,8 @@ namespace Lanterex.Windows.Controls.Graphs
         /// <summary>
         /// Clamps TargetValue into TargetMin to TargetMax. For example, with TargetMin -40 and
         /// TargetMax -10, a value of -50 becomes -40 and 0 becomes -10. If TargetMin is greater
-        /// than TargetMax, the second check runs last, so the result is TargetMax. TargetMin and
-        /// TargetMax have no callbacks of their own, so changing them does not re-clamp a
-        /// TargetValue that was already stored.
+        /// than TargetMax, the second check runs last, so the result is TargetMax. Changing
+        /// TargetMin or TargetMax re-clamps the stored TargetValue.
         /// </summary>
         private static object CoerceTargetValue(DependencyObject d, object value)
         {
@@ -643,13 +644,13 @@ namespace Lanterex.Windows.Controls.Graphs
         /// OUTPUT:The maximum output value of threshold volume level in DSP
         /// </summary>
         public static readonly DependencyProperty ThresholdMaxProperty = DependencyProperty.Register("ThresholdMax", typeof(double), typeof(DSPAGCGraphCanvas),
-                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => d.CoerceValue(ThresholdValueProperty)));
 
         /// <summary>
         /// OUTPUT:The minimum output value of threshold volume level in DSP
         /// </summary>
         public static readonly DependencyProperty ThresholdMinProperty = DependencyProperty.Register("ThresholdMin", typeof(double), typeof(DSPAGCGraphCanvas),
-                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+                new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => d.CoerceValue(ThresholdValueProperty)));
 
         /// <summary>
         /// OUTPUT:The maximum output value of threshold volume level in DSP
@@ -933,16 +934,16 @@ namespace Lanterex.Windows.Controls.Graphs
         /// <summary>
         /// Places the rectangle from the top line's left end and spans it to the bottom line. For
         /// example, with the top line at Y 80 from X 0 to 300 and the bottom line at Y 200, the
-        /// rectangle sits at (0, 80) and measures 300 by 120. The height is bottom Y minus top Y,
-        /// so the bottom line must lie at or below the top line in canvas coordinates, because WPF
-        /// rejects a negative Height. WindowArea is not null-checked here.
+        /// rectangle sits at (0, 80) and measures 300 by 120. The rectangle starts at the upper of
+        /// the two lines and its height is the distance between them. WindowArea is not
+        /// null-checked here.
         /// </summary>
         private void UpdateWindowArea()
         {
-            Canvas.SetTop(WindowArea, WindowTopLine.Y1);
+            Canvas.SetTop(WindowArea, Math.Min(WindowTopLine.Y1, WindowBottomLine.Y1));
             Canvas.SetLeft(WindowArea, WindowTopLine.X1);
             WindowArea.Width = WindowTopLine.X2 - WindowTopLine.X1;
-            WindowArea.Height = WindowBottomLine.Y1 - WindowTopLine.Y1;
+            WindowArea.Height = Math.Abs(WindowBottomLine.Y1 - WindowTopLine.Y1);
 
         }
         /// <summary>
@@ -1041,6 +1042,7 @@ namespace Lanterex.Windows.Controls.Graphs
         private void ActivateWindowLine(double y)
         {
             this.Cursor = Cursors.Hand;
+            _windowDragActive = true;
             WindowLine.X1 = Trans.CanvasXAxisMin;
             WindowLine.X2 = Trans.CanvasXAxisMax;
             WindowLine.Y1 = WindowLine.Y2 = y;
@@ -1053,6 +1055,7 @@ namespace Lanterex.Windows.Controls.Graphs
         private void DeactivateWindowLine()
         {
             this.Cursor = Cursors.Arrow;
+            _windowDragActive = false;
             WindowLine.Visibility = Visibility.Collapsed;
         }
         /// <summary>
@@ -1067,7 +1070,7 @@ namespace Lanterex.Windows.Controls.Graphs
             double top_dis = Math.Abs(yvalue - WindowTopLine.Y1);
             double bot_dis = Math.Abs(yvalue - WindowBottomLine.Y1);
 
-            if (e.LeftButton == MouseButtonState.Pressed)
+            if (e.LeftButton == MouseButtonState.Pressed && _windowDragActive)
             {
                 WindowLine.Y1 = WindowLine.Y2 = yvalue;
                 // Switches from Hand to SizeNS only when the cursor is already Hand, which happens
@@ -1081,8 +1084,7 @@ namespace Lanterex.Windows.Controls.Graphs
                 }
                 // The nearer edge is the one that moves. On a tie the bottom edge wins: with the
                 // top at 100 and the bottom at 200, a pointer at 150 is 50 from each and writes
-                // WindowBottomCanvas. This runs on every move with the left button held, whether
-                // or not the press began near an edge.
+                // WindowBottomCanvas. This runs only while a drag begun near an edge is active.
                 if (top_dis < bot_dis)
                 {
                     // Converts the pointer's Y back into a value through Trans and stores it in
