@@ -1246,6 +1246,30 @@ namespace Lanterex.Windows.Controls.Graphs
         {
             // Any add, remove or reset rebuilds everything, including the curves for the
             // non-selected filters.
+            if (e.OldItems != null)
+            {
+                foreach (var item in e.OldItems)
+                {
+                    var filter = item as IFilterGraph;
+                    if (filter != null)
+                    {
+                        filter.FilterValueChanged -= this.filter_FilterValueChanged;
+                    }
+                }
+            }
+
+            if (e.NewItems != null)
+            {
+                foreach (var item in e.NewItems)
+                {
+                    var filter = item as IFilterGraph;
+                    if (filter != null)
+                    {
+                        filter.FilterValueChanged += this.filter_FilterValueChanged;
+                    }
+                }
+            }
+
             UpdateAll();
         }
 
@@ -2015,13 +2039,13 @@ namespace Lanterex.Windows.Controls.Graphs
                         this.LabelLevel0.Text = "0";
                         this.LabelLevel0.Margin = new Thickness(0, this.LevelMax * b, 0, 0);
                         // Places half of LevelMin. With an asymmetric scale, for example LevelMax
-                        // 12, LevelMin -24 and b 5, the margin is 12 × 5 × 2 = 120, which is
+                        // 12, LevelMin -24 and b 5, the margin is (12 + 12) × 5 = 120, which is
                         // exactly where -12 falls. With a symmetric scale, for example ±20 and b
                         // 5, the margin is 10 × 5 × 3 = 150.
                         if (this.LevelMax != -(this.LevelMin))
                         {
                             this.LabelLevelN10.Text = (this.LevelMin / 2).ToString();
-                            this.LabelLevelN10.Margin = new Thickness(0, this.LevelMax * b * 2, 0, 0);
+                            this.LabelLevelN10.Margin = new Thickness(0, (this.LevelMax - (this.LevelMin / 2)) * b, 0, 0);
                         }
                         else
                         {
