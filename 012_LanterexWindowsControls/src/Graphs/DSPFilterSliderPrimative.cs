@@ -54,7 +54,7 @@ namespace Lanterex.Windows.Controls.Graphs
         public static readonly DependencyProperty SliderMaxValueProperty;
         /// <summary>
         /// Optional physical bounds; OnSliderValueChanged treats 0 as no bound, while
-        /// Thumb_MouseMove applies both bounds as given.
+        /// Thumb_MouseMove treats only a FrequencyMax of 0 as no bound.
         /// </summary>
         public static readonly DependencyProperty FrequencyMinProperty;
         public static readonly DependencyProperty FrequencyMaxProperty;
@@ -308,9 +308,10 @@ namespace Lanterex.Windows.Controls.Graphs
         {
             base.OnApplyTemplate();
             // The as cast yields null if the part is missing or of another type, and the setter
-            // then only detaches the old thumb. ThumbStyle is not applied here, because
-            // UpdateStyle runs only from the ThumbStyle change callback.
+            // then only detaches the old thumb. ThumbStyle is applied to the captured thumb here
+            // as well as from the ThumbStyle change callback.
             Thumb = GetTemplateChild("PART_Thumb") as DSPFilterThumb;
+            UpdateStyle();
         }
 
         private void Thumb_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)
@@ -323,11 +324,11 @@ namespace Lanterex.Windows.Controls.Graphs
                 // FrequencyValue from the current SliderValue.
                 double FreqVal = CurveFilterCalculator.ConvertFrequencyNormalizedToPhysical(SliderValue);
 
-                // Both bounds apply here even when they are 0, unlike OnSliderValueChanged. For
-                // example, with FrequencyMin 20 and FrequencyMax 20000, a converted 25000 gives
-                // Max(20, 25000) = 25000 and then Min(20000, 25000) = 20000.
+                // The lower bound applies here even when it is 0; a FrequencyMax of 0 means no
+                // upper bound. For example, with FrequencyMin 20 and FrequencyMax 20000, a
+                // converted 25000 gives Max(20, 25000) = 25000 and then Min(20000, 25000) = 20000.
                 FreqVal = Math.Max(FrequencyMin, FreqVal);
-                FrequencyValue = Math.Min(FrequencyMax, FreqVal);
+                FrequencyValue = FrequencyMax != 0 ? Math.Min(FrequencyMax, FreqVal) : FreqVal;
             }
         }
 
