@@ -144,7 +144,7 @@ namespace Lanterex.Windows.Controls.Graphs
 
         // Using a DependencyProperty as the backing store for IsMeterDecayDisabled.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty IsMeterDecayDisabledProperty =
-            DependencyProperty.Register("IsMeterDecayDisabled", typeof(bool), typeof(DSPGraphMeter), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+            DependencyProperty.Register("IsMeterDecayDisabled", typeof(bool), typeof(DSPGraphBase), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         // Using a DependencyProperty as the backing store for MeterWidth.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty MeterWidthProperty =
