@@ -80,6 +80,8 @@ namespace Lanterex.Windows.Controls.Graphs
             : base()
         {
             this.DecayTimer = new Timer(100.0);
+            this.Loaded += this.control_Loaded;
+            this.Unloaded += this.control_Unloaded;
             
             this.Foreground = new SolidColorBrush(Color.FromRgb(52, 97, 153));
             this.Background = new SolidColorBrush(Color.FromRgb(169, 169, 169));
@@ -374,12 +376,42 @@ namespace Lanterex.Windows.Controls.Graphs
         }
 
         /// <summary>
+        /// Called when the maximum caused a change on this instance of the meter
+        /// </summary>
+        /// <param name="oldMaximum">The old maximum</param>
+        /// <param name="newMaximum">The new maximum</param>
+        protected override void OnMaximumChanged(double oldMaximum, double newMaximum)
+        {
+            base.OnMaximumChanged(oldMaximum, newMaximum);
+            this.UpdateMeterTrans();
+        }
+
+        /// <summary>
+        /// Starts the decay timer when the control is loaded
+        /// </summary>
+        private void control_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (!this.IsDecayDisabled && !this.IsBypassed)
+            {
+                this.DecayTimer.Start();
+            }
+        }
+
+        /// <summary>
+        /// Stops the decay timer when the control is unloaded
+        /// </summary>
+        private void control_Unloaded(object sender, RoutedEventArgs e)
+        {
+            this.DecayTimer.Stop();
+        }
+
+        /// <summary>
         /// Updates the meter transformer (handles it null or not and allows updating less manually)
         /// </summary>
         private void UpdateMeterTrans()
         {
             this.Trans = new CanvasTransformer.CanvasCompressorLimitorTransformer(this.Maximum, this.Minimum, this.Maximum, this.Minimum);
-            this.Trans.ConvertRatio(this.Height, this.Height);
+            this.Trans.ConvertRatio(this.ActualHeight, this.ActualHeight);
         }
 
         /// <summary>
@@ -422,6 +454,7 @@ namespace Lanterex.Windows.Controls.Graphs
         /// <param name="e">The <see cref="SizeChangedEventArgs" /> instance containing the event data.</param>
         private void control_SizeChanged(object sender, SizeChangedEventArgs e)
         {
+            this.UpdateMeterTrans();
             this.UpdateZeroLine();
         }
 
