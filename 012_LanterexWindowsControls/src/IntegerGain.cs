@@ -86,7 +86,8 @@ namespace Lanterex.Windows.Controls
             //ready to attach.
             LoadTimer = new Timer(200);
             LoadTimer.Elapsed += LoadTimer_Elapsed;
-            LoadTimer.Start();
+            Loaded += (s, p) => { if (LoadTimer != null) LoadTimer.Start(); };
+            Unloaded += (s, p) => { if (LoadTimer != null) LoadTimer.Stop(); };
         }
 
         /// <summary>
@@ -97,12 +98,16 @@ namespace Lanterex.Windows.Controls
         /// <param name="e"></param>
         private void LoadTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            if (TextBox != null)
+            Dispatcher.BeginInvoke(new Action(() =>
             {
-                LoadTimer.Stop();
-                TextBox.TextChanged += (s, p) => { ValueString = TextBox.Text; };
-                LoadTimer.Dispose();
-            }
+                if (LoadTimer != null && TextBox != null)
+                {
+                    LoadTimer.Stop();
+                    TextBox.TextChanged += (s, p) => { ValueString = TextBox.Text; };
+                    LoadTimer.Dispose();
+                    LoadTimer = null;
+                }
+            }));
         }
 
         /// <summary>
