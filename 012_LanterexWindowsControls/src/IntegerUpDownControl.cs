@@ -46,7 +46,8 @@ namespace Lanterex.Windows.Controls
         {
             LoadTimer = new System.Timers.Timer(200);
             LoadTimer.Elapsed += LoadTimer_Elapsed;
-            LoadTimer.Start();
+            Loaded += (s, a) => { if (LoadTimer != null) LoadTimer.Start(); };
+            Unloaded += (s, a) => { if (LoadTimer != null) LoadTimer.Stop(); };
         }
 
         #endregion
@@ -55,12 +56,16 @@ namespace Lanterex.Windows.Controls
 
         private void LoadTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            if (TextBox != null)
+            Dispatcher.BeginInvoke(new Action(() =>
             {
-                LoadTimer.Stop();
-                TextBox.TextChanged += (s, p) => { ValueString = TextBox.Text; };
-                LoadTimer.Dispose();
-            }
+                if (LoadTimer != null && TextBox != null)
+                {
+                    LoadTimer.Stop();
+                    TextBox.TextChanged += (s, p) => { ValueString = TextBox.Text; };
+                    LoadTimer.Dispose();
+                    LoadTimer = null;
+                }
+            }));
         }
 
         public int MaxLength
