@@ -17,6 +17,7 @@ namespace Lanterex.Windows.Controls
         public InvalidInputCharRoutedEventArgs(char invalid, string customMessage)
         {
             InvalidCharacter = invalid;
+            CustomMessage = customMessage;
         }
 
         /// <summary>
@@ -29,6 +30,7 @@ namespace Lanterex.Windows.Controls
             : base(routedEvent)
         {
             InvalidCharacter = invalid;
+            CustomMessage = customMessage;
         }
 
         /// <summary>
@@ -42,6 +44,7 @@ namespace Lanterex.Windows.Controls
             : base(routedEvent, source)
         {
             InvalidCharacter = invalid;
+            CustomMessage = customMessage;
         }
 
         #endregion
