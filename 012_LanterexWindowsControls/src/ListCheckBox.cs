@@ -40,6 +40,7 @@ namespace Lanterex.Windows.Controls
     {
         private bool IsChildResponsibleForChecking = false;
         private CheckBox _CheckBox = null;
+        private readonly List<IComboCheckBoxItem> _SubscribedItems = new List<IComboCheckBoxItem>();
 
         /// <summary>
         /// Indicates if ALL items in the control are checked.
@@ -178,7 +179,18 @@ namespace Lanterex.Windows.Controls
         protected override void OnItemsChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
             base.OnItemsChanged(e);
-            ProcessSubscriptions(e.OldItems, e.NewItems);
+            if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset)
+            {
+                foreach (var item in _SubscribedItems.ToList())
+                {
+                    UnSubscribe(item);
+                }
+                ProcessSubscriptions(null, Items);
+            }
+            else
+            {
+                ProcessSubscriptions(e.OldItems, e.NewItems);
+            }
             IsAllChecked = InternalItems.All(i => i.IsChecked);
         }
 
@@ -194,6 +206,10 @@ namespace Lanterex.Windows.Controls
             }
             item.PropertyChanged -= OnListBoxItemSelected;
             item.PropertyChanged += OnListBoxItemSelected;
+            if (!_SubscribedItems.Contains(item))
+            {
+                _SubscribedItems.Add(item);
+            }
         }
 
         /// <summary>
@@ -207,6 +223,7 @@ namespace Lanterex.Windows.Controls
                 return;
             }
             item.PropertyChanged -= OnListBoxItemSelected;
+            _SubscribedItems.Remove(item);
         }
 
         #region Helper Methods
@@ -267,11 +284,11 @@ namespace Lanterex.Windows.Controls
         {
             get
             {
-                if (ItemsSource == null)
+                if (Items == null)
                 {
                     return new List<IComboCheckBoxItem>(0);
                 }
-                IEnumerator enumerator = ItemsSource.GetEnumerator();
+                IEnumerator enumerator = ((IEnumerable)Items).GetEnumerator();
                 var tmp = new List<IComboCheckBoxItem>();
                 while (enumerator.MoveNext())
                 {
