@@ -621,7 +621,7 @@ namespace Lanterex.Windows.Controls
                 if (!String.IsNullOrEmpty(buff))
                 {
                     char[] charArray = buff.ToArray();
-                    if (invalidChars.Length > 0)
+                    if (invalidChars.Length > 0 || AcceptOnlyASCIICharacters)
                     {
                         foreach (char bit in charArray)
                         {
@@ -1242,10 +1242,6 @@ namespace Lanterex.Windows.Controls
 
             // always fire the event
             HandleInvalidCharacters(handled, input);
-            if (!handled)
-            {
-                HandleMaxLength(input);
-            }
         }
 
         /// <summary>
@@ -1885,10 +1881,12 @@ namespace Lanterex.Windows.Controls
         {
             if (e.Command == ApplicationCommands.Paste)
             {
+                _IsNonEnglishChar = false;
+
                 if (ValidationScheme == ValidationScheme.TelnetPort
                     || ValidationScheme == ValidationScheme.StartingPort)
                 {
-                    var listOfChars = new List<char>("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz!@#$%^&*()_+=-`~[]{};':<>,/? ".ToCharArray()).ToArray();
+                    var listOfChars = new List<char>("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz!@#$%^&*()_+=-`~[]{};':<>,/? .\"\\|".ToCharArray()).ToArray();
                     e.Handled = DeclinePasteCommandAction(listOfChars);
                 }
                 else
@@ -1970,6 +1968,7 @@ namespace Lanterex.Windows.Controls
             }
             catch (Exception)
             {
+                return false;
             }
             
             return (errors.Count() == 0);
