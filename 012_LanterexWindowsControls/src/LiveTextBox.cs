@@ -166,7 +166,7 @@ namespace Lanterex.Windows.Controls
 
         protected bool IsCuttingOrCopying(Key k)
         {
-            if (k == Key.C || k == Key.X && Keyboard.IsKeyDown(Key.LeftCtrl) || k == Key.C || k == Key.X && Keyboard.IsKeyDown(Key.RightCtrl))
+            if ((k == Key.C || k == Key.X) && Keyboard.IsKeyDown(Key.LeftCtrl) || (k == Key.C || k == Key.X) && Keyboard.IsKeyDown(Key.RightCtrl))
             {
                 return true;
             }
@@ -193,6 +193,7 @@ namespace Lanterex.Windows.Controls
 
         protected bool DeclinePasteCommandAction(char[] invalidChars)
         {
+            _IsNonEnglishChar = false;
             if (invalidChars == null)
             {
                 return false;
@@ -203,7 +204,7 @@ namespace Lanterex.Windows.Controls
                 if (!string.IsNullOrEmpty(cbContents))
                 {
                     var chars = cbContents.ToArray<char>();
-                    if (invalidChars.Length > 0)
+                    if (invalidChars.Length > 0 || this.AcceptOnlyASCIICharacters)
                     {
                         foreach (var bit in chars)
                         {
@@ -705,8 +706,6 @@ namespace Lanterex.Windows.Controls
 
             if (wasHandled == false)
             {
-                HandleMaxLength(input);
-
                 base.OnPreviewKeyDown(e);
             }
         }
