@@ -119,6 +119,7 @@ namespace Lanterex.Windows.Controls.Meters
         /// Decay timer period in ms; decay converts it to ticks, so 40 ms is 400,000.
         /// </summary>
         private int m_iDecayTimerPeriodMs = 40;
+        private readonly object m_oDecayLock = new object();
         /// <summary>
         /// Level latches clipping at or above m_fMax minus this many dB, which is 19 dB with the
         /// defaults.
@@ -568,9 +569,10 @@ namespace Lanterex.Windows.Controls.Meters
             m_gbrBottom = new LinearGradientBrush(m_cMiddle, m_cBottom, 90);
             m_brZero = new SolidColorBrush(Colors.Red);
             m_brColorTransitionLevel = new SolidColorBrush(m_cBottom);
-            // The LED canvas's current background becomes the off brush, which fillMeter swaps
+            // The LED canvas's initial background becomes the off brush, which fillMeter swaps
             // back in whenever clipping is not latched.
-            m_brLEDOff = (SolidColorBrush)canvasLED.Background;
+            if (m_brLEDOff == null)
+                m_brLEDOff = (SolidColorBrush)canvasLED.Background;
 
             m_rectTop.Fill = m_gbrTop;
             m_rectBottom.Fill = m_gbrBottom;
@@ -683,6 +685,8 @@ namespace Lanterex.Windows.Controls.Meters
                     m_tmrDecayTimers = new System.Timers.Timer(m_iDecayTimerPeriodMs);
                     m_tmrDecayTimers.Elapsed += m_tmrUpdateMeter_Elapsed;
                     m_tmrDecayTimers.Start();
+                    Unloaded += (s, e) => m_tmrDecayTimers.Stop();
+                    Loaded += (s, e) => m_tmrDecayTimers.Start();
                     break;
 
                 case eTimerTest.WindowsDispatcher:
@@ -903,6 +907,11 @@ namespace Lanterex.Windows.Controls.Meters
 
         private void decay(object o)
         {
+            // A call that arrives while another thread is still inside decay is skipped.
+            if (!System.Threading.Monitor.TryEnter(m_oDecayLock))
+                return;
+
+            DateTime dtNow = DateTime.Now;
             // The previous value and peak are kept so the redraw condition below still fires on
             // the tick when a level drops below Min.
             m_fOldVal = m_fVal;
@@ -910,7 +919,7 @@ namespace Lanterex.Windows.Controls.Meters
 
             // Runs only if a full period, at 10,000 ticks per ms, has passed since the last run,
             // so early or overlapping callbacks are skipped.
-            if (m_dtLastDecayTimerCall.Ticks + (10000 * m_iDecayTimerPeriodMs) < DateTime.Now.Ticks)
+            if (m_dtLastDecayTimerCall.Ticks + (10000 * m_iDecayTimerPeriodMs) < dtNow.Ticks)
             {
                 try
                 {
@@ -932,9 +941,11 @@ namespace Lanterex.Windows.Controls.Meters
                 catch (Exception) { }
 
                 // Set even when a step threw, since exceptions above are discarded, so the next
-                // attempt still waits a full period.
-                m_dtLastDecayTimerCall = DateTime.Now;
+                // attempt still waits a full period from the start of this run.
+                m_dtLastDecayTimerCall = dtNow;
             }
+
+            System.Threading.Monitor.Exit(m_oDecayLock);
         }
 
         private void decayMeterBar()
