@@ -31,7 +31,7 @@ namespace Lanterex.Windows.Controls
 
         public NumericTextBox()
         {
-
+            DataObject.AddPastingHandler(this, OnPasting);
         }
 
 
@@ -79,6 +79,19 @@ namespace Lanterex.Windows.Controls
         {
             base.OnPreviewTextInput(e);
             e.Handled = !IsTextAllowed(e.Text);
+        }
+
+        private void OnPasting(object sender, DataObjectPastingEventArgs e)
+        {
+            string text = e.DataObject.GetDataPresent(DataFormats.UnicodeText) ? e.DataObject.GetData(DataFormats.UnicodeText) as string : null;
+            // A single-line box pastes only the first line, and spaces may stay where AllowSpaces lets them be typed.
+            if (text != null && !AcceptsReturn)
+                text = text.Split('\r', '\n')[0];
+            if (text != null && AllowSpaces)
+                text = text.Replace(" ", string.Empty);
+            int decimals = text == null ? 0 : text.Count(c => c == '.') + (Text.Remove(SelectionStart, SelectionLength).Contains('.') ? 1 : 0);
+            if (text == null || !IsTextAllowed(text) || decimals > (AllowDecimal ? 1 : 0))
+                e.CancelCommand();
         }
 
         #region Validation
