@@ -121,8 +121,9 @@ namespace Lanterex.Windows.Controls.OSDCustomiser.ViewModels
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError("DragOver failed: " + ex);
             }
 
         }
@@ -138,7 +139,7 @@ namespace Lanterex.Windows.Controls.OSDCustomiser.ViewModels
             {
                 if (dropInfo?.TargetItem != null)
                 {
-                    if (dropInfo.DragInfo.SourceItem != null)
+                    if (dropInfo.DragInfo?.SourceItem != null)
                     {
                         if (Dropped != null)
                         {
@@ -166,8 +167,9 @@ namespace Lanterex.Windows.Controls.OSDCustomiser.ViewModels
             catch (System.IO.IOException)
             {
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError("Drop failed: " + ex);
             }
 
 
