@@ -7,7 +7,7 @@ namespace Lanterex.Windows.Controls.QuantumCanvas.Adorners
     public class ResizeIndicator : Control
     {
         public static readonly DependencyProperty PositionIndicatorProperty =
-            DependencyProperty.Register("PositionIndicator", typeof(PositionIndicators), typeof(ReSizeChrome), new PropertyMetadata(PositionIndicators.None));
+            DependencyProperty.Register("PositionIndicator", typeof(PositionIndicators), typeof(ResizeIndicator), new PropertyMetadata(PositionIndicators.None));
 
         public PositionIndicators PositionIndicator
         {
