@@ -13,6 +13,22 @@ namespace Lanterex.Windows.Controls.QuantumCanvas.Adorners
         private Point _startPoint = new Point();
         private Brush _fillBrush;
         private Pen _borderPen;
+        private static readonly WeakReference<RubberBandAdorner> _activeAdorner = new WeakReference<RubberBandAdorner>(null);
+
+        static RubberBandAdorner()
+        {
+            EventManager.RegisterClassHandler(typeof(ScrollContentPresenter), UIElement.MouseMoveEvent
+                                          , new MouseEventHandler(OnClassMouseMove), true);
+        }
+
+        private static void OnClassMouseMove(object sender, MouseEventArgs e)
+        {
+            RubberBandAdorner adorner;
+            if (_activeAdorner.TryGetTarget(out adorner))
+            {
+                adorner.OnMouseMove(sender, e);
+            }
+        }
 
         public RubberBandAdorner(CanvasConfigurator canvasConfigurator, Point canvasStartPoint)
             : base(canvasConfigurator)
@@ -22,8 +38,7 @@ namespace Lanterex.Windows.Controls.QuantumCanvas.Adorners
             CreateBrushAndPen();
 
             this.SnapsToDevicePixels = true;
-            EventManager.RegisterClassHandler(typeof(ScrollContentPresenter), UIElement.MouseMoveEvent
-                                          , new MouseEventHandler(OnMouseMove), true);
+            _activeAdorner.SetTarget(this);
         }
 
         private Point GetPointRelativeToWindowPanel(CanvasConfigurator canvasConfigurator, Point point)
