@@ -55,6 +55,11 @@ namespace Lanterex.Windows.Controls.QuantumCanvas.ControlHelperLib
             }
             double estimatedHScale = Math.Round(desiredSize.Width / (float)availableSize.Width, 2);
             double estimatedVScale = Math.Round(desiredSize.Height / (float)availableSize.Height, 2);
+            if (estimatedHScale == 0 && estimatedVScale == 0)
+            {
+                estimatedHScale = desiredSize.Width / availableSize.Width;
+                estimatedVScale = desiredSize.Height / availableSize.Height;
+            }
             double wContentScale;
             if (estimatedHScale > estimatedVScale)
             {
