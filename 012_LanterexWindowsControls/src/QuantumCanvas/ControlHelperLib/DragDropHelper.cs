@@ -13,6 +13,7 @@ namespace Lanterex.Windows.Controls.QuantumCanvas.ControlHelperLib
         private readonly TAssociatedObject _frameworkElement;
         private MouseCapture _mouseCapture;
         private object _dataObject;
+        private bool _isDragging;
 
         public EventHandler<CanvasDragMoveEventArgs> CanvasDragMove { get; set; }
 
@@ -156,7 +157,11 @@ namespace Lanterex.Windows.Controls.QuantumCanvas.ControlHelperLib
             {
                 currentPosition = e.GetPosition(dragArea);
             }
-            OnDragComplete(new CanvasDragEndEventArgs(_dataObject, currentPosition));
+            if (_isDragging)
+            {
+                OnDragComplete(new CanvasDragEndEventArgs(_dataObject, currentPosition));
+            }
+            _isDragging = false;
             _dataObject = null;
             _mouseCapture = null;
         }
@@ -171,6 +176,7 @@ namespace Lanterex.Windows.Controls.QuantumCanvas.ControlHelperLib
             }
 
             OnDragCancelled(new CanvasDragEndEventArgs(_dataObject, new Point(0,0)));
+            _isDragging = false;
             _dataObject = null;
             _mouseCapture = null;
             e.Handled = true;
@@ -186,6 +192,7 @@ namespace Lanterex.Windows.Controls.QuantumCanvas.ControlHelperLib
                 e.RightButton != MouseButtonState.Pressed)
             {
                 _mouseCapture = null;
+                _isDragging = false;
                 return;
             }
 
@@ -197,9 +204,10 @@ namespace Lanterex.Windows.Controls.QuantumCanvas.ControlHelperLib
                 currentPosition = e.GetPosition(dragArea);
             }
 
-            if (CanDrag(currentPosition))
+            if (!_isDragging && CanDrag(currentPosition))
             {
                 // Drag has started
+                _isDragging = true;
                 OnDragStarted(new CanvasDragStartEventArgs(_dataObject, currentPosition, PressedMouseButton(e)));
             }
 
