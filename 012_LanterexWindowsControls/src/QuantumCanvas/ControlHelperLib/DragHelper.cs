@@ -192,7 +192,7 @@ namespace Lanterex.Windows.Controls.QuantumCanvas.ControlHelperLib
             {
                 OnDragStarted(new CanvasDragStartEventArgs(_dataObject,
                                                           _mouseCapture.OriginalLocation,
-                                                          MouseButton.Middle));
+                                                          MouseButton.Left));
                 _dragStarted = true;
             }
 
