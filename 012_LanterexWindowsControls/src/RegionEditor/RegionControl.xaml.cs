@@ -707,6 +707,8 @@ namespace Lanterex.Windows.Controls.RegionEditor
             ChangeThumbSize(CornerThumbSize);
             ChangeCornerThumbBackground(CornerThumbBackground);
             ChangeCornerThumbOpacity(CornerThumbOpacity);
+            if (m_PreviewMode)
+                HideAdorners();
 
             if (onRegionControlLoaded != null)
             {
@@ -778,6 +780,7 @@ namespace Lanterex.Windows.Controls.RegionEditor
                     onRegionLocationChanged(this, new SceneRegionLocationChangedEventArgs(m_RegionName, Left, Top));
                 }
             }
+            m_RegionChanged = false;
             CoerceValue(LeftProperty);
             if (onRegionMouseUp != null)
             {
@@ -818,7 +821,8 @@ namespace Lanterex.Windows.Controls.RegionEditor
         /// </summary>
         private void UserControl_MouseEnter(object sender, MouseEventArgs e)
         {
-            ShowAdorners();
+            if (!m_PreviewMode)
+                ShowAdorners();
         }
 
         private void ShowAdorners()
