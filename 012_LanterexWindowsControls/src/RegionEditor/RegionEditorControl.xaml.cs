@@ -26,7 +26,7 @@ namespace Lanterex.Windows.Controls.RegionEditor
         public static readonly DependencyProperty RegionControlsProperty
             = DependencyProperty.Register("RegionControls",
                 typeof(ObservableCollection<IRegionControl>), typeof(RegionEditorControl),
-                new UIPropertyMetadata(new ObservableCollection<IRegionControl>()));
+                new UIPropertyMetadata(new ObservableCollection<IRegionControl>(), RegionControlsChangedCallBack));
 
         /// <summary>
         /// Creates the region editor control.
@@ -57,6 +57,23 @@ namespace Lanterex.Windows.Controls.RegionEditor
         private static void ResolutionChangedCallBack(DependencyObject d, DependencyPropertyChangedEventArgs args)
         {
             ChangeResoultion((RegionEditorControl) d, (Size) args.NewValue);
+        }
+
+        private static void RegionControlsChangedCallBack(DependencyObject d, DependencyPropertyChangedEventArgs args)
+        {
+            var control = (RegionEditorControl) d;
+            if (!control._isCollectionLoaded)
+                return;
+            var oldCollection = args.OldValue as ObservableCollection<IRegionControl>;
+            if (oldCollection != null)
+                oldCollection.CollectionChanged -= control.RegionControl_CollectionChanged;
+            control.RemoveAllRegions();
+            var newCollection = args.NewValue as ObservableCollection<IRegionControl>;
+            if (newCollection != null)
+            {
+                control.InititializeRegionControls();
+                newCollection.CollectionChanged += control.RegionControl_CollectionChanged;
+            }
         }
 
         public ObservableCollection<IRegionControl> RegionControls
@@ -93,6 +110,16 @@ namespace Lanterex.Windows.Controls.RegionEditor
                         var regionControl = region as IRegionControl;
                         AddSceneRegion(regionControl);
                     }
+                    break;
+                case NotifyCollectionChangedAction.Remove:
+                    foreach (var region in e.OldItems)
+                    {
+                        RemoveRegion(region as IRegionControl);
+                    }
+                    break;
+                case NotifyCollectionChangedAction.Reset:
+                    RemoveAllRegions();
+                    InititializeRegionControls();
                     break;
             }
         }
