@@ -20,11 +20,13 @@ namespace Lanterex.Windows.Controls.ScreenControl
 
         public static readonly DependencyProperty ColumnsProperty = DependencyProperty.Register("Columns",
             typeof (int),
-            typeof (ScreenPanel), new PropertyMetadata(0));
+            typeof (ScreenPanel), new FrameworkPropertyMetadata(0,
+                FrameworkPropertyMetadataOptions.AffectsMeasure | FrameworkPropertyMetadataOptions.AffectsArrange));
 
         public static readonly DependencyProperty RowsProperty = DependencyProperty.Register("Rows",
             typeof (int),
-            typeof (ScreenPanel), new PropertyMetadata(0));
+            typeof (ScreenPanel), new FrameworkPropertyMetadata(0,
+                FrameworkPropertyMetadataOptions.AffectsMeasure | FrameworkPropertyMetadataOptions.AffectsArrange));
 
         public static readonly DependencyProperty ScalerProperty = DependencyProperty.Register("Scaler",
             typeof (double),
@@ -120,7 +122,8 @@ namespace Lanterex.Windows.Controls.ScreenControl
 
         protected override Size MeasureOverride(Size availableSize)
         {
-            if (Rows == 0 || Columns == 0) return availableSize;
+            if (Rows == 0 || Columns == 0)
+                return double.IsInfinity(availableSize.Width) || double.IsInfinity(availableSize.Height) ? new Size() : availableSize;
             var sizes = ArrangeHelper(availableSize, InternalChildren);
             for (var i = 0; i < sizes.Count; i++)
             {
@@ -133,6 +136,7 @@ namespace Lanterex.Windows.Controls.ScreenControl
         protected override Size ArrangeOverride(Size finalSize)
         {
             if (Rows == 0 || Columns == 0) return finalSize;
+            _arrangeHelperCache = null;
             var sizes = ArrangeHelper(finalSize, InternalChildren);
             for (var i = 0; i < sizes.Count; i++)
             {
@@ -145,11 +149,11 @@ namespace Lanterex.Windows.Controls.ScreenControl
 
         private List<Rect> ArrangeHelper(Size finalSize,UIElementCollection children)
         {
-            if (_arrangeHelperCache == null || _arrangeHelperCache.Count != children.Count)
+            if (_arrangeHelperCache == null)
             {
                 _arrangeHelperCache = new Dictionary<Size, List<Rect>>();
             }
-            if (_arrangeHelperCache.ContainsKey(finalSize))
+            if (_arrangeHelperCache.ContainsKey(finalSize) && _arrangeHelperCache[finalSize].Count == children.Count)
             {
                 return _arrangeHelperCache[finalSize];
             }
