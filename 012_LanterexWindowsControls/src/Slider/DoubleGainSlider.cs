@@ -534,10 +534,10 @@ namespace Lanterex.Windows.Controls.Slider
         e.Handled = false;
       }
 
-      // Runs after the Tab branch and can override its result: any key whose character from
-      // KeyboardInput.GetCharFromKey is above 127, which is outside 7-bit ASCII, is marked handled
-      // so it never reaches the spinner's text.
-      if( KeyboardInput.GetCharFromKey( e.Key ) > 127 )
+      // Runs after the Tab branch and can override its result: when AcceptOnlyASCIICharacters is
+      // true, any key whose character from KeyboardInput.GetCharFromKey is above 127, which is
+      // outside 7-bit ASCII, is marked handled so it never reaches the spinner's text.
+      if( AcceptOnlyASCIICharacters && KeyboardInput.GetCharFromKey( e.Key ) > 127 )
       {
         e.Handled = true;
       }
