@@ -309,7 +309,7 @@ namespace Lanterex.Windows.Controls.Slider
             }
             set
             {
-                SetValue(System.Windows.Controls.Slider.AutoToolTipPrecisionProperty, value);
+                SetValue(SoftLimitAutoToolTipPrecisionProperty, value);
             }
         }
         /// <summary>Identifies the <see cref="SoftLimitAutoToolTipPrecision"/> dependency property.</summary>
