@@ -548,15 +548,21 @@ namespace Lanterex.Windows.Controls.Slider
                 // DoubleGainSlider.One_dB. As a result, later arrow keys and wheel turns step by
                 // One_dB, whatever LargeChange held before.
                 case Key.PageUp:
-                    LargeChange = DoubleGainSlider.Five_dB;
-                    base.OnIncreaseLarge();
-                    LargeChange = DoubleGainSlider.One_dB;
+                    if (!IsReadOnly)
+                    {
+                        LargeChange = DoubleGainSlider.Five_dB;
+                        base.OnIncreaseLarge();
+                        LargeChange = DoubleGainSlider.One_dB;
+                    }
                     e.Handled = true;
                     break;
                 case Key.PageDown:
-                    LargeChange = DoubleGainSlider.Five_dB;
-                    base.OnDecreaseLarge();
-                    LargeChange = DoubleGainSlider.One_dB;
+                    if (!IsReadOnly)
+                    {
+                        LargeChange = DoubleGainSlider.Five_dB;
+                        base.OnDecreaseLarge();
+                        LargeChange = DoubleGainSlider.One_dB;
+                    }
                     e.Handled = true;
                     break;
                 // Arrow keys and plus or minus step by the current LargeChange, not SmallChange;
@@ -566,14 +572,16 @@ namespace Lanterex.Windows.Controls.Slider
                 case Key.Right:
                 case Key.Add:
                 case Key.OemPlus:
-                    base.OnIncreaseLarge();
+                    if (!IsReadOnly)
+                        base.OnIncreaseLarge();
                     e.Handled = true;
                     break;
                 case Key.Left:
                 case Key.Down:
                 case Key.Subtract:
                 case Key.OemMinus:
-                    base.OnDecreaseLarge();
+                    if (!IsReadOnly)
+                        base.OnDecreaseLarge();
                     e.Handled = true;
                     break;
                 // Home, End and any key not listed keep Handled false, so they continue to the
