@@ -28,6 +28,7 @@ namespace Lanterex.Windows.Controls.Slider
 
         // Slider
         private System.Windows.Controls.Slider Slider;
+        private RoutedPropertyChangedEventHandler<double> SliderValueChangedHandler;
         internal static readonly DependencyPropertyKey IsMouseLeftButtonDownKey =
             RegisterReadOnly("IsMouseLeftButtonDown", typeof(bool), typeof(SoftThumb),
                              new UIPropertyMetadata(false, OnIsMouseLeftButtonDownPropertyChanged));
@@ -128,11 +129,15 @@ namespace Lanterex.Windows.Controls.Slider
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
+            if (Slider != null && SliderValueChangedHandler != null)
+                Slider.ValueChanged -= SliderValueChangedHandler;
             Slider = DataContext as System.Windows.Controls.Slider;
             StackPanel = GetTemplateChild("PART_StackPanel") as System.Windows.Controls.StackPanel;
             ThumbImage = GetTemplateChild("PART_VerticalThumbImage") as System.Windows.Controls.Image;
             TextBlock = GetTemplateChild("PART_TextBlock") as System.Windows.Controls.TextBlock;
             ShadowEffect = GetTemplateChild("PART_ImageEffect") as System.Windows.Media.Effects.DropShadowEffect;
+            UpperSliderMarginZeroFix = new Thickness(ThumbTextLeftMargin, 6.5, 3, 0);
+            LowerSliderMarginZeroFix = new Thickness(ThumbTextLeftMargin, -10, 3, 0);
 
             if (StackPanel != null && Slider != null && TextBlock != null)
             {
@@ -175,7 +180,7 @@ namespace Lanterex.Windows.Controls.Slider
             }
             if (Slider != null)
             {
-                Slider.ValueChanged += (s, e) =>
+                Slider.ValueChanged += SliderValueChangedHandler = (s, e) =>
                     {
                         if (e.NewValue == Slider.Minimum || e.NewValue == Slider.Maximum)
                         {
@@ -254,7 +259,7 @@ namespace Lanterex.Windows.Controls.Slider
 
             SetValue(IsMouseLeftButtonDownKey, true);
 
-            Image tb = e.Source as Image; // Since these are template generated objects "Name" is not accessable so I matched them to Type
+            Image tb = e.OriginalSource as Image; // Since these are template generated objects "Name" is not accessable so I matched them to Type
 
             if (tb == null || Slider == null)
                 return;
@@ -271,7 +276,7 @@ namespace Lanterex.Windows.Controls.Slider
         /// <param name="e">The data for the event.</param>
         protected override void OnPreviewMouseLeftButtonUp(MouseButtonEventArgs e)
         {
-            base.OnPreviewMouseLeftButtonDown(e);
+            base.OnPreviewMouseLeftButtonUp(e);
 
             SetValue(IsMouseLeftButtonDownKey, false);
 
