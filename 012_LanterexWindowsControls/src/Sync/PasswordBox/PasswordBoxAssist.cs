@@ -196,10 +196,9 @@ namespace Lanterex.Windows.Controls.Sync.PasswordBox
         /// <inheritdoc cref="PasswordLengthProperty" />
         public int PasswordLength
         {
-            // Unlike HasFocus, the length is stored on this helper instance itself, not on the
-            // password box.
-            get => (int) GetValue(PasswordLengthProperty);
-            set => SetValue(PasswordLengthProperty, value);
+            // Like HasFocus, the length is stored on the password box, not on this helper instance.
+            get => (int) _passwordBox.GetValue(PasswordLengthProperty);
+            set => _passwordBox.SetValue(PasswordLengthProperty, value);
         }
 
         #endregion
@@ -361,11 +360,14 @@ namespace Lanterex.Windows.Controls.Sync.PasswordBox
         {
             // Here button visibility depends only on whether the box now holds any text.
             var revealButtonVisible = !string.IsNullOrEmpty(_passwordBox.Password);
-            // The length is updated only for a non-empty password. Emptying the box leaves
-            // PasswordLength at its previous value.
+            // The length follows the password. Emptying the box sets PasswordLength to zero.
             if (revealButtonVisible)
             {
                 PasswordLength = _passwordBox.Password.Length;
+            }
+            else
+            {
+                PasswordLength = 0;
             }
 
             // An empty box hides the button until focus returns while there is text or the
