@@ -10,7 +10,14 @@ namespace Lanterex.Windows.Controls.Sync
 
         public SkinnedResourceDictionary()
         {
-            GlobalSkin.SkinChanged += UpdateSource;
+            var weakSelf = new WeakReference<SkinnedResourceDictionary>(this);
+            GlobalSkin.SkinChanged += () =>
+            {
+                if (weakSelf.TryGetTarget(out var dictionary))
+                {
+                    dictionary.UpdateSource();
+                }
+            };
         }
 
         public Uri LightSkinSource
