@@ -375,7 +375,7 @@ namespace Lanterex.Windows.Controls
             "AudioColor",
             typeof(Brush),
             typeof(AudioTie),
-            new UIPropertyMetadata(Brushes.Red)
+            new UIPropertyMetadata(Brushes.Red, OnAudioPropertyChanged)
     );
 
     public static readonly DependencyProperty AudioBackgroundProperty
