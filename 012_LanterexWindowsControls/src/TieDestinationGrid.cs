@@ -542,7 +542,8 @@ namespace Lanterex.Windows.Controls
                 return;
             }
 
-            if (VisualTreeHelper.GetParent(VisualTreeHelper.GetParent(sourceControl)) == null) // if this child has no grandparent yet, return
+            DependencyObject sourceParent = VisualTreeHelper.GetParent(sourceControl);
+            if (sourceParent == null || VisualTreeHelper.GetParent(sourceParent) == null) // if this child has no grandparent yet, return
             {
                 return; // since there is no parent, transformoperations below would fail
             }
