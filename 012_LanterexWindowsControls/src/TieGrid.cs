@@ -169,10 +169,9 @@ namespace Lanterex.Windows.Controls
                 {
                     // Reached when the walk stops, either because no parent was found or because
                     // child is one of the three container types, which end the walk even if they
-                    // have parents. Comparing BaseType with typeof(Panel) matches only types
-                    // derived directly from Panel, such as Grid or StackPanel, so content deriving
-                    // from Grid falls through to the exception.
-                    if (((UserControl)child).Content.GetType().BaseType == typeof(Panel))
+                    // have parents. Any content that is a Panel, including classes derived from
+                    // Grid or another standard panel, is returned directly.
+                    if (((UserControl)child).Content is Panel)
                     {
                         return ((UserControl)child).Content as Panel;
                     }
@@ -193,7 +192,7 @@ namespace Lanterex.Windows.Controls
                 {
                     // Example: a TieGrid in a Window's root Grid climbs to that Grid, then to the
                     // Window, and this branch returns the root Grid.
-                    if (((Window)child).Content.GetType().BaseType == typeof(Panel))
+                    if (((Window)child).Content is Panel)
                     {
                         return ((Window)child).Content as Panel;
                     }
