@@ -224,6 +224,7 @@ namespace Lanterex.Windows.Controls
         {
             base.OnRenderSizeChanged(sizeInfo);
             LoadScrollBars();
+            MainScrollViewer.ScrollChanged -= MainScrollViewer_ScrollChanged;
             MainScrollViewer.ScrollChanged += MainScrollViewer_ScrollChanged;
             ResizeScrollViewers();
         }
@@ -283,11 +284,11 @@ namespace Lanterex.Windows.Controls
         {
             if (!_changedFromClick)
             {
-                foreach (var columnHeader in ColumnHeaders)
+                foreach (var columnHeader in ColumnHeaders ?? new ObservableCollection<IMatrixColumnHeader>())
                 {
                     columnHeader.Preselected = AllOutputsPreselected;
                 }
-                foreach (var rowHeader in ItemsSource)
+                foreach (var rowHeader in ItemsSource ?? new ObservableCollection<IMatrixRowHeader>())
                 {
                     foreach (var tieBox in rowHeader.Collection)
                     {
@@ -320,7 +321,7 @@ namespace Lanterex.Windows.Controls
         {
             var tieMatrix = d as TieMatrix;
 
-            foreach (var rowHeader in tieMatrix.ItemsSource)
+            foreach (var rowHeader in tieMatrix.ItemsSource ?? new ObservableCollection<IMatrixRowHeader>())
             {
                 foreach (var tieBox in rowHeader.Collection)
                 {
@@ -328,7 +329,7 @@ namespace Lanterex.Windows.Controls
                 }
             }
 
-            foreach (var columnHeader in tieMatrix.ColumnHeaders)
+            foreach (var columnHeader in tieMatrix.ColumnHeaders ?? new ObservableCollection<IMatrixColumnHeader>())
             {
                 columnHeader.Preselected = false;
             }
