@@ -197,13 +197,13 @@ namespace Lanterex.Windows.Controls
         /// <returns>The string representation of the value.</returns>
         protected override string ConvertValueToText()
         {
-            if (this.TimePart == DateTimePart.Hour12 || (this.TimePart == DateTimePart.Hour24 && (this.Value >= 13 && this.Value <= 24)))
+            if (this.TimePart == DateTimePart.Hour12 && (this.Value >= 13 && this.Value <= 24))
             {
                 var converted = this.Value - 12;
                 return converted.ToString();
             }
 
-            if (this.TimePart == DateTimePart.Hour12 || (this.TimePart == DateTimePart.Hour24 && this.Value == 0))
+            if (this.TimePart == DateTimePart.Hour12 && this.Value == 0)
             {
                 var converted = 12;
                 return converted.ToString();
@@ -256,13 +256,13 @@ namespace Lanterex.Windows.Controls
 
             else if (this.TimePart == DateTimePart.Hour12)
             {
-                if (newValue > 12)
+                if (newValue > 23)
                 {
                     this.Value = oldValue;
                     return;
                 }
 
-                if (newValue <= 0)
+                if (newValue < 0)
                 {
                     this.Value = oldValue;
                     return;
@@ -295,7 +295,28 @@ namespace Lanterex.Windows.Controls
                 if (newValue < 0)
                 {
                     this.Value = oldValue;
+                    return;
                 }
+            }
+
+            switch (this.TimePart)
+            {
+                case DateTimePart.Hour12:
+                case DateTimePart.Hour24:
+                    this.DefaultTime = this.DefaultTime.AddHours(newValue - this.DefaultTime.Hour);
+                    break;
+
+                case DateTimePart.Minute:
+                    this.DefaultTime = this.DefaultTime.AddMinutes(newValue - this.DefaultTime.Minute);
+                    break;
+
+                case DateTimePart.Second:
+                    this.DefaultTime = this.DefaultTime.AddSeconds(newValue - this.DefaultTime.Second);
+                    break;
+
+                case DateTimePart.Millisecond:
+                    this.DefaultTime = this.DefaultTime.AddMilliseconds(newValue - this.DefaultTime.Millisecond);
+                    break;
             }
         }
 
