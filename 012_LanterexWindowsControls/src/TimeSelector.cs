@@ -298,7 +298,7 @@ namespace Lanterex.Windows.Controls
 			// example, 14:30 selects PM.
 			if (this.IsChangeFromGesture)
 			{
-				RoutedPropertyChangedEventArgs<object> e = new RoutedPropertyChangedEventArgs<object>(oldValue, newValue);
+				RoutedPropertyChangedEventArgs<string> e = new RoutedPropertyChangedEventArgs<string>(oldValue.HasValue ? oldValue.Value.ToString() : null, newValue.Value.ToString());
 				e.RoutedEvent = TimeSelector.ValueChangedEvent;
 				this.RaiseEvent(e);
 
@@ -320,9 +320,10 @@ namespace Lanterex.Windows.Controls
 			{
 				// An outside value is copied into the spinners under IsChangeFromViewModel so
 				// their handlers do not write Value back. Parse then rebuilds the time on
-				// DefaultTime's date, not on newValue's date, and stores it in DefaultTime and the
+				// newValue's date, held in DefaultTime, and stores it in DefaultTime and the
 				// spinners.
 				this.IsChangeFromViewModel = true;
+				this.DefaultTime = newValue.Value;
 				this.HourUpDown.Value = newValue.Value.Hour;
 				this.MinuteUpDown.Value = newValue.Value.Minute;
 				this.SecondsUpDown.Value = newValue.Value.Second;
@@ -374,7 +375,7 @@ namespace Lanterex.Windows.Controls
 		#region Events
 		/// <summary>
 		/// Bubbling routed event raised from OnValueChanged only for changes made through the
-		/// spinners, carrying the old and new DateTime? values.
+		/// spinners, carrying the old and new values as text.
 		/// </summary>
 		public static readonly RoutedEvent ValueChangedEvent = EventManager.RegisterRoutedEvent("ValueChanged", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<string>), typeof(TimeSelector));
 
@@ -414,6 +415,7 @@ namespace Lanterex.Windows.Controls
 			this.SecondsUpDown = this.GetTemplateChild("PART_Seconds") as TimePartUpDown;
 			this.MeridianComboBox = this.GetTemplateChild("PART_AMPM") as ComboBox;
 			this.IsInitializing = false;
+			this.OnValueChanged(null, this.Value);
 		}
 		#endregion Constructor
 
