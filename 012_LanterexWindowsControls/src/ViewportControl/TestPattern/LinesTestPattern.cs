@@ -79,7 +79,10 @@ namespace Lanterex.Windows.Controls.ViewportControl.TestPattern
             this.MainBorder.InvalidateVisual();
 
             // Supply a pen for the line drawing
-            double scale = PresentationSource.FromVisual(this).CompositionTarget.TransformToDevice.M11;
+            PresentationSource source = PresentationSource.FromVisual(this);
+            double scale = source != null && source.CompositionTarget != null
+                ? source.CompositionTarget.TransformToDevice.M11
+                : 1.0;
             // The factor turns device pixels into device-independent units. At 144 DPI, M11 is
             // 1.5, so size is about 0.667 and the 2.0 * size pen is about 1.333 units, which is 2
             // physical pixels before the brush's own scaling.
