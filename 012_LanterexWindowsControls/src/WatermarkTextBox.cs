@@ -90,7 +90,7 @@ namespace Lanterex.Windows.Controls
 
             if (IsNumeric)
             {
-                if (e.Key == System.Windows.Input.Key.Back || e.Key == System.Windows.Input.Key.Tab || e.Key == System.Windows.Input.Key.NumLock || e.Key == System.Windows.Input.Key.Delete || e.Key == System.Windows.Input.Key.Space)
+                if (e.Key == System.Windows.Input.Key.Back || e.Key == System.Windows.Input.Key.Tab || e.Key == System.Windows.Input.Key.NumLock || e.Key == System.Windows.Input.Key.Delete)
                 {
                     return;
                 }
