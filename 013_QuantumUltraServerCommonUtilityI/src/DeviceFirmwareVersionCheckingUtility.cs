@@ -104,7 +104,8 @@ namespace QuantumUltraServer.Common.Utility.Implementations
         /// <returns>The patch firmware version value.</returns>
         private static int GetPatchFirmwareVersion(string firmwareVersion)
         {
-            var devVersion = firmwareVersion.Split(DOT_SEPARATOR)[PATCH_BUILD_VERSION_INDEX];
+            var versionParts = firmwareVersion.Split(DOT_SEPARATOR);
+            var devVersion = versionParts.Length > PATCH_BUILD_VERSION_INDEX ? versionParts[PATCH_BUILD_VERSION_INDEX] : null;
 
             if (!string.IsNullOrEmpty(devVersion))
             {
