@@ -338,7 +338,7 @@ namespace Lanterex.Communication.UDP
                     Clients.ForEach(c => c.Connect(SelectedNetworks));
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { Disconnect(); throw; }
         }
 
         public void Pause()
