@@ -46,5 +46,24 @@ namespace RENRILIA.Tests.Lanterex.GlobalMessaging.Base
             Assert.Equal("1.02.0005-beta-Rev1*", version.ToString());
             Assert.Null(StringToLanterexVersionConverter.ToLanterexVersion(""));
         }
+
+        [Fact]
+        public void FourPartVersionStringRoundTrips()
+        {
+            var version = StringToLanterexVersionConverter.ToLanterexVersion("1.2.0.1-beta-Rev2");
+
+            Assert.Equal(new System.Version(1, 2, 0, 1), version.Version);
+            Assert.Equal("1.2.0.1-beta-Rev2", version.ToString());
+        }
+
+        [Fact]
+        public void TaggedVersionWithMiscInfoButNoDateRoundTrips()
+        {
+            var version = StringToLanterexVersionConverter.ToLanterexVersion("1.02.0005-beta (Custom Version)");
+
+            Assert.Null(version.InstalledDateTime);
+            Assert.Equal("(Custom Version)", version.MiscInfo);
+            Assert.Equal("1.02.0005-beta (Custom Version)", version.ToString());
+        }
     }
 }

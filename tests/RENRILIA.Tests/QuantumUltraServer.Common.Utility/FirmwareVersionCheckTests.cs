@@ -13,6 +13,7 @@ namespace RENRILIA.Tests.QuantumUltraServer.Common.Utility
         [InlineData("1.03.0007-b11", false)] // build below the minimum
         [InlineData("0.00.0001", true)]      // development build passes any minimum
         [InlineData("x.y.z", false)]         // malformed: read as -1
+        [InlineData("1.03", false)]          // no patch part: read as -1
         [InlineData("", false)]
         public void ChecksAgainstMinimum(string firmware, bool expected)
         {
