@@ -645,6 +645,7 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
 
         private void SetColorBitDepthForDP(bool checkStatus, string colorBitDepthValue)
         {
+            if (!(_edidContentDTO.VESABlock.DisplayParameters is IEDIDv14DisplayParameters)) { return; }
             var colorBitDepthDP = Convert.ToInt32((_edidContentDTO.VESABlock.DisplayParameters as IEDIDv14DisplayParameters).ColorBitDepth);
             var currentColrBitDepthConvertedToInt = Convert.ToInt32(colorBitDepthValue);
             if (checkStatus)
