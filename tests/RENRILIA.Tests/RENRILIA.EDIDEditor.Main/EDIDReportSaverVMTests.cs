@@ -44,5 +44,30 @@ namespace RENRILIA.Tests.EDIDEditor.Main
             Assert.True(shellError == null || shellError is Win32Exception, shellError?.ToString());
             Assert.True(PdfReader.Open(path, PdfDocumentOpenMode.Import).PageCount >= 2);
         }
+
+        [Fact]
+        public void DataBlockRows_PreferenceForAMissingDTD_GivesAnEmptyRowForIt()
+        {
+            // video: VIC 16 (native), 4, 31, 3; video format preference: DTD 1, DTD 2, DTD 3 (there are two)
+            var factory = new ViewModelFactory(new EDIDFileOperations().OpenEDIDBuffer(TestEdid.WithCea(new byte[] { 0x44, 0x90, 0x04, 0x1F, 0x03, 0xE4, 0x0D, 0x81, 0x82, 0x83 })));
+            var preference = factory.CreateCEABlockVM(CEABlockSectionType.DataBlock, 1).OfType<VideoFormatPreferenceDataBlockVM>().Single();
+
+            preference.GenerateReportRowContent();
+
+            Assert.Equal(3, preference.ListOfSVR.Count);
+            Assert.Contains("1920 x 1080", preference.ListOfSVR[0]);
+            Assert.Contains("1280 x 720", preference.ListOfSVR[1]);
+            Assert.Equal(string.Empty, preference.ListOfSVR[2]);
+        }
+
+        [Fact]
+        public void DataBlockRows_SpeakerLocationWithAReservedSpeakerID_SaysReserved()
+        {
+            // speaker location: channel 0 active FL, channel 1 active speaker ID 30 (reserved)
+            var factory = new ViewModelFactory(new EDIDFileOperations().OpenEDIDBuffer(TestEdid.WithCea(new byte[] { 0x44, 0x90, 0x04, 0x1F, 0x03, 0xE5, 0x14, 0x20, 0x00, 0x21, 0x1E })));
+            var speakers = factory.CreateCEABlockVM(CEABlockSectionType.DataBlock, 1).OfType<SpeakerLocationDataBlockVM>().Single();
+
+            Assert.Equal(new[] { "FL (Front Left)", "Reserved" }, speakers.ListOfSLD.Select(x => x.SpeakerID));
+        }
     }
 }
