@@ -80,9 +80,9 @@ namespace RENRILIA.EDIDEditor.Service
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                throw new EDIDReadWriteException("Error getting standard timing presets.");
+                throw new EDIDReadWriteException("Error getting standard timing presets.", e);
             }
         }
 
@@ -123,9 +123,9 @@ namespace RENRILIA.EDIDEditor.Service
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                throw new EDIDReadWriteException("Error getting standard timing presets.");
+                throw new EDIDReadWriteException("Error getting standard timing presets.", e);
             }
         }
 

@@ -42,9 +42,9 @@ namespace RENRILIA.EDIDEditor.Service
                         if(presetDescriptor != null) presetDescriptors.Add(presetDescriptor);
                     }
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
-                    throw new EDIDReadWriteException("Error getting presets.");
+                    throw new EDIDReadWriteException("Error getting presets.", e);
                 }
             }
             return presetDescriptors;
