@@ -81,7 +81,7 @@ namespace RENRILIA.EDIDEditor.Service
             var polarityVertical = preset.Element(PolarityTag).Element(VerticalTag).Value;
 
             var descriptor = new DetailedTimingDescriptor();
-            descriptor.PixelClock = double.Parse(pixelClock);
+            descriptor.PixelClock = double.Parse(pixelClock, CultureInfo.InvariantCulture);
             descriptor.ActiveTime.Add(Orientation.Horizontal, int.Parse(activeTimeHorizontal));
             descriptor.ActiveTime.Add(Orientation.Vertical, int.Parse(activeTimeVertical));
             descriptor.BlankingTime.Add(Orientation.Horizontal, int.Parse(blankingTimeHorizontal));
