@@ -108,7 +108,7 @@ namespace RENRILIA.EDIDEditor.Service
 
         private static byte GetMaxCodedValue(double luminanceValue)
         {
-            return (byte)(Math.Log(luminanceValue / 50.0d) / Math.Log(2.0d) * 32.0d);
+            return (byte)Math.Round(Math.Log(luminanceValue / 50.0d) / Math.Log(2.0d) * 32.0d);
         }
 
         private byte GetMinCodedValue(double minLuminanceValue)
