@@ -265,6 +265,10 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                 {
                     EditableCETimings.ReorderHdmiHsdb();
                     _hdmiVendorSpecificDataBlock.HDMIVideoDescriptors.Clear();
+                    if (!_hdmiVendorSpecificDataBlock.IsHdmiVideoPresent && _hdmiVendorSpecificDataBlock.PayloadLength > 7)
+                    { // The flags byte exists; add the 3D flags and VIC length header bytes
+                        _hdmiVendorSpecificDataBlock.PayloadLength += 2;
+                    }
                     _hdmiVendorSpecificDataBlock.IsHdmiVideoPresent = true;
                     foreach (IShortVideoDescriptor svd in EditableCETimings.ShortVideoDescriptorsHdmiHsdb)
                     {
