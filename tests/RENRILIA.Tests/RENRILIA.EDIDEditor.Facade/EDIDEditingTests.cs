@@ -20,6 +20,8 @@ namespace RENRILIA.Tests.EDIDEditor.Facade
         [InlineData("45 90 04 1F 03 61 E2 0F 01 E3 05 C3 00 E2 00 5A E6 06 0D 01 78 5A 20 6D D8 5D C4 01 78 80 30 12 70 2C 8B 23 05 6A 03 0C 00 10 00 38 2D 81 15 0B " +
                     "EB 12 01 01 01 07 07 07 0F 00 00 10 EB 13 E5 0F 00 00 10 10 08 00 00 00 E8 14 20 00 61 01 10 20 30 E4 20 00 00 02 " +
                     "E6 01 46 D0 00 01 02 E5 07 03 01 00 01 A3 01 02 03")]
+        // HDR static metadata: max luminance 110, max frame average 95, min 44 (codes a truncating re-encode turns one lower)
+        [InlineData("E6 06 05 01 6E 5F 2C")]
         public void ApplyChanges_Unchanged_GivesTheSameBytes(string ceaBlocks)
         {
             byte[] bytes = ceaBlocks == null ? TestEdid.Base(0)
@@ -115,6 +117,35 @@ namespace RENRILIA.Tests.EDIDEditor.Facade
             Assert.True(ChecksumsHold(dp.EDIDBuffer.ToArray()));
 
             Assert.Throws<EDIDReadWriteException>(() => operations.ConvertToDifferentVideoFormat(DetailedVideoFormat.HDMIv20, null));
+        }
+
+        [Fact]
+        public void ConvertToDifferentVideoFormat_DisplayPort_KeepsItsVICsAndTheCapabilityMapOnItsSVD()
+        {
+            var operations = new EDIDFileOperations();
+            // video: VIC 16, 118, 219
+            var dp14 = operations.ConvertToDifferentVideoFormat(DetailedVideoFormat.DisplayPortVersion14,
+                operations.OpenEDIDBuffer(TestEdid.WithCea(new byte[] { 0x43, 0x10, 0x76, 0xDB })));
+            // video: VIC 16, 200, 97; 4:2:0 capability map: the third SVD (VIC 97)
+            var dp12 = operations.ConvertToDifferentVideoFormat(DetailedVideoFormat.DisplayPortVersion12,
+                operations.OpenEDIDBuffer(TestEdid.WithCea(new byte[] { 0x43, 0x10, 0xC8, 0x61, 0xE2, 0x0F, 0x04 })));
+
+            Assert.Equal(new[] { 16, 118, 219 }, dp14.CEABlock.DataBlocks.OfType<ICEAVideoDataBlock>().Single().ShortVideoDescriptors.Select(d => d.VideoIdentificationCode));
+            Assert.Equal(new[] { 16, 97 }, dp12.CEABlock.DataBlocks.OfType<ICEAVideoDataBlock>().Single().ShortVideoDescriptors.Select(d => d.VideoIdentificationCode));
+            Assert.Equal(new[] { 1 }, dp12.CEABlock.DataBlocks.OfType<ICEAYCbCr420CapabilityMapDataBlock>().Single().ShortVideoDescriptorIndexes);
+        }
+
+        [Fact]
+        public void ConvertToDifferentVideoFormat_HDMIv14_Adds4k30VICsToAnHdmiVsdbWithoutHdmiVideo()
+        {
+            var operations = new EDIDFileOperations();
+            // video: VIC 16, 95 (4096x2160p24); HDMI VSDB of 8 bytes without HDMI video
+            var source = operations.OpenEDIDBuffer(TestEdid.WithCea(new byte[] { 0x42, 0x10, 0x5F, 0x68, 0x03, 0x0C, 0x00, 0x10, 0x00, 0x38, 0x2D, 0x01 }));
+
+            var hdmi14 = operations.ConvertToDifferentVideoFormat(DetailedVideoFormat.HDMIv14, source);
+
+            Assert.Equal(new[] { 1 }, hdmi14.CEABlock.DataBlocks.OfType<ICEAHDMIVendorSpecificDataBlock>().Single().HDMIVideoDescriptors.Select(d => d.VideoIdentificationCode));
+            Assert.Equal(hdmi14.EDIDBuffer, operations.ApplyChanges(operations.OpenEDIDBuffer(hdmi14.EDIDBuffer.ToArray())).EDIDBuffer);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using RENRILIA.EDIDEditor.Facade;
 using RENRILIA.EDIDEditor.Model;
@@ -18,6 +19,24 @@ namespace RENRILIA.Tests.EDIDEditor.Facade
             Assert.Equal(16, hdmi20.Count);
             Assert.Contains(hdmi20, p => p.DetailedTimingDescriptor.ActiveTime[Orientation.Horizontal] == 3840 && p.DetailedTimingDescriptor.PixelClock == 594);
             Assert.Equal(new[] { true }, dvi.Where(p => p.DetailedTimingDescriptor.IsInterlaced).Select(p => p.DetailedTimingDescriptor.ActiveTime[Orientation.Vertical] == 540));
+        }
+
+        [Fact]
+        public void Presets_UnderACommaDecimalLocale_ReadTheFractionalPixelClocks()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var dvi = new PresetFacade(DetailedVideoFormat.SingleLinkDVI).Presets;
+
+                Assert.Equal(13, dvi.Count);
+                Assert.Contains(dvi, p => p.DetailedTimingDescriptor.ActiveTime[Orientation.Horizontal] == 640 && p.DetailedTimingDescriptor.PixelClock == 25.175);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

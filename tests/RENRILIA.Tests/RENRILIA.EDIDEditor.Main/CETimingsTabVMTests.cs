@@ -38,5 +38,23 @@ namespace RENRILIA.Tests.EDIDEditor.Main
             Assert.Equal(new[] { (16, 1), (31, 0), (3, 0), (5, 0) }, svds.Select(x => (x.VideoIdentificationCode, x.Native)));
             Assert.Equal(new[] { 1 }, applied.OfType<ICEAYCbCr420CapabilityMapDataBlock>().Single().ShortVideoDescriptorIndexes);
         }
+
+        [Fact]
+        public void Add4k30Preset_Apply_PutsItsHdmiVICIntoAnHdmiVsdbWithoutHdmiVideo()
+        {
+            ServiceContainer.Instance.AddService<ICurrentTabService>(new CurrentTabVM());
+            var operations = new EDIDFileOperations();
+            // video: VIC 16 (native), 4, 31, 3; HDMI VSDB of 8 bytes without HDMI video
+            var dto = operations.OpenEDIDBuffer(TestEdid.WithCea());
+            var tab = new CETimingsTabVM(DetailedVideoFormat.HDMIv14, dto, () => { }, () => { });
+
+            tab.SelectedCETimingPreset = tab.SupportedCEPresets.First(x => x.VideoIdentificationCode == 95);
+            tab.AddPreset(null);
+            tab.ApplyChanges(null);
+
+            var applied = operations.ApplyChanges(dto).CEABlock.DataBlocks;
+            Assert.Equal(new[] { 16, 4, 31, 3, 95 }, applied.OfType<ICEAVideoDataBlock>().First().ShortVideoDescriptors.Select(x => x.VideoIdentificationCode));
+            Assert.Equal(new[] { 1 }, applied.OfType<ICEAHDMIVendorSpecificDataBlock>().Single().HDMIVideoDescriptors.Select(x => x.VideoIdentificationCode));
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using RENRILIA.EDIDEditor.Model;
 using RENRILIA.EDIDEditor.Service;
@@ -20,6 +21,24 @@ namespace RENRILIA.Tests.EDIDEditor.Service
             if (presets420 != null)
                 Assert.Equal(presets420, service.GetSupportedPresets420.Count);
             Assert.Contains(service.GetSupportedPresets, p => p.VideoIdentificationCode == 16 && p.Resolution.Horizontal == 1920 && p.MinVerticalFrequency == 59.94);
+        }
+
+        [Fact]
+        public void GetSupportedPresets_UnderACommaDecimalLocale_ReadTheFractionalFrequencies()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var service = new CETimingPresetService(DetailedVideoFormat.HDMIv20);
+
+                Assert.Contains(service.GetSupportedPresets, p => p.VideoIdentificationCode == 16 && p.MinVerticalFrequency == 59.94);
+                Assert.Contains(service.GetSupportedPresets420, p => p.MinVerticalFrequency == 59.94);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }
