@@ -1337,7 +1337,7 @@ namespace Lanterex.Windows.Controls
             {
                 if (this.ValidationScheme == ValidationScheme.TelnetPort || this.ValidationScheme == ValidationScheme.StartingPort)
                 {
-                    var allowAllKeys = new List<char>("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz!@#$%^&*()_+=-`~[]{};':<>,/? ".ToCharArray()).ToArray();
+                    var allowAllKeys = new List<char>("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz!@#$%^&*()_+=-`~[]{};':<>,/? .\"\\|".ToCharArray()).ToArray();
                     e.Handled = DeclinePasteCommandAction(allowAllKeys);
                 }
                 else
