@@ -1381,7 +1381,9 @@ namespace Lanterex.Windows.Controls
                 errors = GetErrorDescriptions();
             }
             catch (Exception)
-            { }
+            {
+                return false;
+            }
             return errors.Count == 0;
         }
 
