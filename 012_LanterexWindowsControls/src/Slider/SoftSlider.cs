@@ -202,13 +202,21 @@ namespace Lanterex.Windows.Controls.Slider
         }
 
         /// <summary>
-        /// Only Page Up and Page Down honour IsReadOnly; the arrow and plus/minus keys change the
-        /// value regardless. Each step briefly swaps SmallChange or LargeChange, calls the base
+        /// The Page, arrow and plus/minus keys all honour IsReadOnly, which leaves the value as it
+        /// is. Each step briefly swaps SmallChange or LargeChange, calls the base
         /// step method, then sets the property to One_dB. After any such key the property therefore
         /// holds One_dB, not its earlier value.
         /// </summary>
         protected override void OnPreviewKeyDown(KeyEventArgs e)
         {
+            // Read-only: the arrow and plus/minus keys take no step, and the arrows are still marked
+            // handled, as the Page keys are, so the base Slider does not step either.
+            if (IsReadOnly && e.Key != Key.Prior && e.Key != Key.Next)
+            {
+                e.Handled = e.Key == Key.Up || e.Key == Key.Right || e.Key == Key.Left || e.Key == Key.Down;
+                return;
+            }
+
             switch (e.Key)
             {
                 case Key.Prior:
