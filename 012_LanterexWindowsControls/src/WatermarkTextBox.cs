@@ -1,5 +1,6 @@
 using Lanterex.Windows.Controls.Core;
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -82,6 +83,23 @@ namespace Lanterex.Windows.Controls
         static WatermarkTextBox()
         {
             DefaultStyleKeyProperty.OverrideMetadata(typeof(WatermarkTextBox), new FrameworkPropertyMetadata(typeof(WatermarkTextBox)));
+        }
+
+        public WatermarkTextBox()
+        {
+            DataObject.AddPastingHandler(this, OnPasting);
+        }
+
+        private void OnPasting(object sender, DataObjectPastingEventArgs e)
+        {
+            // In numeric mode pasted text meets the same test as typed keys; a single-line box
+            // pastes only the first line.
+            if (IsNumeric)
+            {
+                string text = e.DataObject.GetData(DataFormats.UnicodeText) as string;
+                if (text == null || !text.Split('\r', '\n')[0].All(Char.IsNumber))
+                    e.CancelCommand();
+            }
         }
 
         protected override void OnPreviewKeyDown(System.Windows.Input.KeyEventArgs e)
