@@ -51,12 +51,10 @@ namespace Lanterex.Windows.Controls.Graphs
         public static readonly DependencyProperty InputMaxProperty = DependencyProperty.Register("InputMax", typeof(double), typeof(DSPNoiseGateGraphCanvas), new FrameworkPropertyMetadata(0.0));
         public static readonly DependencyProperty InputMinProperty = DependencyProperty.Register("InputMin", typeof(double), typeof(DSPNoiseGateGraphCanvas), new FrameworkPropertyMetadata(0.0));
         /// <summary>
-        /// ThresholdMax and ThresholdMin have no change callback, so changing them does not
-        /// re-clamp an existing ThresholdValue; the clamp runs only when ThresholdValue itself is
-        /// set or coerced.
+        /// Changing ThresholdMax or ThresholdMin re-clamps the stored ThresholdValue.
         /// </summary>
-        public static readonly DependencyProperty ThresholdMaxProperty = DependencyProperty.Register("ThresholdMax", typeof(double), typeof(DSPNoiseGateGraphCanvas), new FrameworkPropertyMetadata(0.0));
-        public static readonly DependencyProperty ThresholdMinProperty = DependencyProperty.Register("ThresholdMin", typeof(double), typeof(DSPNoiseGateGraphCanvas), new FrameworkPropertyMetadata(0.0));
+        public static readonly DependencyProperty ThresholdMaxProperty = DependencyProperty.Register("ThresholdMax", typeof(double), typeof(DSPNoiseGateGraphCanvas), new FrameworkPropertyMetadata(0.0, (d, e) => d.CoerceValue(ThresholdValueProperty)));
+        public static readonly DependencyProperty ThresholdMinProperty = DependencyProperty.Register("ThresholdMin", typeof(double), typeof(DSPNoiseGateGraphCanvas), new FrameworkPropertyMetadata(0.0, (d, e) => d.CoerceValue(ThresholdValueProperty)));
         /// <summary>
         /// Coerced into [ThresholdMin, ThresholdMax] before it is stored, then it moves the
         /// threshold and ratio lines.
