@@ -38,14 +38,14 @@ namespace RENRILIA.Tests.Lanterex.Windows.Controls
         }
 
         [Theory]
-        [InlineData(eGrabberType.Left, -1)]
-        [InlineData(eGrabberType.Right, 1)]
-        public void QGrabberOnEitherSideGivesBackTheQ(eGrabberType grabber, int side)
+        [InlineData((int)eGrabberType.Left, -1)]
+        [InlineData((int)eGrabberType.Right, 1)]
+        public void QGrabberOnEitherSideGivesBackTheQ(int grabber, int side)
         {
             double q = 2;
             double grabberFrequency = Math.Pow(10, Math.Log10(1000) + side * (1 / q) / 2);
 
-            double result = new CurveFilterCalculator().GetParametricFilterQValue(1000, grabberFrequency, grabber);
+            double result = new CurveFilterCalculator().GetParametricFilterQValue(1000, grabberFrequency, (eGrabberType)grabber);
 
             Assert.Equal(q, result, 6);
         }
