@@ -39,6 +39,7 @@ namespace Lanterex.Windows.Controls
         private bool IsChildResponsibleForChecking = false;
         private CheckBox _CheckBox = null;
         private ScrollViewer _ScrollViewer = null;
+        private readonly List<IComboCheckBoxItem> _SubscribedItems = new List<IComboCheckBoxItem>();
 
         /// <summary>
         /// Indicates what value needs to be written to the control's textbox. Default is Index.
@@ -222,7 +223,18 @@ namespace Lanterex.Windows.Controls
         protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
         {
             base.OnItemsChanged(e);
-            ProcessSubscriptions(e.OldItems, e.NewItems);
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                foreach (var item in _SubscribedItems.ToList())
+                {
+                    UnSubscribe(item);
+                }
+                ProcessSubscriptions(null, Items);
+            }
+            else
+            {
+                ProcessSubscriptions(e.OldItems, e.NewItems);
+            }
             IsAllChecked = InternalItems.All(i => i.IsChecked);
             SetText();
         }
@@ -239,6 +251,10 @@ namespace Lanterex.Windows.Controls
             }
             item.PropertyChanged -= OnComboBoxItemSelected;
             item.PropertyChanged += OnComboBoxItemSelected;
+            if (!_SubscribedItems.Contains(item))
+            {
+                _SubscribedItems.Add(item);
+            }
         }
 
         /// <summary>
@@ -252,6 +268,7 @@ namespace Lanterex.Windows.Controls
                 return;
             }
             item.PropertyChanged -= OnComboBoxItemSelected;
+            _SubscribedItems.Remove(item);
         }
 
         #region Helper Methods
