@@ -68,8 +68,7 @@ namespace RENRILIA.EDIDManager.II.Comparer
     {
         public bool Equals(BaseEDIDFileVM edid1, BaseEDIDFileVM edid2)
         {
-            if (edid1.AudioFormatToString.Equals(edid2.AudioFormatToString) ||
-                edid1.AudioFormatToString.Equals(string.Empty))
+            if (edid1.AudioFormatToString.Equals(edid2.AudioFormatToString))
             {
                 return true;
             }
