@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using EDIDManagerHost;
 using RENRILIA.EDIDManager.II.Contracts;
+using RENRILIA.EDIDManager.II.Contracts.IO;
 using RENRILIA.EDIDManager.II.Contracts.Services;
+using RENRILIA.EDIDManager.II.Controllers;
 using RENRILIA.EDIDManager.II.Enums;
 using RENRILIA.EDIDManager.II.Factory;
 using RENRILIA.EDIDManager.II.Helpers;
@@ -195,6 +198,39 @@ namespace RENRILIA.Tests.EDIDManager.II
             _f.VM.MatchOutput.MatchOutputCommand.Execute(null);
             Assert.Equal(StandInDevice.DefaultOutputSlot, input.EDIDParameter.EDIDSelection.Value);
             Assert.Equal("1080p @60Hz", input.EDIDParameter.EDID.TimingsToString);
+        }
+
+        [Fact]
+        public void SelectAllStaysTickedWhileAnInputIsDisabled()
+        {
+            var disabled = _f.Device.Inputs[1].EDIDContent.Flags;
+            disabled.IsEnabled = false;
+            try
+            {
+                _f.VM.InputsBox.AreAllInputsSelected = true;
+                Assert.True(_f.VM.InputsBox.AreAllInputsSelected);
+                Assert.False(disabled.IsSelected);
+            }
+            finally
+            {
+                foreach (var input in _f.Device.Inputs)
+                    input.EDIDContent.Flags.IsSelected = false;
+                disabled.IsEnabled = true;
+            }
+        }
+
+        [Fact]
+        public void InputsAddedAfterTheHostReplacesItsInputCollectionAreReported()
+        {
+            var data = new EDIDDataRepositoryVM(new EDIDLibraryController(EDIDLibraryFolders.All), _f.Device.Connected,
+                _f.Device.Table, new ObservableCollection<IEDIDInputVM>(), new ObservableCollection<IEDIDOutputVM>());
+            var replaced = new ObservableCollection<IEDIDInputVM>();
+            data.UpdateInputCollection(replaced);
+            var added = new List<object>();
+            data.OnInputsCollectionChanged += (s, e) => added.AddRange(e.NewItems?.Cast<object>() ?? Enumerable.Empty<object>());
+
+            replaced.Add(_f.Device.Inputs[0]);
+            Assert.Equal(new object[] { _f.Device.Inputs[0] }, added);
         }
 
         [Fact]
