@@ -39,13 +39,13 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                var underScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.SCE0);
-                var overScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.SCE1);
-                if (!underScanSupport && !overScanSupport)
+                var bit0 = _vcdb.IsVideoCapabilitySupported(VideoCapability.SCE0);
+                var bit1 = _vcdb.IsVideoCapabilitySupported(VideoCapability.SCE1);
+                if (!bit0 && !bit1)
                 {
                     return ResourceLocator.GetResourceString("Fixed_CEFormatsNotSupported");
                 }
-                return GetScanSupport(overScanSupport, underScanSupport);
+                return GetScanSupport(bit1, bit0);
             }
         }
 
@@ -53,13 +53,13 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                var underScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.SIT0);
-                var overScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.SIT1);
-                if (!overScanSupport && !underScanSupport)
+                var bit0 = _vcdb.IsVideoCapabilitySupported(VideoCapability.SIT0);
+                var bit1 = _vcdb.IsVideoCapabilitySupported(VideoCapability.SIT1);
+                if (!bit1 && !bit0)
                 {
                     return ResourceLocator.GetResourceString("Fixed_ITFormatsNotSupported");
                 }
-                return GetScanSupport(overScanSupport, underScanSupport);
+                return GetScanSupport(bit1, bit0);
             }
         }
 
@@ -67,13 +67,13 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
         {
             get
             {
-                var underScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.SPT0);
-                var overScanSupport = _vcdb.IsVideoCapabilitySupported(VideoCapability.SPT1);
-                if (!overScanSupport && !underScanSupport)
+                var bit0 = _vcdb.IsVideoCapabilitySupported(VideoCapability.SPT0);
+                var bit1 = _vcdb.IsVideoCapabilitySupported(VideoCapability.SPT1);
+                if (!bit1 && !bit0)
                 {
                     return ResourceLocator.GetResourceString("Fixed_NoData");
                 }
-                return GetScanSupport(overScanSupport, underScanSupport);
+                return GetScanSupport(bit1, bit0);
             }
         }
 
