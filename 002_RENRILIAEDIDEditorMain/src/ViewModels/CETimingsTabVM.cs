@@ -126,13 +126,11 @@ namespace RENRILIA.EDIDEditor.Main.ViewModels
                         }
                     }
                     var svdCounter = 0;
-                    var vdbCounter = 0;
 
                     //add up to MAX_SVDS_IN_VDB svds to each block
                     // and update that block's payload length
                     foreach (var vdb in _videoDataBlocksInFile)
                     {
-                        vdbCounter++;
                         vdb.ShortVideoDescriptors.Clear();
                         vdb.PayloadLength = 0;
 
