@@ -166,22 +166,6 @@ namespace RENRILIA.EDIDEditor.Model
             }
         }
 
-        private static void DeleteMatchingIndexInCapabilityMap(int indexToBeRemoved, ICEAYCbCr420CapabilityMapDataBlock capabilityMapDataBlock)
-        {
-            if (capabilityMapDataBlock.ShortVideoDescriptorIndexes.Contains(indexToBeRemoved))
-            {
-                capabilityMapDataBlock.ShortVideoDescriptorIndexes.Remove(indexToBeRemoved);
-            }
-
-            var shiftedIndexes = capabilityMapDataBlock.ShortVideoDescriptorIndexes
-                .Select(x => x > indexToBeRemoved ? x - 1 : x).ToList();
-            capabilityMapDataBlock.ShortVideoDescriptorIndexes.Clear();
-            foreach (var shiftedIndex in shiftedIndexes)
-            {
-                capabilityMapDataBlock.ShortVideoDescriptorIndexes.Add(shiftedIndex);
-            }
-        }
-
         private void RemoveYCbCrVideoDataBlockVICs(ICEAYCbCr420VideoDataBlock yCbCr420VideoDataBlock)
         {
             if (yCbCr420VideoDataBlock != null)

@@ -165,21 +165,6 @@ namespace RENRILIA.EDIDEditor.Model
             }
         }
 
-        private static void DeleteMatchingIndexInCapabilityMap(int indexToBeRemoved, ICEAYCbCr420CapabilityMapDataBlock capabilityMapDataBlock)
-        {
-            if (capabilityMapDataBlock.ShortVideoDescriptorIndexes.Contains(indexToBeRemoved))
-            {
-                capabilityMapDataBlock.ShortVideoDescriptorIndexes.Remove(indexToBeRemoved);
-            }
-
-            var laterIndexes = capabilityMapDataBlock.ShortVideoDescriptorIndexes.Where(x => x > indexToBeRemoved).OrderBy(x => x).ToList();
-            foreach (var laterIndex in laterIndexes)
-            {
-                capabilityMapDataBlock.ShortVideoDescriptorIndexes.Remove(laterIndex);
-                capabilityMapDataBlock.ShortVideoDescriptorIndexes.Add(laterIndex - 1);
-            }
-        }
-
         private void RemoveYCbCrVideoDataBlockVICs(ICEAYCbCr420VideoDataBlock yCbCr420VideoDataBlock)
         {
             if (yCbCr420VideoDataBlock != null)

@@ -108,6 +108,22 @@ namespace RENRILIA.EDIDEditor.Model
         }
 
 
+        protected static void DeleteMatchingIndexInCapabilityMap(int indexToBeRemoved, ICEAYCbCr420CapabilityMapDataBlock capabilityMapDataBlock)
+        {
+            if (capabilityMapDataBlock.ShortVideoDescriptorIndexes.Contains(indexToBeRemoved))
+            {
+                capabilityMapDataBlock.ShortVideoDescriptorIndexes.Remove(indexToBeRemoved);
+            }
+
+            var shiftedIndexes = capabilityMapDataBlock.ShortVideoDescriptorIndexes
+                .Select(x => x > indexToBeRemoved ? x - 1 : x).ToList();
+            capabilityMapDataBlock.ShortVideoDescriptorIndexes.Clear();
+            foreach (var shiftedIndex in shiftedIndexes)
+            {
+                capabilityMapDataBlock.ShortVideoDescriptorIndexes.Add(shiftedIndex);
+            }
+        }
+
         private string GetColorBitDepthFromHdmiVsdb(IEDIDContentDTO sourceEDID)
         {
             if (sourceEDID.CEABlock != null && sourceEDID.CEABlock.DataBlocks != null)
