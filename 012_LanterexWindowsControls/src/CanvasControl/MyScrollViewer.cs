@@ -85,23 +85,19 @@ namespace Lanterex.Windows.Controls.CanvasControl
                 return;
             }
 
-            // store this data context
-            var hashcode = DataContext;
             ScrollViewerHelper scrollViewerHelper = null;
 
-            // figure out if we have data already for it and add
-            if (!_scrollViewerByDataContext.TryGetValue(hashcode, out _))
+            // figure out if we have data already for this data context and add
+            if (!_scrollViewerByDataContext.TryGetValue(DataContext, out scrollViewerHelper))
             {
                 // nothing here yet so make a new instance and store the co-ordinates
                 scrollViewerHelper = new ScrollViewerHelper();
 
-                _scrollViewerByDataContext.AddOrUpdate(hashcode, scrollViewerHelper);
+                _scrollViewerByDataContext.AddOrUpdate(DataContext, scrollViewerHelper);
             }
             else
             {
-                // looks like we already know about this one so lets fish out the instance and use that
-                scrollViewerHelper = _scrollViewerByDataContext.GetOrCreateValue(hashcode);
-
+                // looks like we already know about this one so lets use that instance
                 // figure out if we already have corrected positions in this instance, as the layoutupdated event is fired off
                 // more than once and this messes up the positions
                 if (!scrollViewerHelper.IsPositionSetForSizeDifference)
@@ -191,18 +187,15 @@ namespace Lanterex.Windows.Controls.CanvasControl
                 return;
             }
 
-            // use the object itself to retrieve the scroll viewer helper
-            var hashcode = dataContext;
-            if (!_scrollViewerByDataContext.TryGetValue(hashcode, out _))
+            // use the object itself to retrieve the stored positions for this data context
+            ScrollViewerHelper scrollViewerHelper;
+            if (!_scrollViewerByDataContext.TryGetValue(dataContext, out scrollViewerHelper))
             {
                 return;
             }
 
             // flag the switch until the next layout update
             IsSwitching = true;
-
-            // fetch the stored positions for this data context
-            var scrollViewerHelper = _scrollViewerByDataContext.GetOrCreateValue(hashcode);
 
             // on data context changed, the scrollviewer actuals are not updated
             if (scrollViewer == null)
