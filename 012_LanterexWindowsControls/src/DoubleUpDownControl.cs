@@ -11,7 +11,6 @@ namespace Lanterex.Windows.Controls
 
         public static readonly DependencyProperty ValueStringProperty = DependencyProperty.Register("ValueString", typeof(String), typeof(DoubleUpDownControl), new FrameworkPropertyMetadata(string.Empty, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
         private System.Timers.Timer LoadTimer;
-        private bool TextBoxHooked;
 
         #endregion
 
@@ -45,8 +44,8 @@ namespace Lanterex.Windows.Controls
         {
             LoadTimer = new System.Timers.Timer(200);
             LoadTimer.Elapsed += LoadTimer_Elapsed;
-            Loaded += (s, p) => { if (!TextBoxHooked) LoadTimer.Start(); };
-            Unloaded += (s, p) => { if (!TextBoxHooked) LoadTimer.Stop(); };
+            Loaded += (s, p) => { if (LoadTimer != null) LoadTimer.Start(); };
+            Unloaded += (s, p) => { if (LoadTimer != null) LoadTimer.Stop(); };
         }
 
         #endregion
@@ -57,12 +56,12 @@ namespace Lanterex.Windows.Controls
         {
             Dispatcher.BeginInvoke(new Action(() =>
             {
-                if (!TextBoxHooked && TextBox != null)
+                if (LoadTimer != null && TextBox != null)
                 {
-                    TextBoxHooked = true;
                     LoadTimer.Stop();
                     TextBox.TextChanged += (s, p) => { ValueString = TextBox.Text; };
                     LoadTimer.Dispose();
+                    LoadTimer = null;
                 }
             }));
         }
