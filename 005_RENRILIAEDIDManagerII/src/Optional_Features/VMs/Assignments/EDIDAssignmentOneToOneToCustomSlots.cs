@@ -44,7 +44,7 @@ namespace RENRILIA.EDIDManager.II.Optional_Features.VMs.Assignments
                 {
                     if (edidData.EDIDTable.CustomEDIDSlots.Count() < edidData.InputCollection.Count(input => input != null && input.EDIDContent.Flags.IsEDIDSupported))
                     {
-                        if (edidData.InputCollection.All(input => input.EDIDContent.EDIDParameter is BinaryEDIDParameterVM) == false)
+                        if (!edidData.InputCollection.All(input => input.EDIDContent.EDIDParameter is BinaryEDIDParameterVM))
                         {
                             throw new InvalidOperationException(
                                 "The number of custom slots should be equal or greater, to use this OneToOneAssignment class. OR Use BinaryEDIDParameterVM.");
