@@ -37,6 +37,17 @@ namespace RENRILIA.Tests.Lanterex.Windows.Controls
             Assert.Equal(0, filter.Hf(20).LogMag, 1);
         }
 
+        [Fact]
+        public void LoudnessFiltersFollowALaterLoudGain()
+        {
+            var loudness = new Loudness(Loudness.eContour.MPX_CUSTOM, 1, -90);
+
+            loudness.LoudGain = 10;
+
+            Assert.Equal(0, loudness.filters[0].Gain);
+            Assert.Equal(0, loudness.filters[1].Gain);
+        }
+
         [Theory]
         [InlineData((int)eGrabberType.Left, -1)]
         [InlineData((int)eGrabberType.Right, 1)]

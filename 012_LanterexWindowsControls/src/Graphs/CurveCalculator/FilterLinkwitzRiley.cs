@@ -775,7 +775,7 @@ namespace Lanterex.Windows.Controls.Graphs.CurveCalculator
             SetFiltersUp();
 
             // The list copies the two filters' values as they are now; later SetFiltersUp calls
-            // change m_pLow and m_pHigh but not these entries.
+            // carry the recomputed gains into these entries.
             filters = new List<CurveFilterCalculator.Filter>();
             CurveFilterCalculator.Filter low = new CurveFilterCalculator.Filter();
             low.CenterFrequency = m_pLow.Freq;
@@ -910,6 +910,11 @@ namespace Lanterex.Windows.Controls.Graphs.CurveCalculator
                 // Each Gain assignment recomputes that filter's Vo and coefficients.
                 m_pLow.Gain = low_gain;
                 m_pHigh.Gain = high_gain;
+                if (filters != null)
+                {
+                    filters[0].Gain = m_pLow.Gain;
+                    filters[1].Gain = m_pHigh.Gain;
+                }
             }
         }
         #endregion
