@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -31,13 +32,24 @@ namespace Lanterex.Windows.Controls
 			if (args.Property == null) return;
 			var src = d as Workstations;
 
+			if (args.Property == ReceiversProperty) {
+				if (args.OldValue is INotifyCollectionChanged oldRxs) oldRxs.CollectionChanged -= src.OnReceiversCollectionChanged;
+				if (args.NewValue is INotifyCollectionChanged newRxs) newRxs.CollectionChanged += src.OnReceiversCollectionChanged;
+			}
+
 			if (src.Receivers.Count > 0) {
 				src.HorizontalReceivers.Clear();
 				foreach (var item in src.Receivers) {
 					if (item != null) src.HorizontalReceivers.Add(item);
 				}
 				SetRowsColumns(src, src.HorizontalReceivers.Count);
+			} else {
+				src.HorizontalReceivers.Clear();
 			}
+		}
+
+		void OnReceiversCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
+			OnRxsPropertyChanged(this, new DependencyPropertyChangedEventArgs(HorizontalReceiversProperty, this.HorizontalReceivers, this.HorizontalReceivers));
 		}
 
 		static void SetRowsColumns(Workstations source, int devices) {
@@ -178,6 +190,12 @@ namespace Lanterex.Windows.Controls
 
 		static Workstations() {
 			FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(Workstations), new FrameworkPropertyMetadata(typeof(Workstations)));
+		}
+
+		public Workstations() {
+			// Each control gets its own lists; the metadata defaults would be shared by every instance.
+			this.SetCurrentValue(HorizontalReceiversProperty, new ObservableCollection<IRxDevice>());
+			this.SetCurrentValue(ReceiversProperty, new ObservableCollection<IRxDevice>());
 		}
 	}
 }
