@@ -465,7 +465,7 @@ namespace RENRILIA.Infrastructure.CDA.Composition.ControlConfig.Helpers
                 {
                     if (inputGroup.Mode.GetSettingKey() == "none")
                     {
-                        break;
+                        continue;
                     }
 
                     JObject triggerObject = new JObject();
