@@ -143,10 +143,10 @@ namespace RENRILIA.EDIDManager.II.VMs.Menus
         /// </summary>
         private void CopyHandler(object parameter)
         {
-            if (EDIDData.SelectedEDIDFile != null && !(EDIDData.SelectedEDIDFile is EmptyEDIDFileVM))
+            if (EDIDData.SelectedFavoriteEDIDFile != null && !(EDIDData.SelectedFavoriteEDIDFile is EmptyEDIDFileVM))
             {
                 // Remember the selected EDID file as the copied EDID file.
-                EDIDData.CopyPasteHelper.CopiedEDIDFile  = EDIDData.SelectedEDIDFile;
+                EDIDData.CopyPasteHelper.CopiedEDIDFile  = EDIDData.SelectedFavoriteEDIDFile;
                 EDIDData.CopyPasteHelper.RecentCopyType = CopyType.Local;
             }
             else
