@@ -104,7 +104,7 @@ namespace RENRILIA.EDIDEditor.Model
         }
 
         block.ColorBitDepth.Clear();
-        block.ColorBitDepth.Add(CreateNewColorBitInterpreter(Lanterex.EDIDLib.ColorBitDepth.RGB30Bit).Interpret());
+        block.ColorBitDepth.Add(CreateNewColorBitInterpreter(Lanterex.EDIDLib.ColorBitDepth.DC8Bits).Interpret());
         if (hdmiLatencyVSDB.Supported30BitPerPixel == DC30BpP.Supported)
         {
           block.ColorBitDepth.Add(CreateNewColorBitInterpreter(Lanterex.EDIDLib.ColorBitDepth.YUV444_30Bit).Interpret());

@@ -168,7 +168,7 @@ namespace Lanterex.EDIDLib
         BitDepthNotDefinedOrDigitalSrouce = 0, Six = 1, Eight = 2, Ten = 3, Twelve = 4, Fourteen = 5, Sixteen = 6, Reserved = 7,
         Bit6 = Six, Bit8 = Eight, Bit10 = Ten, Bit12 = Twelve, Bit14 = Fourteen, Bit16 = Sixteen,
         DC8Bits = Eight, DC30Bits = Ten, DC36Bits = Twelve, DC48Bits = Sixteen,
-        RGB30Bit = Eight, YUV444_30Bit = Ten, YUV444_36Bit = Twelve, YUV444_48Bit = Sixteen,
+        YUV444_30Bit = Ten, YUV444_36Bit = Twelve, YUV444_48Bit = Sixteen,
         ColorBitDepthUnDefined = 0, Undefined = 0, Unknown = Reserved, ColorBitDepthTenBit = Ten, ColorBitDepthTwelveBit = Twelve
     }
     /// <summary>Byte 24 bits 4-3 of an EDID 1.4 digital input (RGB 4:4:4 always).</summary>
