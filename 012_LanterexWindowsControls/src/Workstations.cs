@@ -37,14 +37,12 @@ namespace Lanterex.Windows.Controls
 				if (args.NewValue is INotifyCollectionChanged newRxs) newRxs.CollectionChanged += src.OnReceiversCollectionChanged;
 			}
 
+			src.HorizontalReceivers.Clear();
 			if (src.Receivers.Count > 0) {
-				src.HorizontalReceivers.Clear();
 				foreach (var item in src.Receivers) {
 					if (item != null) src.HorizontalReceivers.Add(item);
 				}
 				SetRowsColumns(src, src.HorizontalReceivers.Count);
-			} else {
-				src.HorizontalReceivers.Clear();
 			}
 		}
 
